@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Behaviour_GracieAudio : StateMachineBehaviour
+{
+
+    public AudioClip[] Clips;
+
+    /// <summary>
+    /// Entering this state plays the clips on the Default channel, passing AudioClear.all.
+    /// </summary>
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        MonoSingletonPersistent<AudioManager>.Instance.Play(Clips, "Default", AudioClear.all);
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+[RequireComponent(typeof(AudioSource))]
+public class MusicFiles : MonoSingletonPersistent<MusicFiles> 
+{
+    public const string MUSIC_PARAMETER = "MusicVolume";
+
+    private AudioSource _source { get { return GetComponent<AudioSource>(); } }
+    private int _multiplier = 4;
+
+	void Awake() 
+    {
+        _awake();
+	}
+
+    public void SetAudioLevel() {
+
+        _source.outputAudioMixerGroup.audioMixer.SetFloat(MUSIC_PARAMETER, (float)(UserData.Current.Data.MusicVolume / _multiplier));
+    }
+
+}

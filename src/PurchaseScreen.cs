@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Purchasing;
+
+public class PurchaseScreen : MonoBehaviour {
+}

@@ -1,0 +1,194 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One row in the Look Book, showing a saved look's name, date and colours.
+/// </summary>
+public class LookBookElement : MonoBehaviour
+{
+    public Text Description;
+    public Text Date;
+    public Image[] Colours;
+
+    private UserLookDataItem _look;
+    private System.Action<UserLookDataItem> _callback;
+
+    public void SetLook(UserLookDataItem look, System.Action<UserLookDataItem> callback)
+    {
+        _look = look;
+
+        _callback = callback;
+
+        Description.text = _look.Look.LookName.ToUpper() + " - " + look.Style.StyleName.ToUpper();
+
+        Date.text = look.CreationDate.ToShortDateString();
+
+        SkinTone t = UserData.Current.Data.GetActiveMannequin().SkinColour.Tone;
+
+        var lookColours = look.Look.LookColours.GetColours(t);
+        // Colours must have an image for each colour the look returns for the skin tone.
+        for (int i = 0; i < lookColours.Length; ++i)
+        {
+            Colours[i].color = lookColours[i];
+        }
+    }
+
+    public void OnClick()
+    {
+        _callback(_look);
+    }
+
+}
+
+/// <summary>
+/// Fills the scroll content with one row per saved look.
+/// </summary>
+public class LookScroller : MonoBehaviour
+{
+    public LookBookElement LookBookPrefab;
+    public RectTransform Content;
+
+    public void SetData(UserLookDataItem[] looks, System.Action<UserLookDataItem> callback)
+    {
+        _clean();
+
+        for (int i = 0; i < looks.Length; ++i)
+        {
+            _populateScroller(looks[i], callback);
+        }
+    }
+
+    private void _populateScroller(UserLookDataItem look, System.Action<UserLookDataItem> callback)
+    {
+        // The prefab may sit inactive under Content; copies are activated, and _clean skips
+        // inactive children, so the prefab is never destroyed.
+        GameObject go = Instantiate(LookBookPrefab.gameObject);
+
+        go.transform.SetParent(Content.transform);
+
+        go.transform.localScale = Vector3.one;
+
+        go.gameObject.SetActive(true);
+
+        LookBookElement creator = go.GetComponent<LookBookElement>();
+
+        creator.SetLook(look, callback);
+    }
+
+    private void _clean()
+    {
+        List<GameObject> children = new List<GameObject>();
+
+        // Only active children are destroyed, leaving any inactive template in place.
+        foreach (Transform child in Content.transform)
+        {
+            if (child.gameObject.activeInHierarchy)
+            {
+                children.Add(child.gameObject);
+            }
+        }
+
+        // Objects are destroyed after the loop so the transform list is not changed while it is
+        // being walked.
+        children.ForEach(child => Destroy(child));
+    }
+}
+
+public class UILookBook : UIBase
+{
+    public LookScroller Scroller;
+
+    private UserLookDataItem[] _looks;
+
+    public override string GetScreenName()
+    {
+        return "Look Book";
+    }
+
+    public void OnBack()
+    {
+        UIManager.Instance.ShowPrevious();
+    }
+
+    public void OnNewLook()
+    {
+        UIManager.Instance.ShowQuestions(false, false, new QuestionDataItem[] { new QuestionDataItem(DataManager.Instance.Questions.MakeoverStyle, QuestionDataItem.QuestionType.Look) });
+
+        FacebookAnalytics.ButtonClicked("New Look", GetScreenName());
+    }
+
+    public void OnContourMe()
+    {
+        if (IAPManager.Instance.HasPurchased("com.callatro.wowhow.contouring"))
+        {
+            _onContourPurchase();
+        }
+        else
+        {
+            // The contour tutorial starts only once the product is owned; it runs right away or
+            // after a purchase.
+            UIManager.Instance.ShowStylePurchase("com.callatro.wowhow.contouring", _onContourPurchase);
+        }
+
+        FacebookAnalytics.ButtonClicked("Contour Me", GetScreenName());
+    }
+
+    protected override void _onShow()
+    {
+        base._onShow();
+
+        // _looks comes from _setData, so it reflects the list as it was when the screen was
+        // opened.
+        Scroller.SetData(_looks, _onLookSelected);
+    }
+
+    protected override void _setData(params object[] args)
+    {
+        base._setData(args);
+
+        _looks = args[0] as UserLookDataItem[];
+    }
+
+    private void _onLookSelected(UserLookDataItem look)
+    {
+        MannequinDataItem clone = UserData.Current.Data.GetActiveMannequin();
+
+        LookBuilder cloneBuilder = new LookBuilder(MannequinController.Instance.MakeupEffects, clone);
+        // The look is built on the active mannequin so its colours can go into the tracker.
+        cloneBuilder.BuildLook(look.Style, look.Look);
+
+        // Load session resumes at the saved stage and keeps the completed stages.
+        UIManager.Instance.ShowStageOverview(false, true, new TutorialTracker(
+            look.Style, 
+            look.Look, 
+            look.CurrentStage.StageID, 
+            look.CompletedStages, 
+            TutorialTracker.SessionType.Load,
+            cloneBuilder.Colours));
+
+        FacebookAnalytics.LookSelectedEvent(look.Look.LookName);
+
+        FacebookAnalytics.ButtonClicked("Continue Look", GetScreenName());
+    }
+
+    private void _onContourPurchase()
+    {
+        // This assumes the contour style is the first style and its first look is the one to use.
+        StyleDataItem contourStyle = DataManager.Instance.Styles.Styles[0];
+
+        LookBuilder contourBuilder = new LookBuilder(MannequinController.Instance.MakeupEffects, UserData.Current.Data.GetActiveMannequin());
+        contourBuilder.BuildLook(contourStyle, contourStyle.Looks[0]);
+
+        // Animations are turned off before the contour session starts.
+        GracieAnimationController.Instance.DisableAnimations();
+
+        UIManager.Instance.ShowStageOverview(false, false, 
+            new TutorialTracker(
+            contourStyle, 
+            contourStyle.Looks[0], 
+            "ID_Stage_Contouring",
+            TutorialTracker.SessionType.Contouring,
+            contourBuilder.Colours));
+    }
+}
