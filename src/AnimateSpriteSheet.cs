@@ -106,7 +106,7 @@ public class AnimateSpriteSheet : MonoBehaviour
     /// Same as Init but also starts playback; _RunRamp is only ever set true by the loop, so one
     /// enabled ramp switches it on.
     /// </summary>
-    public void PlayAnimation(Step step, bool loop)
+    public void PlayAnimation(Step step, bool loop = false)
     {
         _loop = loop;
         _speed = step._FPS;
@@ -146,7 +146,7 @@ public class AnimateSpriteSheet : MonoBehaviour
         _playing = true; // restart
     }
 
-    public void Init(Step step, bool loop)
+    public void Init(Step step, bool loop = false)
     {
         _loop = loop;
         _speed = step._FPS;

@@ -150,7 +150,7 @@ public class FaceTracker : MonoSingletonPersistent<FaceTracker> {
         }
     }
 
-    public void DrawMesh(bool show, bool showMakeup)
+    public void DrawMesh(bool show, bool showMakeup = true)
     {
         _showMesh = show;
         _showMakeup = showMakeup;

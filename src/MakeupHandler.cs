@@ -345,7 +345,7 @@ public class MakeupHandler : MonoBehaviour {
     /// that stage and the stage is not skipped. Otherwise it falls back to stage 0, step 0, which
     /// changes nothing unless that step has the effect turned on.
     /// </summary>
-    public void CheckOtherMeshes(bool _Display) {
+    public void CheckOtherMeshes(bool _Display = true) {
         //False Lashes Check//
         if (!_LookData._StageData[_ElIndexTarget]._SkipStage && _StageNumber > _ElIndexTarget) {
             _FalseELRoutine(_ElIndexTarget, _LookData._StageData[_ElIndexTarget]._Step.Length - 1);

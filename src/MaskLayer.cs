@@ -170,7 +170,7 @@ public class MaskLayer
             blitMatColor.SetTexture("_Mask", _SetMask._Mask);
             blitMatAlpha.SetTexture("_Mask", _SetMask._Mask);
         }
-        else if (_SetMask._SetMaskType == _SetMask._MaskType.None)
+        else if (_SetMask._SetMaskType == _SetMask._MaskType.Single)
         {
             offset = new Vector2(0, 0);
             scale = new Vector2(1, 1);

@@ -146,7 +146,7 @@ public class QuestionPopupData
         Callback = null;
     }
 
-    public QuestionPopupData(string text, Action callback)
+    public QuestionPopupData(string text, Action callback = null)
     {
         Text = text;
         Callback = callback;

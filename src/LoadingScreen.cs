@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// The loading overlay UIManager shows while data loads or a request runs.
+/// </summary>
+public class LoadingScreen : MonoBehaviour
+{
+    public bool IsShowing
+    {
+        get { return gameObject.activeSelf; }
+    }
+
+    public void Show()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+}

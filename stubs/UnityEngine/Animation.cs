@@ -1,0 +1,142 @@
+// Stand-in for the Unity engine's Animator: named states with a length in game time and the
+// StateMachineBehaviours set on them. Which states an animator has is the animator asset's data: the player
+// sets it up with AddState. Play/SetTrigger take effect on the animator's next update, as in Unity.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        internal string _name;
+        public float length { get; internal set; }
+        public float normalizedTime { get; internal set; }
+        public int shortNameHash { get { return _name == null ? 0 : Animator.StringToHash(_name); } }
+        public bool IsName(string name) { return _name != null && _name == name; }
+    }
+
+    public class RuntimeAnimatorController : Object { }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
+        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
+    }
+
+    public class Animator : Behaviour
+    {
+        sealed class State
+        {
+            public string Name, Next;
+            public float Length;
+            public readonly List<StateMachineBehaviour> Behaviours = new List<StateMachineBehaviour>();
+        }
+
+        readonly Dictionary<string, State> _states = new Dictionary<string, State>();
+        readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+        readonly Dictionary<string, int> _ints = new Dictionary<string, int>();
+        readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
+        string _default;
+        State _current;
+        float _stateTime;
+        string _pending;
+
+        public float speed { get; set; } = 1f;
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public bool applyRootMotion { get; set; }
+
+        public static int StringToHash(string name) { return name.GetHashCode(); }
+
+        /// <summary>Set-up of the animator asset (player/ and tests): a state, its length in seconds (0: it stays),
+        /// the state it goes on to when it ends (null: the default state), and its behaviours. The first state is the default.</summary>
+        public void AddState(string name, float length, string next, params StateMachineBehaviour[] behaviours)
+        {
+            var s = new State { Name = name, Length = length, Next = next };
+            s.Behaviours.AddRange(behaviours);
+            _states[name] = s;
+            if (_default == null) _default = name;
+        }
+        public void SetDefaultState(string name) { _default = name; }
+        public bool HasState(int layerIndex, int stateID)
+        {
+            foreach (var s in _states.Keys) if (StringToHash(s) == stateID) return true;
+            return false;
+        }
+
+        public void Play(string stateName) { Play(stateName, -1, 0f); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            if (!_states.ContainsKey(stateName)) { Debug.LogWarning("Animator.GotoState: State could not be found (" + stateName + ")"); return; }
+            _pending = stateName;
+        }
+        /// <summary>A trigger leads to the state of that name, if the animator has one; else it does nothing.</summary>
+        public void SetTrigger(string name) { if (_states.ContainsKey(name)) _pending = name; }
+        public void ResetTrigger(string name) { if (_pending == name) _pending = null; }
+        public void SetBool(string name, bool value) { _bools[name] = value; }
+        public bool GetBool(string name) { bool v; return _bools.TryGetValue(name, out v) && v; }
+        public void SetFloat(string name, float value) { _floats[name] = value; }
+        public float GetFloat(string name) { float v; return _floats.TryGetValue(name, out v) ? v : 0f; }
+        public void SetInteger(string name, int value) { _ints[name] = value; }
+        public int GetInteger(string name) { int v; return _ints.TryGetValue(name, out v) ? v : 0; }
+        public T GetBehaviour<T>() where T : StateMachineBehaviour
+        {
+            foreach (var s in _states.Values) foreach (var b in s.Behaviours) if (b is T t) return t;
+            return null;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            if (_current == null) return new AnimatorStateInfo();
+            return new AnimatorStateInfo { _name = _current.Name, length = _current.Length, normalizedTime = _current.Length > 0f ? _stateTime / _current.Length : 0f };
+        }
+
+        void OnEnable() { _current = null; _pending = null; }
+
+        /// <summary>One animator update: a pending Play/trigger, else the default state at first, then the state's time.</summary>
+        internal void _update(float deltaTime)
+        {
+            if (_pending != null) { var p = _pending; _pending = null; _enter(_states[p]); return; }
+            if (_current == null)
+            {
+                if (_default != null) _enter(_states[_default]);
+                return;
+            }
+            _stateTime += deltaTime * speed;
+            var info = GetCurrentAnimatorStateInfo(0);
+            foreach (var b in _current.Behaviours.ToArray()) _call(() => b.OnStateUpdate(this, info, 0));
+            if (_current.Length > 0f && _stateTime >= _current.Length)
+            {
+                var next = _current.Next ?? _default;
+                if (next != null && _states.ContainsKey(next)) _enter(_states[next]);
+            }
+        }
+
+        void _enter(State state)
+        {
+            if (_current != null)
+            {
+                var old = _current;
+                var info = GetCurrentAnimatorStateInfo(0);
+                foreach (var b in old.Behaviours.ToArray())
+                {
+                    _call(() => b.OnStateExit(this, info, 0));
+                    _call(() => b.OnStateMachineExit(this, StringToHash(old.Name)));
+                }
+            }
+            _current = state;
+            _stateTime = 0f;
+            var entered = GetCurrentAnimatorStateInfo(0);
+            foreach (var b in state.Behaviours.ToArray())
+            {
+                _call(() => b.OnStateMachineEnter(this, StringToHash(state.Name)));
+                _call(() => b.OnStateEnter(this, entered, 0));
+            }
+        }
+
+        static void _call(Action a) { try { a(); } catch (Exception e) { PlayerLoop.Report(e); } }
+    }
+}

@@ -1,0 +1,247 @@
+// Stand-in for the Unity engine's assets: textures with a real pixel buffer, materials that keep their
+// properties, meshes with blend shapes, sprites, clips and text. Placeholders are blank; nothing is drawn.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
+    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, ARGBFloat = 11, R8 = 16 }
+    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureWrapMode { Repeat, Clamp, Mirror }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; } = 2;
+        public virtual int height { get; set; } = 2;
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode { get; set; }
+        public int anisoLevel { get; set; }
+        public IntPtr GetNativeTexturePtr() { return new IntPtr(GetInstanceID()); }
+    }
+
+    public class Texture2D : Texture
+    {
+        Color[] _pixels;
+        public TextureFormat format { get; private set; }
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            base.width = width; base.height = height; format = textureFormat;
+            _pixels = new Color[Math.Max(width * height, 0)];
+        }
+        public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.SetPixels(_fill(16, Color.white)); return t; } }
+        public static Texture2D blackTexture { get { var t = new Texture2D(4, 4); t.SetPixels(_fill(16, Color.black)); return t; } }
+        static Color[] _fill(int n, Color c) { var a = new Color[n]; for (int i = 0; i < n; i++) a[i] = c; return a; }
+
+        int _index(int x, int y)
+        {
+            x = Mathf.Clamp(x, 0, width - 1); y = Mathf.Clamp(y, 0, height - 1);
+            return y * width + x;
+        }
+        public Color GetPixel(int x, int y) { return width * height == 0 ? Color.clear : _pixels[_index(x, y)]; }
+        public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * width), (int)(v * height)); }
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (x < 0 || y < 0 || x >= width || y >= height) return;
+            _pixels[y * width + x] = color;
+        }
+        public Color[] GetPixels() { return (Color[])_pixels.Clone(); }
+        public Color32[] GetPixels32()
+        {
+            var a = new Color32[_pixels.Length];
+            for (int i = 0; i < a.Length; i++) a[i] = _pixels[i];
+            return a;
+        }
+        public void SetPixels(Color[] colors)
+        {
+            if (colors.Length != _pixels.Length) throw new ArgumentException("Array size must be at least width*height");
+            Array.Copy(colors, _pixels, colors.Length);
+        }
+        public void SetPixels32(Color32[] colors)
+        {
+            for (int i = 0; i < _pixels.Length && i < colors.Length; i++) _pixels[i] = colors[i];
+        }
+        public void Apply() { }
+        public void Apply(bool updateMipmaps) { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+        public bool Resize(int w, int h)
+        {
+            width = w; height = h; _pixels = new Color[w * h];
+            return true;
+        }
+        /// <summary>Copies from the active render texture: a render texture holds no pixels here, so this gives clear pixels.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.clear);
+        }
+        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+        public byte[] EncodeToPNG() { return new byte[0]; }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public static RenderTexture active { get; set; }
+        public int depth { get; set; }
+        public RenderTextureFormat format { get; set; }
+        public bool enableRandomWrite { get; set; }
+        bool _created;
+
+        public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+        {
+            base.width = width; base.height = height; this.depth = depth; this.format = format;
+        }
+        public bool Create() { _created = true; return true; }
+        public bool IsCreated() { return _created; }
+        public void Release() { _created = false; }
+        public void DiscardContents() { }
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
+        public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
+        public static void ReleaseTemporary(RenderTexture temp) { if (temp) temp.Release(); }
+    }
+
+    public sealed class Shader : Object
+    {
+        Shader(string name) { this.name = name; }
+        static readonly Dictionary<string, Shader> _shaders = new Dictionary<string, Shader>();
+        public static Shader Find(string name)
+        {
+            Shader s;
+            if (!_shaders.TryGetValue(name, out s)) _shaders[name] = s = new Shader(name);
+            return s;
+        }
+        public static int PropertyToID(string name) { return name.GetHashCode(); }
+    }
+
+    /// <summary>Keeps every property set on it and gives it back.</summary>
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> _props = new Dictionary<string, object>();
+        readonly HashSet<string> _keywords = new HashSet<string>();
+        public Shader shader { get; set; }
+        public int renderQueue { get; set; } = 2000;
+
+        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : "Material"; }
+        public Material(Material source)
+        {
+            shader = source.shader; name = source.name; renderQueue = source.renderQueue;
+            foreach (var p in source._props) _props[p.Key] = p.Value;
+            foreach (var k in source._keywords) _keywords.Add(k);
+        }
+
+        T _get<T>(string n, T fallback) { object v; return _props.TryGetValue(n, out v) && v is T t ? t : fallback; }
+        public bool HasProperty(string n) { return _props.ContainsKey(n); }
+        public void SetFloat(string n, float v) { _props[n] = v; }
+        public float GetFloat(string n) { return _get(n, 0f); }
+        public void SetInt(string n, int v) { _props[n] = (float)v; }
+        public int GetInt(string n) { return (int)_get(n, 0f); }
+        public void SetColor(string n, Color v) { _props[n] = v; }
+        public Color GetColor(string n) { return _get(n, _props.ContainsKey(n) && _props[n] is Vector4 v ? (Color)v : new Color(0, 0, 0, 0)); }
+        public void SetVector(string n, Vector4 v) { _props[n] = v; }
+        public Vector4 GetVector(string n) { return _get(n, _props.ContainsKey(n) && _props[n] is Color c ? (Vector4)c : Vector4.zero); }
+        public void SetTexture(string n, Texture v) { _props[n] = v; }
+        public Texture GetTexture(string n) { return _get<Texture>(n, null); }
+        public void SetTextureOffset(string n, Vector2 v) { _props[n + "_ST_Offset"] = v; }
+        public void SetTextureScale(string n, Vector2 v) { _props[n + "_ST_Scale"] = v; }
+        public Vector2 GetTextureOffset(string n) { return _get(n + "_ST_Offset", Vector2.zero); }
+        public Vector2 GetTextureScale(string n) { return _get(n + "_ST_Scale", Vector2.one); }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public void EnableKeyword(string k) { _keywords.Add(k); }
+        public void DisableKeyword(string k) { _keywords.Remove(k); }
+        public bool IsKeywordEnabled(string k) { return _keywords.Contains(k); }
+        public void CopyPropertiesFromMaterial(Material m) { foreach (var p in m._props) _props[p.Key] = p.Value; }
+        public bool SetPass(int pass) { return true; }
+    }
+
+    public class Mesh : Object
+    {
+        sealed class BlendShape { public string Name; public Vector3[] Deltas; }
+        readonly List<BlendShape> _shapes = new List<BlendShape>();
+        Vector3[] _vertices = new Vector3[0];
+        public Vector3[] normals { get; set; } = new Vector3[0];
+        public Vector2[] uv { get; set; } = new Vector2[0];
+        public Vector2[] uv2 { get; set; } = new Vector2[0];
+        public Color[] colors { get; set; } = new Color[0];
+        public int[] triangles { get; set; } = new int[0];
+        public Bounds bounds { get; set; }
+
+        public Vector3[] vertices { get { return (Vector3[])_vertices.Clone(); } set { _vertices = (Vector3[])value.Clone(); } }
+        public int vertexCount { get { return _vertices.Length; } }
+        public int blendShapeCount { get { return _shapes.Count; } }
+        public string GetBlendShapeName(int index) { return _shapes[index].Name; }
+        public int GetBlendShapeIndex(string blendShapeName) { return _shapes.FindIndex(s => s.Name == blendShapeName); }
+        public void AddBlendShapeFrame(string shapeName, float frameWeight, Vector3[] deltaVertices, Vector3[] deltaNormals, Vector3[] deltaTangents)
+        {
+            _shapes.Add(new BlendShape { Name = shapeName, Deltas = deltaVertices });
+        }
+        public void Clear() { _vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
+        public void Clear(bool keepVertexLayout) { Clear(); }
+        public void SetTriangles(int[] tris, int submesh) { triangles = tris; }
+        public int[] GetTriangles(int submesh) { return triangles; }
+        public void RecalculateNormals()
+        {
+            var n = new Vector3[_vertices.Length];
+            var tri = triangles;
+            for (int i = 0; i + 2 < tri.Length; i += 3)
+            {
+                if (tri[i] >= n.Length || tri[i + 1] >= n.Length || tri[i + 2] >= n.Length) continue;
+                var face = Vector3.Cross(_vertices[tri[i + 1]] - _vertices[tri[i]], _vertices[tri[i + 2]] - _vertices[tri[i]]);
+                n[tri[i]] += face; n[tri[i + 1]] += face; n[tri[i + 2]] += face;
+            }
+            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
+            normals = n;
+        }
+        public void RecalculateBounds()
+        {
+            if (_vertices.Length == 0) { bounds = new Bounds(Vector3.zero, Vector3.zero); return; }
+            Vector3 min = _vertices[0], max = _vertices[0];
+            foreach (var v in _vertices) { min = Vector3.Min(min, v); max = Vector3.Max(max, v); }
+            bounds = new Bounds((min + max) / 2f, max - min);
+        }
+        public void MarkDynamic() { }
+        public void UploadMeshData(bool markNoLongerReadable) { }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center, size;
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 extents { get { return size / 2f; } }
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+    }
+
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+        public float pixelsPerUnit { get; private set; } = 100f;
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+        }
+    }
+
+    public sealed class AudioClip : Object
+    {
+        public float length { get; set; } = 1f;
+        public int samples { get { return (int)(length * frequency); } }
+        public int frequency { get { return 44100; } }
+        public int channels { get { return 1; } }
+        public static AudioClip Create(string name, float length) { return new AudioClip { name = name, length = length }; }
+    }
+
+    public class TextAsset : Object
+    {
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; set; }
+        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text ?? ""); } }
+    }
+}

@@ -1,0 +1,226 @@
+// Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems): the
+// components keep their values and raise their events; nothing is drawn and there is no pointer input.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    [Serializable]
+    public class UnityEvent
+    {
+        readonly List<UnityAction> _listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) { _listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
+        public void RemoveAllListeners() { _listeners.Clear(); }
+        public void Invoke() { foreach (var l in _listeners.ToArray()) l(); }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
+        public void RemoveAllListeners() { _listeners.Clear(); }
+        public void Invoke(T0 arg0) { foreach (var l in _listeners.ToArray()) l(arg0); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+    public class BaseEventData { }
+    public class PointerEventData : BaseEventData
+    {
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public GameObject pointerPress { get; set; }
+    }
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+        public GameObject currentSelectedGameObject { get; private set; }
+        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+    }
+}
+
+namespace UnityEngine
+{
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public sealed class Canvas : Behaviour
+    {
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+        public float planeDistance { get; set; } = 100f;
+        public int sortingOrder { get; set; }
+        public float scaleFactor { get; set; } = 1f;
+        public bool overrideSorting { get; set; }
+    }
+
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+        public bool ignoreParentGroups { get; set; }
+    }
+
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public class Font : Object { }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+    using UnityEngine.EventSystems;
+
+    public abstract class Graphic : UIBehaviour
+    {
+        public virtual Color color { get; set; } = Color.white;
+        public bool raycastTarget { get; set; } = true;
+        public virtual Material material { get; set; }
+        public RectTransform rectTransform { get { return gameObject.GetComponent<RectTransform>() ?? gameObject.AddComponent<RectTransform>(); } }
+        public void SetAllDirty() { }
+        public void SetVerticesDirty() { }
+        public void SetMaterialDirty() { }
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
+    }
+    public abstract class MaskableGraphic : Graphic { public bool maskable { get; set; } = true; }
+
+    public class Text : MaskableGraphic
+    {
+        public string text { get; set; } = "";
+        public int fontSize { get; set; } = 14;
+        public Font font { get; set; }
+        public FontStyle fontStyle { get; set; }
+        public TextAnchor alignment { get; set; }
+        public bool resizeTextForBestFit { get; set; }
+        public int resizeTextMaxSize { get; set; } = 40;
+        public int resizeTextMinSize { get; set; } = 10;
+        public float lineSpacing { get; set; } = 1f;
+        public bool supportRichText { get; set; } = true;
+        /// <summary>No font is measured here: an estimate of the laid-out height, one line per line of text.</summary>
+        public float preferredHeight { get { return (text ?? "").Split('\n').Length * fontSize * lineSpacing; } }
+        public float preferredWidth { get { return (text ?? "").Length * fontSize * 0.5f; } }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public Sprite sprite { get; set; }
+        public Sprite overrideSprite { get; set; }
+        public Type type { get; set; }
+        public FillMethod fillMethod { get; set; }
+        public float fillAmount { get; set; } = 1f;
+        public bool preserveAspect { get; set; }
+        public Texture mainTexture { get { return sprite != null ? sprite.texture : null; } }
+        public void SetNativeSize() { }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        public Texture texture { get; set; }
+        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
+        public Texture mainTexture { get { return texture; } }
+        public void SetNativeSize() { }
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable { get; set; } = true;
+        public Graphic targetGraphic { get; set; }
+        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
+        public bool IsInteractable() { return interactable && enabled; }
+        public virtual void Select() { }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        /// <summary>A tap: runs the listeners when the button is active and interactable, as a click would.</summary>
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (isActiveAndEnabled && interactable) onClick.Invoke();
+        }
+    }
+
+    public class Toggle : Selectable
+    {
+        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
+        bool _isOn;
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public bool isOn { get { return _isOn; } set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); } }
+    }
+
+    public class Slider : Selectable
+    {
+        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
+        [Serializable] public class SliderEvent : UnityEvent<float> { }
+        float _value;
+        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1f;
+        public bool wholeNumbers { get; set; }
+        public Direction direction { get; set; }
+        public float normalizedValue
+        {
+            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); }
+            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
+        }
+        /// <summary>Clamped to the range; listeners hear every change.</summary>
+        public float value
+        {
+            get { return _value; }
+            set
+            {
+                var v = Mathf.Clamp(value, minValue, maxValue);
+                if (wholeNumbers) v = Mathf.Round(v);
+                if (v == _value) return;
+                _value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+        public ScaleMode uiScaleMode { get; set; }
+        public Vector2 referenceResolution { get; set; } = new Vector2(1080, 1920);
+        public float matchWidthOrHeight { get; set; }
+        public float scaleFactor { get; set; } = 1f;
+    }
+
+    public class LayoutElement : UIBehaviour
+    {
+        public float minWidth { get; set; } = -1;
+        public float minHeight { get; set; } = -1;
+        public float preferredWidth { get; set; } = -1;
+        public float preferredHeight { get; set; } = -1;
+        public float flexibleWidth { get; set; } = -1;
+        public float flexibleHeight { get; set; } = -1;
+        public bool ignoreLayout { get; set; }
+    }
+
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
+    }
+}
