@@ -27,9 +27,16 @@ public static class Placeholders
             }
     }
 
-    /// <summary>Fills the serialized fields of a component, asset or serializable object.</summary>
+    /// <summary>Component types the scene holds once: a field of one of these gets the one already there.</summary>
+    public static readonly Type[] Shared = { typeof(MakeupHandler), typeof(ArLookHandler), typeof(AnimationController), typeof(RevealHandler) };
+
+    static readonly HashSet<object> _filled = new HashSet<object>(ReferenceEqualityComparer.Instance);
+
+    /// <summary>Fills the serialized fields of a component, asset or serializable object, and of the assets it holds.</summary>
     public static void Fill(object target, GameObject owner, int depth = 0)
     {
+        if (depth == 0) _filled.Clear();
+        if (!_filled.Add(target)) return;
         foreach (var f in SerializedFields(target.GetType()))
         {
             var value = f.GetValue(target);
@@ -41,7 +48,11 @@ public static class Placeholders
     static object _fillValue(Type type, object value, string name, GameObject owner, int depth)
     {
         if (typeof(Object).IsAssignableFrom(type))
-            return value is Object o && o ? value : Make(type, name, owner, depth);
+        {
+            if (!(value is Object o && o)) return Make(type, name, owner, depth);
+            if (value is ScriptableObject && depth < MaxDepth) Fill(value, owner, depth + 1);
+            return value;
+        }
         if (type == typeof(string)) return value ?? "";
         if (type.IsArray)
         {
@@ -80,6 +91,12 @@ public static class Placeholders
             if (type != typeof(GameObject))
             {
                 foreach (var s in Singletons) if (type.IsInstanceOfType(s)) return s;
+                if (Array.IndexOf(Shared, type) >= 0)
+                    foreach (var root in PlayerLoop.Roots())
+                    {
+                        var found = root.GetComponentInChildren(type, true);
+                        if (found != null) return found;
+                    }
                 for (var t = owner.transform; t != null; t = t.parent)
                 {
                     var up = t.gameObject.GetComponent(type);

@@ -2,16 +2,17 @@
 // what the scene file would have held, the animator set-up and the data assets from src/Data.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-public static class Scene
+public static partial class Scene
 {
     /// <summary>The scene's root components, one object each, in the order they wake.</summary>
     public static readonly Type[] RootTypes =
     {
         typeof(DataManager), typeof(AudioManager), typeof(SoundEffectFiles), typeof(MusicFiles),
-        typeof(CameraController), typeof(RenderManager), typeof(FaceTracker), typeof(MannequinController),
+        typeof(CameraController), typeof(RenderManager), typeof(MannequinController), typeof(FaceTracker),
         typeof(GracieAnimationController), typeof(UIManager), typeof(AppController),
     };
 
@@ -19,6 +20,7 @@ public static class Scene
     public static void Build()
     {
         PlayerLoop.Reset();
+        Config.INTERNET_CHECK_URL = new Uri(Path.Combine(DataFolder, "DataManager.json")).AbsoluteUri;
         Placeholders.Singletons.Clear();
         var roots = new List<GameObject>();
         foreach (var type in RootTypes)
@@ -29,6 +31,7 @@ public static class Scene
             roots.Add(go);
         }
         foreach (var c in Placeholders.Singletons.ToArray()) Placeholders.Fill(c, c.gameObject);
+        _loadData();
         _setUp();
         foreach (var go in roots) go.SetActive(true);
     }
@@ -42,9 +45,22 @@ public static class Scene
     /// <summary>What the scene file holds beyond blank references.</summary>
     static void _setUp()
     {
+        // Gracie's animator: back to Idle (which tells the controller) after each state; the intro and the
+        // questions' states play her voice.
         var gracie = Get<GracieAnimationController>();
-        gracie.Gracie.AddComponent<Animator>().AddState("Idle", 0f, null, ScriptableObject.CreateInstance<Behaviour_OnIdle>());
-        gracie.Cam.gameObject.AddComponent<Animator>().AddState("Default", 0f, null);
+        var animator = gracie.Gracie.AddComponent<Animator>();
+        animator.AddState("Idle", 0f, null, ScriptableObject.CreateInstance<Behaviour_OnIdle>());
+        foreach (var state in new[] { GracieAnimationController.INTRO_1, GracieAnimationController.WELCOME_BACK, "Consultation_1", "Consultation_2", "Consultation_3", "Consultation_4", GracieAnimationController.ON_QUESTIONS_COMPLETE })
+        {
+            var voice = ScriptableObject.CreateInstance<Behaviour_GracieAudio>();
+            voice.Clips = new[] { AudioClip.Create("Gracie_" + state, 2f) };
+            animator.AddState(state, 3f, null, voice);
+        }
+        gracie.Cam.tag = "MainCamera";
+        var camera = gracie.Cam.gameObject.AddComponent<Animator>();
+        camera.AddState("Default", 0f, null);
+        camera.AddState("Start", 1f, null, ScriptableObject.CreateInstance<Behaviour_CameraPan>());
+        camera.AddState("Camera_Pan_New", 1f, null);
 
         var mannequin = Get<MannequinController>();
         var body = mannequin.Mannequin.AddComponent<SkinnedMeshRenderer>();

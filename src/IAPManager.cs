@@ -85,10 +85,10 @@ public class IAPManager : IStoreListener
     public void InitializePurchasing(System.Action onLoaded)
     {
         Debug.Log("InitializePurchasing");
+        _onLoaded = onLoaded;
 
         if (_checkForInternet() ==true)
         {
-            _onLoaded = onLoaded;
 
             ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
 
@@ -256,7 +256,7 @@ public class IAPManager : IStoreListener
         try
         {
             using (WebClient client = new WebClient()){
-                using (client.OpenRead("http://www.google.com"))
+                using (client.OpenRead(Config.INTERNET_CHECK_URL))
                 {
                     return true;
                 }

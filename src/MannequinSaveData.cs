@@ -59,6 +59,7 @@ public class MannequinSaveData : ISerializable
     {
         // Keys must match the names written in GetObjectData exactly. A missing key throws
         // SerializationException, and UserData's load then deletes the whole save file.
+        Name = info.GetString("Name");
         FaceShapeID = info.GetString("FaceShapeID");
         BrowShapeID = info.GetString("BrowShapeID");
         EyeShapeID = info.GetString("EyeShapeID");
@@ -80,6 +81,7 @@ public class MannequinSaveData : ISerializable
     /// </summary>
     public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
     {
+        info.AddValue("Name", Name);
         info.AddValue("FaceShapeID", FaceShapeID);
         info.AddValue("BrowShapeID", BrowShapeID);
         info.AddValue("EyeShapeID", EyeShapeID);

@@ -79,8 +79,8 @@ public class UIManager : MonoSingletonPersistent<UIManager>
     public void ShowAbout(bool queue, bool pushBack) { _show(About, queue, pushBack); }
     public void ShowWishList(bool queue, bool pushBack) { _show(WishList, queue, pushBack); }
 
-    public void ShowQuestions(bool queue, bool pushBack, QuestionDataItem[] questions) { _show(Questions, queue, pushBack, questions); }
-    public void ShowLookBook(bool queue, bool pushBack, UserLookDataItem[] looks) { _show(LookBook, queue, pushBack, looks); }
+    public void ShowQuestions(bool queue, bool pushBack, QuestionDataItem[] questions) { _show(Questions, queue, pushBack, new object[] { questions }); }
+    public void ShowLookBook(bool queue, bool pushBack, UserLookDataItem[] looks) { _show(LookBook, queue, pushBack, new object[] { looks }); }
     public void ShowMannequinCreator(bool queue, bool pushBack, MannequinDataItem mannequin, TutorialTracker tracker = null) { _show(MannequinCreator, queue, pushBack, mannequin, tracker); }
     public void ShowStageOverview(bool queue, bool pushBack, TutorialTracker tracker) { _show(StageOverview, queue, pushBack, tracker); }
     public void ShowRequiredProducts(bool queue, bool pushBack, TutorialTracker tracker) { _show(RequiredProducts, queue, pushBack, tracker); }

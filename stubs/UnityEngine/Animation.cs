@@ -110,23 +110,28 @@ namespace UnityEngine
             foreach (var b in _current.Behaviours.ToArray()) _call(() => b.OnStateUpdate(this, info, 0));
             if (_current.Length > 0f && _stateTime >= _current.Length)
             {
-                var next = _current.Next ?? _default;
-                if (next != null && _states.ContainsKey(next)) _enter(_states[next]);
+                // A Play or trigger set while the state exits is taken instead of the state's own next state.
+                _exit();
+                var next = _pending ?? _current.Next ?? _default;
+                _pending = null;
+                _enter(_states[next], false);
             }
         }
 
-        void _enter(State state)
+        void _exit()
         {
-            if (_current != null)
+            var old = _current;
+            var info = GetCurrentAnimatorStateInfo(0);
+            foreach (var b in old.Behaviours.ToArray())
             {
-                var old = _current;
-                var info = GetCurrentAnimatorStateInfo(0);
-                foreach (var b in old.Behaviours.ToArray())
-                {
-                    _call(() => b.OnStateExit(this, info, 0));
-                    _call(() => b.OnStateMachineExit(this, StringToHash(old.Name)));
-                }
+                _call(() => b.OnStateExit(this, info, 0));
+                _call(() => b.OnStateMachineExit(this, StringToHash(old.Name)));
             }
+        }
+
+        void _enter(State state, bool exitCurrent = true)
+        {
+            if (exitCurrent && _current != null) _exit();
             _current = state;
             _stateTime = 0f;
             var entered = GetCurrentAnimatorStateInfo(0);

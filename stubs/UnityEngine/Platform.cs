@@ -242,8 +242,11 @@ namespace UnityEngine
                 _overwrite(doc.RootElement, objectToOverwrite);
         }
 
+        /// <summary>An asset's name comes from "m_Name", as in Unity's asset files.</summary>
         static void _overwrite(JsonElement element, object target)
         {
+            JsonElement assetName;
+            if (target is Object asset && element.TryGetProperty("m_Name", out assetName)) asset.name = assetName.GetString();
             for (var type = target.GetType(); type != null && type != typeof(object); type = type.BaseType)
             {
                 foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
