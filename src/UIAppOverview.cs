@@ -29,11 +29,22 @@ public class UIAppOverview : UIBase
 
     public void PreviousOverview()
     {
+        _overviewsIndex -= 1;
+
+        if (_overviewsIndex >= 0)
+        {
+            _updateDisplay();
+        }
+        else
+        {
+            MonoSingletonPersistent<UIManager>.Instance.ShowPrevious();
+        }
     }
 
     protected override void _onShow()
     {
         base._onShow();
+        _updateDisplay();
     }
 
     protected override void _init()

@@ -23,7 +23,7 @@ public class UIHowtoUse : UIBase
     private IEnumerator _coroutine;
 
     /// <summary>
-    /// Moves to the next page, or leaves for the main menu after the last one.
+    /// Moves to the next page, or leaves for the app overview after the last one.
     /// </summary>
     public void NextImage()
     {
@@ -34,7 +34,7 @@ public class UIHowtoUse : UIBase
 
         if (_index >= Screens.Length)
         {
-            UIManager.Instance.ShowMainMenu(false, false);
+            UIManager.Instance.ShowAppOverview(false, false);
         }
         else
         {

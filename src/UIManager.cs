@@ -32,6 +32,7 @@ public class UIManager : MonoSingletonPersistent<UIManager>
     public UIRequiredProducts RequiredProducts;
     public UITutorials Tutorials;
     public UITutorialComplete TutorialComplete;
+    public UIAppOverview AppOverview;
 
     [Header("Popups")]
     public QuestionPopup QuestionPopup;
@@ -57,7 +58,7 @@ public class UIManager : MonoSingletonPersistent<UIManager>
 
         UIBase[] screens = { StartMenu, Gracie, Questions, MainMenu, HowToUse, UserSettings, TipsAndTricks, Glossary, About,
             WishList, OcterCategory, Octer, OcterFocus, LookBook, BrowseLooks, MannequinCreator, StageOverview,
-            RequiredProducts, Tutorials, TutorialComplete };
+            RequiredProducts, Tutorials, TutorialComplete, AppOverview };
         foreach (UIBase screen in screens)
         {
             screen.gameObject.SetActive(false);
@@ -78,6 +79,7 @@ public class UIManager : MonoSingletonPersistent<UIManager>
     public void ShowGlossary(bool queue, bool pushBack) { _show(Glossary, queue, pushBack); }
     public void ShowAbout(bool queue, bool pushBack) { _show(About, queue, pushBack); }
     public void ShowWishList(bool queue, bool pushBack) { _show(WishList, queue, pushBack); }
+    public void ShowAppOverview(bool queue, bool pushBack) { _show(AppOverview, queue, pushBack); }
 
     public void ShowQuestions(bool queue, bool pushBack, QuestionDataItem[] questions) { _show(Questions, queue, pushBack, new object[] { questions }); }
     public void ShowLookBook(bool queue, bool pushBack, UserLookDataItem[] looks) { _show(LookBook, queue, pushBack, new object[] { looks }); }

@@ -103,6 +103,8 @@ public class UIUserSettings : UIBase
 
     public void SetMusicVol(Slider sender)
     {
+        MusicVol = (int)sender.value;
+        MusicFiles.Instance.SetAudioLevel();
     }
 
     /// <summary>
