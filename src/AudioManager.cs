@@ -145,6 +145,7 @@ public class AudioManager : MonoSingletonPersistent<AudioManager> {
                     // After stopping, no coroutine call advances the queue; the next Play starts
                     // it again.
                     _audioSource.Stop();
+                    StopCoroutine(_coroutine);
                     waitingToPlay = false;
                 }
 

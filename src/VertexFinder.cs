@@ -74,9 +74,8 @@ public class VertexFinder : MonoBehaviour
     }
 
     /// <summary>
-    /// Takes the first index of the hit triangle, then adds 0 to 2 for the nearest of the vertices
-    /// at index, index+1 and index+2. This assumes the triangle's vertices are stored next to each
-    /// other. For example, first index 30 and nearest offset 2 gives vertex 32.
+    /// Takes the hit triangle's three corners from the triangle list and returns the vertex of the
+    /// corner nearest the hit. For example, triangle 10 with nearest corner 2 gives triangles[32].
     /// </summary>
     int _getVertIndex(RaycastHit hit)
     {
@@ -84,16 +83,16 @@ public class VertexFinder : MonoBehaviour
         if (mc != null && mc.sharedMesh != null)
         {
             Mesh mesh = mc.sharedMesh;
-            int index = mesh.triangles[(hit.triangleIndex * 3)];
+            int index = (hit.triangleIndex * 3);
 
             Vector3[] hitVerts =
             {
-                    mesh.vertices[index],
-                    mesh.vertices[index+1],
-                    mesh.vertices[index+2]
+                    mesh.vertices[mesh.triangles[index]],
+                    mesh.vertices[mesh.triangles[index+1]],
+                    mesh.vertices[mesh.triangles[index+2]]
                 };
             index += _getVert(hit, hitVerts);
-            return index;
+            return mesh.triangles[index];
         }
 
         return -1;

@@ -35,10 +35,17 @@ namespace UnityEngine
         public static Texture2D blackTexture { get { var t = new Texture2D(4, 4); t.SetPixels(_fill(16, Color.black)); return t; } }
         static Color[] _fill(int n, Color c) { var a = new Color[n]; for (int i = 0; i < n; i++) a[i] = c; return a; }
 
+        /// <summary>Coordinates out of the texture are clamped or repeated by its wrap mode, as in Unity.</summary>
         int _index(int x, int y)
         {
-            x = Mathf.Clamp(x, 0, width - 1); y = Mathf.Clamp(y, 0, height - 1);
-            return y * width + x;
+            return _wrap(y, height) * width + _wrap(x, width);
+        }
+        int _wrap(int i, int size)
+        {
+            if (wrapMode == TextureWrapMode.Clamp) return Mathf.Clamp(i, 0, size - 1);
+            int m = ((i % (2 * size)) + 2 * size) % (2 * size);
+            if (wrapMode == TextureWrapMode.Mirror) return m < size ? m : 2 * size - 1 - m;
+            return m % size;
         }
         public Color GetPixel(int x, int y) { return width * height == 0 ? Color.clear : _pixels[_index(x, y)]; }
         public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * width), (int)(v * height)); }
