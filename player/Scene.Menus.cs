@@ -2,7 +2,6 @@
 // settings, the information screens and the yes/no popup.
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.UI;
 
 public static partial class Scene
@@ -13,13 +12,9 @@ public static partial class Scene
 
         // The how-to pages: one per how-to narration, each playing that narration's clips.
         ui.HowToUse.Screens = Get<DataManager>().Audio.MiscAudio.Data.Where(a => a.AudioID.StartsWith("ID_Audio_HowToUse_")).Select(a =>
-        {
-            foreach (var clip in a.Audio) clip.name = a.AudioID;
-            return new HowToUseScreenData { Screen = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero), Audio = a.Audio };
-        }).ToArray();
+            new HowToUseScreenData { Screen = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero), Audio = a.Audio }).ToArray();
 
-        // The settings: 0-100 sliders wired to their handlers, the highlight colours, and the music
-        // source playing through the settings' mixer.
+        // The settings: 0-100 sliders wired to their handlers and the highlight colours.
         var settings = ui.UserSettings;
         settings.Active = Color.white;
         settings.InActive = Color.gray;
@@ -31,7 +26,6 @@ public static partial class Scene
         settings.MusicSlider.onValueChanged.AddListener(v => settings.SetMusicVol(settings.MusicSlider));
         settings.EffectsSlider.onValueChanged.AddListener(v => settings.SetEffectVol(settings.EffectsSlider));
         settings.VoiceSlider.onValueChanged.AddListener(v => settings.SetVoiceVol(settings.VoiceSlider));
-        Get<MusicFiles>().GetComponent<AudioSource>().outputAudioMixerGroup = new AudioMixerGroup { name = "Music", audioMixer = settings.Mixer };
 
         // The list item templates of the tips and the glossary: inactive, each with its StackItem.
         foreach (var template in new[] { ui.TipsAndTricks.TipTemplate, ui.Glossary.GlossaryStackItemPrefab })
