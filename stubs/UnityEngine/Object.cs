@@ -158,11 +158,13 @@ namespace UnityEngine
                 && value.GetType().Assembly != typeof(object).Assembly)
             {
                 var copy = _memberwise.Invoke(value, null);
-                foreach (var f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    var v = f.GetValue(copy);
-                    if (v != null && !f.FieldType.IsPrimitive) f.SetValue(copy, _remapValue(v, map, depth + 1));
-                }
+                // Base classes' private fields too (a UnityEvent's listener list), so a clone shares none of them.
+                for (var type = value.GetType(); type != typeof(object); type = type.BaseType)
+                    foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        var v = f.GetValue(copy);
+                        if (v != null && !f.FieldType.IsPrimitive) f.SetValue(copy, _remapValue(v, map, depth + 1));
+                    }
                 return copy;
             }
             return value;
