@@ -75,5 +75,6 @@ public static partial class Scene
         }
         _setUpAudio();
         _setUpMenus();
+        _setUpShop();
     }
 }
