@@ -76,5 +76,6 @@ public static partial class Scene
         _setUpAudio();
         _setUpMenus();
         _setUpShop();
+        _setUpConsultation();
     }
 }
