@@ -36,6 +36,7 @@ public static class Commands
     static object _convert(string text, Type type)
     {
         if (type.IsEnum) return Enum.Parse(type, text);
+        if (type == typeof(StyleDataItem)) return DataManager.Instance.Styles.GetStyle(text);
         return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 }

@@ -85,13 +85,13 @@ public class QuestionDataItem
         if(_answer.AnswerID == CONTOURING)
         {
             // Check if contouring has been purchased. if so just do tutorial
-            if(IAPManager.Instance.HasPurchased("com.callatro.wowhow.contouring"))
+            if(IAPManager.Instance.HasPurchased(IAPManager.PurchaseID_Contouring))
             {
                 _onContourPurchase();
                 return true;
             }
 
-            MonoSingletonPersistent<UIManager>.Instance.ShowStylePurchase("com.callatro.wowhow.contouring", _onContourPurchase);
+            MonoSingletonPersistent<UIManager>.Instance.ShowStylePurchase(IAPManager.PurchaseID_Contouring, _onContourPurchase);
 
             return false;
         }

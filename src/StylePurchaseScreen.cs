@@ -69,7 +69,7 @@ public class StylePurchaseScreen : MonoBehaviour
         {
             // Only the contouring product gets the contour panel and sets the first-contour
             // session flag; every other ID, including unknown ones, uses the look panel.
-            case "com.callatro.wowhow.contouring":
+            case IAPManager.PurchaseID_Contouring:
                 instance = Instantiate<ContourPurchasePanel>(ContourTemplate);
                 UserData.Current.Session.IsFirstContour = true;
                 break;
@@ -92,16 +92,16 @@ public class StylePurchaseScreen : MonoBehaviour
     {
         switch (productID)
         {
-            case "com.callatro.wowhow.contouring":
+            case IAPManager.PurchaseID_Contouring:
                 return ImgContour;
 
-            case "com.callatro.wowhow.style.bridal":
+            case IAPManager.PurchaseID_BridalStyle:
                 return ImgBridal;
 
-            case "com.callatro.wowhow.style.evening":
+            case IAPManager.PurchaseID_EveningStyle:
                 return ImgEvening;
 
-            case "com.callatro.wowhow.style.natural":
+            case IAPManager.PurchaseID_NaturalStyle:
                 return ImgNatural;
         }
 

@@ -120,7 +120,7 @@ public class UILookBook : UIBase
 
     public void OnContourMe()
     {
-        if (IAPManager.Instance.HasPurchased("com.callatro.wowhow.contouring"))
+        if (IAPManager.Instance.HasPurchased(IAPManager.PurchaseID_Contouring))
         {
             _onContourPurchase();
         }
@@ -128,7 +128,7 @@ public class UILookBook : UIBase
         {
             // The contour tutorial starts only once the product is owned; it runs right away or
             // after a purchase.
-            UIManager.Instance.ShowStylePurchase("com.callatro.wowhow.contouring", _onContourPurchase);
+            UIManager.Instance.ShowStylePurchase(IAPManager.PurchaseID_Contouring, _onContourPurchase);
         }
 
         FacebookAnalytics.ButtonClicked("Contour Me", GetScreenName());

@@ -163,9 +163,9 @@ public class UIStageOverview : UIBase
     {
         // Contouring is gated behind its purchase, and a successful purchase reopens this overview
         // with contouring selected.
-        if (id == "ID_Stage_Contouring" && !IAPManager.Instance.HasPurchased("com.callatro.wowhow.contouring"))
+        if (id == "ID_Stage_Contouring" && !IAPManager.Instance.HasPurchased(IAPManager.PurchaseID_Contouring))
         {
-            MonoSingletonPersistent<UIManager>.Instance.ShowStylePurchase("com.callatro.wowhow.contouring", _onContourPurchase);
+            MonoSingletonPersistent<UIManager>.Instance.ShowStylePurchase(IAPManager.PurchaseID_Contouring, _onContourPurchase);
         }
         else
         {
@@ -178,9 +178,9 @@ public class UIStageOverview : UIBase
 
     private void _showStageAudio(string id)
     {
-        if (id == "ID_Stage_Contouring" && !IAPManager.Instance.HasPurchased("com.callatro.wowhow.contouring"))
+        if (id == "ID_Stage_Contouring" && !IAPManager.Instance.HasPurchased(IAPManager.PurchaseID_Contouring))
         {
-            MonoSingletonPersistent<UIManager>.Instance.ShowStylePurchase("com.callatro.wowhow.contouring", _onContourPurchase);
+            MonoSingletonPersistent<UIManager>.Instance.ShowStylePurchase(IAPManager.PurchaseID_Contouring, _onContourPurchase);
         }
         else
         {

@@ -1,0 +1,33 @@
+// The player's part of the Unity scene for browsing looks and buying them: what the scene file holds for
+// the browse screen and the purchase screen.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scene
+{
+    static void _setUpBrowse()
+    {
+        // The browse screen's six colour swatches (four eye shadows, blusher, lipstick: MakeupLookColours.GetColours).
+        var browse = Get<UIManager>().BrowseLooks;
+        browse.Colours = new Image[6];
+        for (int i = 0; i < browse.Colours.Length; i++)
+            browse.Colours[i] = (Image)Placeholders.Make(typeof(Image), "Colour" + i, browse.gameObject, 0);
+
+        // The lipstick mesh's material, which LookBuilder colours.
+        Get<FaceTracker>().Lipstick.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "Lipstick" };
+
+        // The purchase panels' templates lie under the purchase screen's content.
+        var purchase = Get<UIManager>().StylePurchase;
+        foreach (var template in new Component[] { purchase.LookTemplate, purchase.BundleTemplate, purchase.ContourTemplate })
+            template.transform.SetParent(purchase.Content, false);
+
+        // The screens Run and Trial open are laid out on their canvas rect.
+        Get<UIManager>().MannequinCreator.gameObject.AddComponent<RectTransform>();
+        Get<UIManager>().MannequinCreator.Helper.gameObject.AddComponent<RectTransform>();
+        Get<UIManager>().MannequinCreator.Helper.FeatureOverlay2.gameObject.AddComponent<LayoutElement>();
+        var overview = Get<UIManager>().StageOverview;
+        overview.Answers = new OverviewAnswer[3];
+        for (int i = 0; i < overview.Answers.Length; i++)
+            overview.Answers[i] = (OverviewAnswer)Placeholders.Make(typeof(OverviewAnswer), "Answer" + i, overview.gameObject, 0);
+    }
+}
