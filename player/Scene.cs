@@ -77,5 +77,6 @@ public static partial class Scene
         _setUpMenus();
         _setUpShop();
         _setUpConsultation();
+        _setUpBrowse();
     }
 }
