@@ -67,6 +67,9 @@ public class ArLookHandler : MonoBehaviour
 
     public void BuildBlusherMask(Action onComplete, FeatureDataItem Face)
     {
+        _currentLook = _BlusherLookData;
+        _setContourFace(Face.FeatureID);
+        _runGenerate(onComplete);
     }
     
     private void _runGenerate(Action onComplete)

@@ -91,7 +91,14 @@ namespace UnityEngine.UI
     {
         public virtual Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-        public virtual Material material { get; set; }
+        static Material _defaultMaterial;
+        Material _material;
+        /// <summary>As in Unity, a graphic with no material of its own gives the shared default UI material.</summary>
+        public virtual Material material
+        {
+            get { return _material ?? (_defaultMaterial ?? (_defaultMaterial = new Material(Shader.Find("UI/Default")))); }
+            set { _material = value; }
+        }
         public RectTransform rectTransform { get { return gameObject.GetComponent<RectTransform>() ?? gameObject.AddComponent<RectTransform>(); } }
         public void SetAllDirty() { }
         public void SetVerticesDirty() { }

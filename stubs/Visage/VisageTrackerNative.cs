@@ -1,7 +1,7 @@
 // Stand-in for Visage|SDK's native face tracker and its camera (VisageTrackerNative, a device). The
 // tracker's licence is checked inside the native library and stays in force: no key file ships, so it
 // never tracks (_track answers 0) and reports no face; the camera info is a plain camera size. Feature
-// points are given only by a test's own call (SetFeaturePointsForTest).
+// points and a face model are given only by a test's own call (SetFeaturePointsForTest, SetFaceModelForTest).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,6 +9,9 @@ using UnityEngine;
 public static class VisageTrackerNative
 {
     static readonly Dictionary<long, float[]> _testPoints = new Dictionary<long, float[]>();
+
+    static float[] _testFaceVertices = new float[0];
+    static int[] _testFaceTriangles = new int[0];
 
     static long _key(int group, int index) { return ((long)group << 32) | (uint)index; }
 
@@ -41,11 +44,13 @@ public static class VisageTrackerNative
 
     public static void _bindTextureMetal(IntPtr texture) { }
 
-    /// <summary>No face: 0 vertices and 0 triangles; the buffers are left as they are.</summary>
+    /// <summary>No face: 0 vertices and 0 triangles, unless a test gave a face model (copied into the buffers).</summary>
     public static void _getFaceModel(out int vertexCount, float[] vertices, out int triangleCount, int[] triangles, float[] texCoords)
     {
-        vertexCount = 0;
-        triangleCount = 0;
+        vertexCount = _testFaceVertices.Length / 3;
+        triangleCount = _testFaceTriangles.Length / 3;
+        Array.Copy(_testFaceVertices, vertices, _testFaceVertices.Length);
+        Array.Copy(_testFaceTriangles, triangles, _testFaceTriangles.Length);
     }
 
     /// <summary>For each of the n points (group[i].index[i]) writes x, y, z at positions[3i..3i+2] if a
@@ -71,6 +76,18 @@ public static class VisageTrackerNative
         _testPoints[_key(group, index)] = new[] { x, y, z };
     }
 
-    /// <summary>Test hook: takes every feature point a test gave away.</summary>
-    public static void ClearFeaturePointsForTest() { _testPoints.Clear(); }
+    /// <summary>Test hook: the face model is these vertices (x, y, z each) and triangles (three indices each).</summary>
+    public static void SetFaceModelForTest(float[] vertices, int[] triangles)
+    {
+        _testFaceVertices = vertices;
+        _testFaceTriangles = triangles;
+    }
+
+    /// <summary>Test hook: takes every feature point and the face model a test gave away.</summary>
+    public static void ClearFeaturePointsForTest()
+    {
+        _testPoints.Clear();
+        _testFaceVertices = new float[0];
+        _testFaceTriangles = new int[0];
+    }
 }
