@@ -78,5 +78,6 @@ public static partial class Scene
         _setUpShop();
         _setUpConsultation();
         _setUpBrowse();
+        _setUpAR();
     }
 }
