@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns the object it sits on by a one finger (or mouse) drag and zooms ZoomCam by a pinch,
+/// Turns the object it sits on by a one finger drag and zooms ZoomCam by a pinch,
 /// while drag is enabled. ResetPos puts the rotation and zoom back to where they started.
 /// </summary>
 public class ObjectRotationContoller : MonoBehaviour
