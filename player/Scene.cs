@@ -79,5 +79,6 @@ public static partial class Scene
         _setUpConsultation();
         _setUpBrowse();
         _setUpAR();
+        _setUpMannequin();
     }
 }
