@@ -13,18 +13,12 @@ public static partial class Scene
         for (int i = 0; i < browse.Colours.Length; i++)
             browse.Colours[i] = (Image)Placeholders.Make(typeof(Image), "Colour" + i, browse.gameObject, 0);
 
-        // The lipstick mesh's material, which LookBuilder colours.
-        Get<FaceTracker>().Lipstick.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "Lipstick" };
-
         // The purchase panels' templates lie under the purchase screen's content.
         var purchase = Get<UIManager>().StylePurchase;
         foreach (var template in new Component[] { purchase.LookTemplate, purchase.BundleTemplate, purchase.ContourTemplate })
             template.transform.SetParent(purchase.Content, false);
 
-        // The screens Run and Trial open are laid out on their canvas rect.
-        Get<UIManager>().MannequinCreator.gameObject.AddComponent<RectTransform>();
-        Get<UIManager>().MannequinCreator.Helper.gameObject.AddComponent<RectTransform>();
-        Get<UIManager>().MannequinCreator.Helper.FeatureOverlay2.gameObject.AddComponent<LayoutElement>();
+        // The stage overview's three answers.
         var overview = Get<UIManager>().StageOverview;
         overview.Answers = new OverviewAnswer[3];
         for (int i = 0; i < overview.Answers.Length; i++)

@@ -42,16 +42,10 @@ public static partial class Scene
             stage._MetRT.name = stage.name + "_Met";
         }
 
-        // The face tracker's lipstick mesh, which building a look on accepting the mannequin colours.
-        var lipstick = Get<FaceTracker>().Lipstick.GetComponent<MeshRenderer>();
-        if (!lipstick.sharedMaterial) lipstick.sharedMaterial = new Material(Shader.Find("Standard"));
-
         // UI objects hold rect transforms: the builder's screen is a portrait phone screen.
         var creator = Get<UIManager>().MannequinCreator;
         creator.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1920f);
         creator.Helper.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1920f);
         creator.Helper.FeatureOverlay2.gameObject.AddComponent<LayoutElement>();
-        // The "happy with your mannequin?" popup sits at the bottom of the screen.
-        Get<UIManager>().QuestionPopup.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1920f);
     }
 }

@@ -40,11 +40,5 @@ public static partial class Scene
         var popup = ui.QuestionPopup;
         popup.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1920f);
         popup.QuestionRect.sizeDelta = new Vector2(1080f, 400f);
-
-        // The mannequin builder (opened from the menu) lays out its controls from its own RectTransforms
-        // and its overlay's LayoutElement.
-        ui.MannequinCreator.gameObject.AddComponent<RectTransform>();
-        ui.MannequinCreator.Helper.gameObject.AddComponent<RectTransform>();
-        ui.MannequinCreator.Helper.FeatureOverlay2.gameObject.AddComponent<LayoutElement>();
     }
 }

@@ -54,7 +54,10 @@ public static partial class Scene
         {
             var voice = ScriptableObject.CreateInstance<Behaviour_GracieAudio>();
             voice.Clips = new[] { AudioClip.Create("Gracie_" + state, 2f) };
-            animator.AddState(state, 3f, null, voice);
+            // The intro's exit shows the queued screen (the questions, which trigger their own state at once, so
+            // Idle and with it UIGracie's own ShowNext callback is not reached: the flow moves on once).
+            if (state == GracieAnimationController.INTRO_1) animator.AddState(state, 3f, null, voice, ScriptableObject.CreateInstance<Behaviour_ShowNextUI>());
+            else animator.AddState(state, 3f, null, voice);
         }
         gracie.Cam.tag = "MainCamera";
         var camera = gracie.Cam.gameObject.AddComponent<Animator>();

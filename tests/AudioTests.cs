@@ -145,7 +145,8 @@ public class AudioTests
         IAPManager.Instance.BuyProductID(IAPManager.PurchaseID_Contouring, null, null);
         Assert.Contains(Debug.Lines, l => l.StartsWith("FB.LogAppEvent: Purchase Failed {Purchase Name=") && l.EndsWith("Failure Reason=PurchasingUnavailable}"));
 
-        // A trial's end is sent once, and only after its start.
+        // A trial's end is sent once, and only after its start (a trial left by an earlier test ends first).
+        FacebookAnalytics.TrailEnded("Menu Clicked");
         Debug.Lines.Clear();
         FacebookAnalytics.TrailEnded("Menu Clicked");
         FacebookAnalytics.TrialStarted("Look");

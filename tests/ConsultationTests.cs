@@ -31,7 +31,7 @@ public class ConsultationTests
     {
         App.Start();
         App.Run(1f);
-        Record.Exception(() => Handler.OnButtonClicked(3));
+        Handler.OnButtonClicked(3);
         Assert.False(Handler.gameObject.activeSelf);
         Assert.NotEqual(SkinTone.Olive, UserData.Current.Data.GetActiveMannequin().SkinColour.Tone);
         App.Run(3f);
@@ -66,8 +66,7 @@ public class ConsultationTests
         // The contour answer without the purchase (the store answers unpaid): the question stays.
         UIManager.Instance.StartMenu.StartNewLook();
         App.Run(4f);
-        // The purchase panel's product is another area's (GAPS.md "Product IDs"); until then it may throw.
-        Record.Exception(() => Handler.OnButtonClicked(3));
+        Handler.OnButtonClicked(3);
         App.Run(4f);
         Assert.True(UIManager.Instance.StylePurchase.gameObject.activeSelf);
         Assert.Equal("Questions Screen", App.Screen);
