@@ -73,5 +73,6 @@ public static partial class Scene
             cameras.MannequinCams[i] = new CamData { PosistionRef = (AnimationCamera)i };
             Placeholders.Fill(cameras.MannequinCams[i], cameras.gameObject);
         }
+        _setUpTutorial();
     }
 }

@@ -83,6 +83,7 @@ public class UIStageOverview : UIBase
         base._setData(args);
 
         _tracker = args[0] as TutorialTracker;
+        MonoSingletonPersistent<AppController>.Instance.SetState(AppState.InTutorials);
         if (_tracker.Session == TutorialTracker.SessionType.New)
         {
             UserData.Current.Data.NewLook(_tracker.Style, _tracker.Look);
@@ -137,6 +138,7 @@ public class UIStageOverview : UIBase
 
         for (int i = 0; i < 2; i++)
         {
+            Answers[i].gameObject.SetActive(true);
             Answers[i].SetAnswer(_tracker.StageNode.GetOptions()[i].Answer.ToUpper(), _tracker.StageNode.GetOptions()[i].Stage.StageID, _showStageAudio);
             // Every option is marked skipped on the mannequin, and SelectStage later unskips only
             // the one that is picked.

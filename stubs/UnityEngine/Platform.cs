@@ -298,7 +298,9 @@ namespace UnityEngine
                 return value.Deserialize(type, _options);
             if (value.ValueKind == JsonValueKind.Object)
             {
-                var obj = existing ?? Activator.CreateInstance(type, true);
+                // As Unity's serializer, a class without a parameterless constructor is made without one.
+                var obj = existing ?? (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type));
                 _overwrite(value, obj);
                 return obj;
             }
