@@ -33,6 +33,8 @@ public static partial class Scene
         // A look book row shows the look's six colours (four eye shadows, blusher, lipstick).
         var row = ui.LookBook.Scroller.LookBookPrefab;
         row.Colours = _children<Image>(row.gameObject, "Colour", 6);
+        // The browse screen a trial ends on shows the same six colours of its look.
+        if (ui.BrowseLooks.Colours.Length == 0) ui.BrowseLooks.Colours = _children<Image>(ui.BrowseLooks.gameObject, "Colour", 6);
 
         // Each stage of the look draws into render textures of its own (named by its slot), shared by the
         // stage reveals that take that slot.

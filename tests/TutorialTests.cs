@@ -133,4 +133,234 @@ public class TutorialTests
         Assert.Equal(new[] { "ID_Consumable_EyeshadowPalette" }, UserData.Current.Data.Consumables.Select(c => c.ID));
         Assert.Empty(PlayerLoop.Exceptions);
     }
+
+    [Fact]
+    public void TutorialStepsThroughTheStageAndSavesItsProgress()
+    {
+        _returningUser();
+        var ui = UIManager.Instance;
+        var makeup = MannequinController.Instance.MakeupEffects;
+        var tracker = _overview("ID_Stage_Eyeshadow", TutorialTracker.SessionType.New, "ID_Stage_Foundation", "ID_Stage_Bronzer", "ID_Stage_EyebrowFilling");
+        _toTutorial();
+        var tutorials = ui.Tutorials;
+        Assert.Equal("Eyeshadow", tutorials.UIHelper.TxtStage.text);
+        Assert.Equal(tracker.Steps[0].StepDescription, tutorials.StepTextPanel.TipText.text);
+        Assert.Equal(2, tutorials.Blobs.GetComponentsInChildren<Image>().Length);
+        Assert.Same(tracker.Steps[0].Audio.Audio[0], AudioManager.Instance.GetComponent<AudioSource>().clip);
+        Assert.Equal(100f, MannequinController.Instance.MeshR.GetBlendShapeWeight(0));
+
+        // The step's animation moves the applicator in the look's colour, and the stage's reveal plays on the mannequin.
+        var reveal = makeup._LookData._StageData[5];
+        Assert.Equal("ID_Reveal_Eyeshadow", reveal.StageID);
+        App.Run(0.5f);
+        Assert.Same(reveal._Step[0]._SpriteSheet, makeup._MannequinBaseMat.GetTexture("_Reveal"));
+        var applicator = MannequinController.Instance.Mannequin.GetComponentInChildren<ProductColouriser>();
+        var colour = tracker.GetColour("ID_Step_Eyeshadow_1");
+        colour.a = 1f;
+        Assert.Equal(colour, applicator.MatsToColour[0].color);
+        Assert.False(tutorials.UIHelper.BtnPlay.gameObject.activeSelf);
+        App.Run(5f);
+        Assert.True(tutorials.UIHelper.BtnPlay.gameObject.activeSelf);
+
+        tutorials.ShowTipsTricks();
+        Assert.Equal(tracker.Steps[0].MatchingFeatures(new FeatureDataItem[0]).StepTips.Tips[0].Body, tutorials.TipsTricksPanel.TipText.text);
+
+        // The divider splits the screen between the mannequin and the mirror, and back.
+        var divider = tutorials.UIHelper.Divider;
+        divider.Toggle();
+        Assert.Equal(CameraController.CameraState.Split, CameraController.Instance.State);
+        Assert.False(tutorials.StepTextPanel.gameObject.activeSelf);
+        App.Run(1f);
+        Assert.Equal(ScreenDivider.EBarPosition.Middle, divider.CurrentBarPosition);
+        Assert.True(divider.ControlPoint.UpIcon.activeSelf && divider.ControlPoint.DownIcon.activeSelf);
+        divider.Toggle();
+        App.Run(1f);
+        Assert.Equal(CameraController.CameraState.MannequinFull, CameraController.Instance.State);
+        Assert.Equal(ScreenDivider.EBarPosition.Top, divider.CurrentBarPosition);
+
+        tutorials.NextStep();
+        Assert.Equal(tracker.Steps[1].StepDescription, tutorials.StepTextPanel.TipText.text);
+        tutorials.PreviousStep();
+        Assert.Equal(tracker.Steps[0].StepDescription, tutorials.StepTextPanel.TipText.text);
+        tutorials.PreviousStep();
+        Assert.Equal("Required Products", App.Screen);
+
+        // Through both steps the stage is complete: the next stage's overview, and the look's progress saved.
+        App.Run(1.5f);
+        ui.RequiredProducts.OnNext();
+        ui.RequiredProducts.OnNext();
+        tutorials.NextStep();
+        tutorials.NextStep();
+        Assert.Equal("Makeup Stage Overview", App.Screen);
+        Assert.Equal("How would you like to finish your lashes?", ui.StageOverview.QuestionText.text);
+        App.Start(freshFolder: false);
+        var look = UserData.Current.Data.Looks.Single();
+        Assert.Equal("ID_Stage_EyeLashCurler", look.CurrentStage.StageID);
+        Assert.Equal(new[] { "ID_Stage_Foundation", "ID_Stage_Bronzer", "ID_Stage_EyebrowFilling", "ID_Stage_Eyeshadow" }, look.CompletedStages);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void ProductAnimationAndTrialEndingAfterTheBlusher()
+    {
+        _returningUser();
+        var ui = UIManager.Instance;
+        _overview("ID_Stage_EyeLashCurler", TutorialTracker.SessionType.New);
+        ui.StageOverview.Answers[0].OnSelect();
+        ui.StageOverview.Answers[0].OnSelect();
+        _toTutorial();
+        // The curler is shown by its own product animation and camera, coloured when it reaches its Colour state.
+        var product = PlayerLoop.Roots().Select(r => r.GetComponent<ProductAnimation>()).Single(p => p != null);
+        Assert.False(MannequinController.Instance.Mannequin.activeSelf);
+        Assert.Same(product.AnimationCam, CameraController.Instance.GetCamera());
+        App.Run(4f);
+        Assert.True(ui.Tutorials.UIHelper.BtnPlay.gameObject.activeSelf);
+
+        var tracker = _overview("ID_Stage_Blusher", TutorialTracker.SessionType.Trial);
+        _toTutorial();
+        ui.Tutorials.NextStep();
+        ui.Tutorials.NextStep();
+        Assert.Equal("Browse Looks", App.Screen);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TutorialCompleteShowsTheLookThenGoesToTheLookBookOrTheWishList()
+    {
+        _returningUser();
+        var ui = UIManager.Instance;
+        var makeup = MannequinController.Instance.MakeupEffects;
+        var tracker = _overview("ID_Stage_Lipstick", TutorialTracker.SessionType.New, "ID_Stage_Foundation", "ID_Stage_Bronzer");
+        ui.StageOverview.Answers[1].OnSelect();
+        Assert.Equal("FRESH FACE", ui.TutorialComplete.Title.text);
+        Assert.True(ui.LoadScreen.IsShowing);
+        App.Run(2f);
+        // The whole look is built on the mannequin, up to its last stage.
+        Assert.False(ui.LoadScreen.IsShowing);
+        Assert.Equal(10, makeup._StageNumber);
+        Assert.Equal("ID_Reveal_Lipstick", makeup._LookData._StageData[10].StageID);
+        Assert.Equal("What would you like to do next?", ui.QuestionPopup.Question.text);
+
+        ui.QuestionPopup.OnYes();
+        Assert.Equal("Look Book", App.Screen);
+        var look = UserData.Current.Data.Looks.Single();
+        Assert.Equal("ID_Stage_Foundation", look.CurrentStage.StageID);
+        Assert.Empty(look.CompletedStages);
+
+        ui.ShowTutorialComplete(false, false, tracker);
+        App.Run(2f);
+        ui.QuestionPopup.OnNo();
+        Assert.Equal("Wish List", App.Screen);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void LookBookResumesASavedLook()
+    {
+        _returningUser();
+        var ui = UIManager.Instance;
+        _overview("ID_Stage_Foundation", TutorialTracker.SessionType.New);
+        ui.StageOverview.Answers[1].OnSelect();
+        ui.StageOverview.Answers[0].OnSelect();
+        App.Start(freshFolder: false);
+        ui = UIManager.Instance;
+        ui.ShowMainMenu(false, false);
+        ui.MainMenu.ShowLookBook();
+        var rows = ui.LookBook.Scroller.Content.GetComponentsInChildren<LookBookElement>();
+        Assert.Equal("FRESH FACE - NATURAL", Assert.Single(rows).Description.text);
+        Assert.Equal(0.8f, rows[0].Colours[4].color.a);
+
+        // The saved look resumes at its stage, with the stages done before it.
+        rows[0].OnClick();
+        App.Run(0.5f);
+        Assert.Equal("Makeup Stage Overview", App.Screen);
+        Assert.Equal("Bronzer", ui.StageOverview.StageText.text);
+        Assert.Equal("Foundation", ui.StageOverview.PreviousText.text);
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TrackerSelectsGoesBackCompletesAndSkipsTheStagesOnTheMannequin()
+    {
+        App.Start();
+        var slots = MannequinController.Instance.MakeupEffects._LookData._StageData;
+        var tracker = _tracker("ID_Stage_Foundation", TutorialTracker.SessionType.New);
+        // The optional stages (bronzer, contouring, curler, false lashes) start skipped.
+        Assert.Equal(new[] { 2, 3, 6, 7 }, Enumerable.Range(0, slots.Length).Where(i => slots[i]._SkipStage));
+        Assert.False(tracker.HasPrevious());
+        Assert.Equal("ID_Stage_Bronzer", tracker.GetNextStage().StageID);
+
+        tracker.CompleteStage(true);
+        Assert.Equal("ID_Stage_Bronzer", tracker.CurrentStage.StageID);
+        Assert.Equal("Foundation", tracker.GetPreviousName());
+        tracker.SelectStage("ID_Stage_Contouring");
+        Assert.False(slots[3]._SkipStage);
+        Assert.True(slots[2]._SkipStage);
+        Assert.Equal(new[] { "ID_Step_Contouring_1", "ID_Step_Contouring_2" }, tracker.Steps.Select(s => s.StepID));
+        tracker.CompleteStage(true);
+        Assert.Equal("ID_Stage_EyebrowFilling", tracker.CurrentStage.StageID);
+        Assert.Equal(new[] { "ID_Stage_Foundation", "ID_Stage_Contouring" }, tracker.GetCompletedStages());
+        tracker.BackStage();
+        Assert.Equal("ID_Stage_Contouring", tracker.CurrentStage.StageID);
+        Assert.Equal(new[] { "ID_Stage_Foundation" }, tracker.GetCompletedStages());
+
+        // The stage's first reveal slot, and the blusher mask's colour at 0.8.
+        Assert.Equal(5, tracker.GetRevealIndex("ID_Stage_Eyeshadow"));
+        Assert.Equal(0.8f, tracker.GetColour("ID_Step_Blusher_2").a);
+
+        // A resumed look shows its completed optional stages; the last stage has no next.
+        tracker = _tracker("ID_Stage_Lipstick", TutorialTracker.SessionType.Load, "ID_Stage_Foundation", "ID_Stage_Bronzer");
+        Assert.False(slots[2]._SkipStage);
+        Assert.True(slots[3]._SkipStage);
+        Assert.False(tracker.HasNext());
+    }
+
+    [Fact]
+    public void StageFlowGroupsOptionsByOrderAndStartsAtTheLowest()
+    {
+        App.Start();
+        var flow = DataManager.Instance.Styles.GetStyle(Natural).StageFlowData;
+        var nodes = flow.GetAsList();
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, nodes.Select(n => n.Order));
+        Assert.Equal(new[] { false, true, false, false, true, false, false }, nodes.Select(n => n.HasOptions));
+        Assert.Equal(new[] { "ID_Stage_EyeLashCurler", "ID_Stage_FalseLashes", "ID_Stage_Mascara" }, nodes[4].GetStageIDs());
+        Assert.Equal("How would you like to finish your lashes?", nodes[4].Question);
+        Assert.Equal("ID_Stage_Blusher", nodes[4].GetStage("ID_Stage_Mascara").GoTo);
+        Assert.Equal("ID_Stage_Foundation", flow.GetFirstStage().StageID);
+
+        var built = new StageFlow();
+        built.AddFlowNode(7, flow.GetStageByID("ID_Stage_Lipstick"), "", "Lips", "");
+        built.AddFlowNode(6, flow.GetStageByID("ID_Stage_Blusher"), "", "Cheeks", "ID_Stage_Lipstick");
+        Assert.Equal("ID_Stage_Blusher", built.GetFirstStage().StageID);
+        Assert.Null(built.GetStageByID("ID_Stage_Foundation"));
+    }
+
+    [Fact]
+    public void LookBuilderLinksEachStagesRevealAndColoursItsSteps()
+    {
+        App.Start();
+        var style = DataManager.Instance.Styles.GetStyle(Natural);
+        var look = style.Looks[1];
+        var mannequin = UserData.Current.Data.GetActiveMannequin();
+        var makeup = MannequinController.Instance.MakeupEffects;
+        var builder = new LookBuilder(makeup, mannequin);
+        builder.BuildLook(style, look);
+        var colours = builder.Colours;
+        var tone = mannequin.SkinColour.Tone;
+
+        var shadow2 = look.LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.EyeShadow_2);
+        Assert.Equal(shadow2, colours.GetColour("ID_Step_Eyeshadow_2"));
+        Assert.Equal(Color.clear, colours.GetColour("ID_Step_EyeLashCurler_1"));
+        Assert.Equal(makeup._EyebrowColour.GetColourByID(mannequin.BrowColour.ColourID), colours.GetColour("ID_Step_EyebrowFilling_1"));
+
+        // The reveal takes its slot on the mannequin, each step's colour in its channel, the look's shimmer.
+        var reveal = colours.GetRevealsForStage("ID_Stage_Eyeshadow")[0];
+        Assert.Same(reveal, makeup._LookData._StageData[5]);
+        Assert.Equal(shadow2, reveal._MaterialValue._ColorData.Channel_2);
+        Assert.Equal(Iridescence._IridescenceType.Shimmer, reveal._Iridescence._EyeshadowType);
+        var contour = colours.GetRevealsForStage("ID_Stage_Contouring")[0]._MaterialValue._ColorData;
+        Assert.Equal(look.LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.Contouring_3), contour.Channel_5);
+        Assert.Equal(look.LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.Contouring_2), contour.Channel_4);
+        Assert.Equal(look.LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.Lipstick), FaceTracker.Instance.Lipstick.GetComponent<MeshRenderer>().material.color);
+    }
 }
