@@ -10,8 +10,8 @@ public static partial class Scene
     {
         var ui = Get<UIManager>();
         // The overview's three answer buttons and the required products' two panels.
-        ui.StageOverview.Answers = _children<OverviewAnswer>(ui.StageOverview.gameObject, "Answer", 3);
-        ui.RequiredProducts.Handler.Panels = _children<RequiredProductPanel>(ui.RequiredProducts.Handler.gameObject, "Panel", 2);
+        ui.StageOverview.Answers = _tutorialParts<OverviewAnswer>(ui.StageOverview.gameObject, "Answer", 3);
+        ui.RequiredProducts.Handler.Panels = _tutorialParts<RequiredProductPanel>(ui.RequiredProducts.Handler.gameObject, "Panel", 2);
 
         // The tutorial's middle bar is the screen divider, sized on a 1080x1920 canvas; the step text fades in.
         var tutorials = ui.Tutorials;
@@ -30,20 +30,21 @@ public static partial class Scene
         ui.TutorialComplete.gameObject.AddComponent<RectTransform>().sizeDelta = divider.CanvasRect.sizeDelta;
         ui.QuestionPopup.gameObject.AddComponent<RectTransform>().sizeDelta = divider.CanvasRect.sizeDelta;
 
-        // A look book row shows the look's six colours (four eye shadows, blusher, lipstick).
+        // A look book row shows the look's six colours (four eye shadows, blusher, lipstick); its template sits inactive.
         var row = ui.LookBook.Scroller.LookBookPrefab;
-        row.Colours = _children<Image>(row.gameObject, "Colour", 6);
+        row.Colours = _tutorialParts<Image>(row.gameObject, "Colour", 6);
+        row.gameObject.SetActive(false);
         // The browse screen a trial ends on shows the same six colours of its look.
-        if (ui.BrowseLooks.Colours.Length == 0) ui.BrowseLooks.Colours = _children<Image>(ui.BrowseLooks.gameObject, "Colour", 6);
+        if (ui.BrowseLooks.Colours.Length == 0) ui.BrowseLooks.Colours = _tutorialParts<Image>(ui.BrowseLooks.gameObject, "Colour", 6);
 
         // Each stage of the look draws into render textures of its own (named by its slot), shared by the
         // stage reveals that take that slot.
         var makeup = Get<MannequinController>().MakeupEffects;
-        foreach (var stage in makeup._LookData._StageData) _nameTextures(stage);
+        foreach (var stage in makeup._LookData._StageData) _nameStageTextures(stage);
         var reveals = Get<DataManager>().Animations.StageReveals;
         foreach (var field in reveals.GetType().GetFields())
             if (field.GetValue(reveals) is StageRevealData group)
-                foreach (var stage in group.StageReveal) _nameTextures(stage);
+                foreach (var stage in group.StageReveal) _nameStageTextures(stage);
 
         // The mannequin's face: the vertices the animations' paths run over (forehead, temple, cheekbones,
         // jaw, chin, brow, lid, crease, lash line, apple of the cheek, lips), and the eyes-closed morph.
@@ -98,7 +99,7 @@ public static partial class Scene
             "ID_Consumable_Blusher", "ID_Consumable_Lipstick" })
         {
             if (renders.ObjectList.Exists(o => o.ObjectId == id)) continue;
-            var render = _children<RenderObject>(renders.gameObject, id, 1)[0];
+            var render = _tutorialParts<RenderObject>(renders.gameObject, id, 1)[0];
             render.ObjectId = id;
             render.MatsToColour = new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Standard")) };
             render.Object.SetActive(false);
@@ -119,13 +120,13 @@ public static partial class Scene
         face.Lipstick.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
     }
 
-    static void _nameTextures(StageData stage)
+    static void _nameStageTextures(StageData stage)
     {
         stage._BaseRT.name = "RT_Base_" + stage.Index;
         stage._MetRT.name = "RT_Met_" + stage.Index;
     }
 
-    static T[] _children<T>(GameObject owner, string name, int count) where T : Component
+    static T[] _tutorialParts<T>(GameObject owner, string name, int count) where T : Component
     {
         var items = new T[count];
         for (int i = 0; i < count; i++)

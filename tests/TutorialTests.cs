@@ -147,13 +147,16 @@ public class TutorialTests
         Assert.Equal(tracker.Steps[0].StepDescription, tutorials.StepTextPanel.TipText.text);
         Assert.Equal(2, tutorials.Blobs.GetComponentsInChildren<Image>().Length);
         Assert.Same(tracker.Steps[0].Audio.Audio[0], AudioManager.Instance.GetComponent<AudioSource>().clip);
-        Assert.Equal(100f, MannequinController.Instance.MeshR.GetBlendShapeWeight(0));
+        var body = MannequinController.Instance.MeshR;
+        Assert.Equal(100f, body.GetBlendShapeWeight(body.sharedMesh.GetBlendShapeIndex("EyesClosed")));
 
         // The step's animation moves the applicator in the look's colour, and the stage's reveal plays on the mannequin.
         var reveal = makeup._LookData._StageData[5];
         Assert.Equal("ID_Reveal_Eyeshadow", reveal.StageID);
         App.Run(0.5f);
         Assert.Same(reveal._Step[0]._SpriteSheet, makeup._MannequinBaseMat.GetTexture("_Reveal"));
+        Assert.Equal(new Vector2(0.25f, 0.25f), makeup._MannequinBaseMat.GetTextureScale("_Reveal"));
+        Assert.NotEqual(new Vector2(0f, 0.75f), makeup._MannequinBaseMat.GetTextureOffset("_Reveal"));
         var applicator = MannequinController.Instance.Mannequin.GetComponentInChildren<ProductColouriser>();
         var colour = tracker.GetColour("ID_Step_Eyeshadow_1");
         colour.a = 1f;
@@ -230,7 +233,7 @@ public class TutorialTests
         _returningUser();
         var ui = UIManager.Instance;
         var makeup = MannequinController.Instance.MakeupEffects;
-        var tracker = _overview("ID_Stage_Lipstick", TutorialTracker.SessionType.New, "ID_Stage_Foundation", "ID_Stage_Bronzer");
+        _overview("ID_Stage_Lipstick", TutorialTracker.SessionType.New, "ID_Stage_Foundation", "ID_Stage_Bronzer");
         ui.StageOverview.Answers[1].OnSelect();
         Assert.Equal("FRESH FACE", ui.TutorialComplete.Title.text);
         Assert.True(ui.LoadScreen.IsShowing);
@@ -247,7 +250,11 @@ public class TutorialTests
         Assert.Equal("ID_Stage_Foundation", look.CurrentStage.StageID);
         Assert.Empty(look.CompletedStages);
 
-        ui.ShowTutorialComplete(false, false, tracker);
+        // The last stage's tutorial completes the look too.
+        _overview("ID_Stage_Lipstick", TutorialTracker.SessionType.New);
+        _toTutorial();
+        ui.Tutorials.NextStep();
+        Assert.Equal("UITutorialComplete", App.Screen);
         App.Run(2f);
         ui.QuestionPopup.OnNo();
         Assert.Equal("Wish List", App.Screen);
