@@ -18,10 +18,5 @@ public static partial class Scene
         foreach (var template in new Component[] { purchase.LookTemplate, purchase.BundleTemplate, purchase.ContourTemplate })
             template.transform.SetParent(purchase.Content, false);
 
-        // The stage overview's three answers.
-        var overview = Get<UIManager>().StageOverview;
-        overview.Answers = new OverviewAnswer[3];
-        for (int i = 0; i < overview.Answers.Length; i++)
-            overview.Answers[i] = (OverviewAnswer)Placeholders.Make(typeof(OverviewAnswer), "Answer" + i, overview.gameObject, 0);
     }
 }

@@ -1,5 +1,5 @@
 // The player's part of the Unity scene for the consultation: the answer button prefab that the questions
-// screen clones, and the look book's row prefab that the start menu's Continue fills.
+// screen clones.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,11 +11,5 @@ public static partial class Scene
         var prefab = Get<UIManager>().Questions.QHandler.AnswerPrefab;
         prefab.SetActive(false);
         Placeholders.Fill(prefab.AddComponent<AnswerButton>(), prefab);
-
-        // A look book row: one swatch per colour of a look (MakeupLookColours.GetColours gives six).
-        var row = Get<UIManager>().LookBook.Scroller.LookBookPrefab;
-        row.gameObject.SetActive(false);
-        row.Colours = new Image[6];
-        Placeholders.Fill(row, row.gameObject);
     }
 }

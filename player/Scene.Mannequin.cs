@@ -27,20 +27,22 @@ public static partial class Scene
                 foreach (var animation in list)
                     if (!string.IsNullOrEmpty(animation.MorphID) && !morphs.Contains(animation.MorphID)) morphs.Add(animation.MorphID);
 
+        // The face: the vertices the animations' paths run over (forehead, temple, cheekbones, jaw, chin, brow,
+        // lid, crease, lash line, apple of the cheek, lips).
         var body = mannequin.Mannequin.GetComponent<SkinnedMeshRenderer>();
-        var vertices = new Vector3[3];
-        body.sharedMesh.vertices = vertices;
-        foreach (var morph in morphs) body.sharedMesh.AddBlendShapeFrame(morph, 100f, vertices, null, null);
+        body.sharedMesh.vertices = new[]
+        {
+            new Vector3(0f, 0.08f, 0.09f), new Vector3(-0.06f, 0.05f, 0.06f), new Vector3(-0.055f, 0f, 0.07f),
+            new Vector3(-0.05f, -0.05f, 0.05f), new Vector3(0f, -0.08f, 0.08f), new Vector3(0.055f, 0f, 0.07f),
+            new Vector3(-0.015f, 0.045f, 0.095f), new Vector3(-0.05f, 0.045f, 0.08f), new Vector3(-0.032f, 0.03f, 0.09f),
+            new Vector3(-0.032f, 0.038f, 0.088f), new Vector3(-0.032f, 0.025f, 0.092f), new Vector3(-0.04f, -0.01f, 0.085f),
+            new Vector3(-0.02f, -0.035f, 0.1f), new Vector3(0f, -0.03f, 0.105f), new Vector3(0.02f, -0.04f, 0.1f),
+        };
+        foreach (var morph in morphs) body.sharedMesh.AddBlendShapeFrame(morph, 100f, new Vector3[body.sharedMesh.vertexCount], null, null);
 
         var makeup = mannequin.MakeupEffects;
         makeup._MannequinMesh = body;
         makeup._EyeController.Mannequin = body;
-        // Each stage draws into render textures of its own.
-        foreach (var stage in makeup._LookData._StageData)
-        {
-            stage._BaseRT.name = stage.name + "_Base";
-            stage._MetRT.name = stage.name + "_Met";
-        }
 
         // UI objects hold rect transforms: the builder's screen is a portrait phone screen.
         var creator = Get<UIManager>().MannequinCreator;

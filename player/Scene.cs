@@ -83,5 +83,6 @@ public static partial class Scene
         _setUpBrowse();
         _setUpAR();
         _setUpMannequin();
+        _setUpTutorial();
     }
 }
