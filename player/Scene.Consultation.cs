@@ -1,7 +1,6 @@
 // The player's part of the Unity scene for the consultation: the answer button prefab that the questions
 // screen clones.
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scene
 {
