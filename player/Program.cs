@@ -6,8 +6,10 @@ using UnityEngine;
 
 public static class Program
 {
-    /// <summary>Game time run after the start and after each command.</summary>
+    /// <summary>Game time run after each command.</summary>
     public const float SecondsPerCommand = 3f;
+    /// <summary>Game time run after the start: the new user's intro plays out.</summary>
+    public const float StartSeconds = 4f;
 
     public static void Main(string[] args)
     {
@@ -16,7 +18,7 @@ public static class Program
         Debug.Echo = false;
         Scene.Build();
         int printed = 0;
-        PlayerLoop.Run(SecondsPerCommand);
+        PlayerLoop.Run(StartSeconds);
         printed = _print(printed);
         string line;
         while (!PlayerLoop.QuitRequested && (line = Console.ReadLine()) != null)
@@ -24,7 +26,7 @@ public static class Program
             line = line.Trim();
             if (line.Length == 0) continue;
             if (line == "quit") break;
-            try { Commands.Run(line); }
+            if (line != "wait") try { Commands.Run(line); }
             catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).Message); }
             PlayerLoop.Run(SecondsPerCommand);
             printed = _print(printed);
