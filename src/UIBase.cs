@@ -22,16 +22,16 @@ public class UIBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the screen with its arguments, tells the observers and follows the camera state while
-    /// shown.
+    /// Shows the screen with its arguments, follows the camera state while shown, and tells the
+    /// observers.
     /// </summary>
     public void Show(params object[] args)
     {
         gameObject.SetActive(true);
         _setData(args);
+        MonoSingletonPersistent<CameraController>.Instance.StateChange += _onCameraChange;
         _onShow();
         Observer.OnUIShow(GetType());
-        MonoSingletonPersistent<CameraController>.Instance.StateChange += _onCameraChange;
     }
 
     public void Hide()
@@ -54,7 +54,14 @@ public class UIBase : MonoBehaviour
     protected virtual void _onShow() { }
     protected virtual void _onHide() { }
     protected virtual void _onClean() { }
-    protected virtual void _onCameraChange(CameraController.CameraState state) { }
+
+    /// <summary>
+    /// The live camera runs in every view that shows it (split or full), and stops on the mannequin.
+    /// </summary>
+    protected virtual void _onCameraChange(CameraController.CameraState state)
+    {
+        _enableVisageCam(state != CameraController.CameraState.MannequinFull);
+    }
 
     /// <summary>
     /// Opens the front camera and starts face tracking, or stops tracking and closes the camera.

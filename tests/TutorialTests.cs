@@ -172,6 +172,7 @@ public class TutorialTests
         var divider = tutorials.UIHelper.Divider;
         divider.Toggle();
         Assert.Equal(CameraController.CameraState.Split, CameraController.Instance.State);
+        Assert.True(FaceTracker.Instance.isTracking);
         Assert.False(tutorials.StepTextPanel.gameObject.activeSelf);
         App.Run(1f);
         Assert.Equal(ScreenDivider.EBarPosition.Middle, divider.CurrentBarPosition);
@@ -179,6 +180,7 @@ public class TutorialTests
         divider.Toggle();
         App.Run(1f);
         Assert.Equal(CameraController.CameraState.MannequinFull, CameraController.Instance.State);
+        Assert.False(FaceTracker.Instance.isTracking);
         Assert.Equal(ScreenDivider.EBarPosition.Top, divider.CurrentBarPosition);
 
         tutorials.NextStep();
