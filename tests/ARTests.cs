@@ -30,10 +30,7 @@ public class ARTests
     /// <summary>Starts as a returning user, who waits at the start menu.</summary>
     static void Start()
     {
-        App.Start(seconds: 0.1f);
-        UserData.Current.Data.IsNewUser = false;
-        UserData.Current.SaveData();
-        App.Start(false);
+        App.StartReturningUser();
     }
 
     static void SwitchCamera(CameraController.CameraState from)

@@ -11,6 +11,7 @@ public static class App
     {
         if (freshFolder || Folder == null)
         {
+            if (Folder != null && Directory.Exists(Folder)) Directory.Delete(Folder, true);
             Folder = Path.Combine(Path.GetTempPath(), "app-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
         }
@@ -19,6 +20,17 @@ public static class App
         Debug.Lines.Clear();
         Scene.Build();
         PlayerLoop.Run(seconds);
+    }
+
+    /// <summary>Starts once as a new user, saves the user as a returning one (after the given changes) and
+    /// starts again: the app opens on the welcome back screen.</summary>
+    public static void StartReturningUser(Action<UserDataItem> change = null, float seconds = 3f)
+    {
+        Start(seconds: 0.1f);
+        UserData.Current.Data.IsNewUser = false;
+        if (change != null) change(UserData.Current.Data);
+        UserData.Current.SaveData();
+        Start(freshFolder: false, seconds: seconds);
     }
 
     public static string SaveFile { get { return Path.Combine(Folder, "UserData.dat"); } }

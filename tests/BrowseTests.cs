@@ -10,13 +10,8 @@ public class BrowseTests
     /// user, on the browse screen of the style.</summary>
     static UIBrowseLooks _browse(string styleId, bool newUser = true)
     {
-        App.Start(seconds: 9f);
-        if (!newUser)
-        {
-            UserData.Current.Data.IsNewUser = false;
-            UserData.Current.SaveData();
-            App.Start(freshFolder: false);
-        }
+        if (newUser) App.Start(seconds: 9f);
+        else App.StartReturningUser();
         PlayerLoop.Exceptions.Clear();
         UIManager.Instance.ShowBrowseLooks(false, false, DataManager.Instance.Styles.GetStyle(styleId));
         App.Run();

@@ -46,12 +46,11 @@ public class ConsultationTests
 
     static void _startReturningUser(bool withLook)
     {
-        App.Start();
-        UserData.Current.Data.IsNewUser = false;
-        var style = DataManager.Instance.Styles.Styles[1];
-        if (withLook) UserData.Current.Data.NewLook(style, style.Looks[0]);
-        UserData.Current.SaveData();
-        App.Start(freshFolder: false);
+        App.StartReturningUser(data =>
+        {
+            var style = DataManager.Instance.Styles.Styles[1];
+            if (withLook) data.NewLook(style, style.Looks[0]);
+        });
     }
 
     [Fact]

@@ -9,10 +9,7 @@ public class ContourTests
 {
     static UIManager _returningUser()
     {
-        App.Start();
-        UserData.Current.Data.IsNewUser = false;
-        UserData.Current.SaveData();
-        App.Start(freshFolder: false);
+        App.StartReturningUser();
         return UIManager.Instance;
     }
 

@@ -30,10 +30,7 @@ public class MannequinTests
     [Fact]
     public void ChangedMannequinIsSavedAndAppliedAtTheNextStart()
     {
-        App.Start();
-        UserData.Current.Data.IsNewUser = false;
-        UserData.Current.SaveData();
-        App.Start(freshFolder: false);
+        App.StartReturningUser();
         UIManager.Instance.ShowMainMenu(false, false);
         UIManager.Instance.MainMenu.ShowEditMannequin();
         App.Run(1f);

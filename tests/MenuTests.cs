@@ -10,10 +10,7 @@ public class MenuTests
     /// <summary>Starts as a returning user (on the welcome back screen) and opens the main menu.</summary>
     static UIManager _openMenu()
     {
-        App.Start();
-        UserData.Current.Data.IsNewUser = false;
-        UserData.Current.SaveData();
-        App.Start(freshFolder: false);
+        App.StartReturningUser();
         UIManager.Instance.MainMenu.ShowMenu();
         return UIManager.Instance;
     }

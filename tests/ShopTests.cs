@@ -17,11 +17,7 @@ public class ShopTests
     /// <summary>Starts as a returning user with these products saved on the wish list, and opens the list from the menu.</summary>
     static void _openWishList(params string[] ids)
     {
-        App.Start();
-        UserData.Current.Data.IsNewUser = false;
-        foreach (var id in ids) UserData.Current.Data.UpdateWishList(_product(id), true);
-        UserData.Current.SaveData();
-        App.Start(freshFolder: false);
+        App.StartReturningUser(data => { foreach (var id in ids) data.UpdateWishList(_product(id), true); });
         UI.ShowMainMenu(false, false);
         UI.MainMenu.ShowWishlist();
         App.Run(0.5f);

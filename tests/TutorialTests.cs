@@ -10,10 +10,7 @@ public class TutorialTests
 
     static void _returningUser()
     {
-        App.Start();
-        UserData.Current.Data.IsNewUser = false;
-        UserData.Current.SaveData();
-        App.Start(freshFolder: false);
+        App.StartReturningUser();
     }
 
     /// <summary>A tracker built as UIBrowseLooks.RunLook and UILookBook build theirs.</summary>
