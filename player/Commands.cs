@@ -24,13 +24,19 @@ public static class Commands
         return method.Invoke(target, values);
     }
 
-    /// <summary>The active, enabled component of that type name (the first found in the scene).</summary>
+    /// <summary>The active, enabled component of that type name (the first found in the scene); else a hidden one, as
+    /// a button may be wired to a screen that is not shown (the menu button to the main menu).</summary>
     public static Component Find(string typeName)
     {
+        Component hidden = null;
         foreach (var root in PlayerLoop.Roots())
-            foreach (var c in root.GetComponentsInChildren<Component>())
-                if (c.GetType().Name == typeName && (!(c is Behaviour b) || b.enabled)) return c;
-        return null;
+            foreach (var c in root.GetComponentsInChildren<Component>(true))
+                if (c.GetType().Name == typeName)
+                {
+                    if (c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled)) return c;
+                    if (hidden == null) hidden = c;
+                }
+        return hidden;
     }
 
     static object _convert(string text, Type type)
