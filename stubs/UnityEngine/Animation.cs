@@ -37,8 +37,6 @@ namespace UnityEngine
 
         readonly Dictionary<string, State> _states = new Dictionary<string, State>();
         readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
-        readonly Dictionary<string, int> _ints = new Dictionary<string, int>();
-        readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
         string _default;
         State _current;
         float _stateTime;
@@ -46,7 +44,6 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
 
         public static int StringToHash(string name) { return name.GetHashCode(); }
 
@@ -60,11 +57,6 @@ namespace UnityEngine
             if (_default == null) _default = name;
         }
         public void SetDefaultState(string name) { _default = name; }
-        public bool HasState(int layerIndex, int stateID)
-        {
-            foreach (var s in _states.Keys) if (StringToHash(s) == stateID) return true;
-            return false;
-        }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
@@ -76,12 +68,8 @@ namespace UnityEngine
         /// <summary>A trigger leads to the state of that name, if the animator has one; else it does nothing.</summary>
         public void SetTrigger(string name) { if (_states.ContainsKey(name)) _pending = name; }
         public void ResetTrigger(string name) { if (_pending == name) _pending = null; }
-        public void SetBool(string name, bool value) { _bools[name] = value; }
-        public bool GetBool(string name) { bool v; return _bools.TryGetValue(name, out v) && v; }
         public void SetFloat(string name, float value) { _floats[name] = value; }
         public float GetFloat(string name) { float v; return _floats.TryGetValue(name, out v) ? v : 0f; }
-        public void SetInteger(string name, int value) { _ints[name] = value; }
-        public int GetInteger(string name) { int v; return _ints.TryGetValue(name, out v) ? v : 0; }
         public T GetBehaviour<T>() where T : StateMachineBehaviour
         {
             foreach (var s in _states.Values) foreach (var b in s.Behaviours) if (b is T t) return t;

@@ -7,16 +7,13 @@ namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
     public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, ARGBFloat = 11, R8 = 16 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp, Mirror }
 
     public class Texture : Object
     {
         public virtual int width { get; set; } = 2;
         public virtual int height { get; set; } = 2;
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; }
         public IntPtr GetNativeTexturePtr() { return new IntPtr(GetInstanceID()); }
     }
 
@@ -31,9 +28,6 @@ namespace UnityEngine
             base.width = width; base.height = height; format = textureFormat;
             _pixels = new Color[Math.Max(width * height, 0)];
         }
-        public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.SetPixels(_fill(16, Color.white)); return t; } }
-        public static Texture2D blackTexture { get { var t = new Texture2D(4, 4); t.SetPixels(_fill(16, Color.black)); return t; } }
-        static Color[] _fill(int n, Color c) { var a = new Color[n]; for (int i = 0; i < n; i++) a[i] = c; return a; }
 
         /// <summary>Coordinates out of the texture are clamped or repeated by its wrap mode, as in Unity.</summary>
         int _index(int x, int y)
@@ -48,27 +42,16 @@ namespace UnityEngine
             return m % size;
         }
         public Color GetPixel(int x, int y) { return width * height == 0 ? Color.clear : _pixels[_index(x, y)]; }
-        public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * width), (int)(v * height)); }
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= width || y >= height) return;
             _pixels[y * width + x] = color;
         }
         public Color[] GetPixels() { return (Color[])_pixels.Clone(); }
-        public Color32[] GetPixels32()
-        {
-            var a = new Color32[_pixels.Length];
-            for (int i = 0; i < a.Length; i++) a[i] = _pixels[i];
-            return a;
-        }
         public void SetPixels(Color[] colors)
         {
             if (colors.Length != _pixels.Length) throw new ArgumentException("Array size must be at least width*height");
             Array.Copy(colors, _pixels, colors.Length);
-        }
-        public void SetPixels32(Color32[] colors)
-        {
-            for (int i = 0; i < _pixels.Length && i < colors.Length; i++) _pixels[i] = colors[i];
         }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
@@ -78,14 +61,7 @@ namespace UnityEngine
             width = w; height = h; _pixels = new Color[w * h];
             return true;
         }
-        /// <summary>Copies from the active render texture: a render texture holds no pixels here, so this gives clear pixels.</summary>
-        public void ReadPixels(Rect source, int destX, int destY)
-        {
-            for (int y = 0; y < (int)source.height; y++)
-                for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.clear);
-        }
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
     }
 
     public class RenderTexture : Texture
@@ -93,21 +69,19 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
-        public bool enableRandomWrite { get; set; }
-        bool _created;
 
         public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
             base.width = width; base.height = height; this.depth = depth; this.format = format;
         }
+        bool _created;
         public bool Create() { _created = true; return true; }
         public bool IsCreated() { return _created; }
         public void Release() { _created = false; }
         public void DiscardContents() { }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
         public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-        public static void ReleaseTemporary(RenderTexture temp) { if (temp) temp.Release(); }
     }
 
     public sealed class Shader : Object
@@ -120,14 +94,12 @@ namespace UnityEngine
             if (!_shaders.TryGetValue(name, out s)) _shaders[name] = s = new Shader(name);
             return s;
         }
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
     }
 
     /// <summary>Keeps every property set on it and gives it back.</summary>
     public class Material : Object
     {
         readonly Dictionary<string, object> _props = new Dictionary<string, object>();
-        readonly HashSet<string> _keywords = new HashSet<string>();
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = 2000;
 
@@ -136,7 +108,6 @@ namespace UnityEngine
         {
             shader = source.shader; name = source.name; renderQueue = source.renderQueue;
             foreach (var p in source._props) _props[p.Key] = p.Value;
-            foreach (var k in source._keywords) _keywords.Add(k);
         }
 
         T _get<T>(string n, T fallback) { object v; return _props.TryGetValue(n, out v) && v is T t ? t : fallback; }
@@ -157,11 +128,6 @@ namespace UnityEngine
         public Vector2 GetTextureScale(string n) { return _get(n + "_ST_Scale", Vector2.one); }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public void EnableKeyword(string k) { _keywords.Add(k); }
-        public void DisableKeyword(string k) { _keywords.Remove(k); }
-        public bool IsKeywordEnabled(string k) { return _keywords.Contains(k); }
-        public void CopyPropertiesFromMaterial(Material m) { foreach (var p in m._props) _props[p.Key] = p.Value; }
-        public bool SetPass(int pass) { return true; }
     }
 
     public class Mesh : Object
@@ -187,8 +153,6 @@ namespace UnityEngine
         }
         public void Clear() { _vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
         public void Clear(bool keepVertexLayout) { Clear(); }
-        public void SetTriangles(int[] tris, int submesh) { triangles = tris; }
-        public int[] GetTriangles(int submesh) { return triangles; }
         public void RecalculateNormals()
         {
             var n = new Vector3[_vertices.Length];
@@ -209,8 +173,6 @@ namespace UnityEngine
             foreach (var v in _vertices) { min = Vector3.Min(min, v); max = Vector3.Max(max, v); }
             bounds = new Bounds((min + max) / 2f, max - min);
         }
-        public void MarkDynamic() { }
-        public void UploadMeshData(bool markNoLongerReadable) { }
     }
 
     public struct Bounds

@@ -42,7 +42,6 @@ namespace UnityEngine
             Debug.Log("AudioSource.Play: " + _clip.name);
         }
         public void Stop() { _playing = false; }
-        public void Pause() { _playing = false; }
         public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
         public void PlayOneShot(AudioClip oneShot, float volumeScale)
         {
@@ -50,10 +49,6 @@ namespace UnityEngine
         }
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-    }
 }
 
 namespace UnityEngine.Audio
@@ -63,7 +58,6 @@ namespace UnityEngine.Audio
         readonly Dictionary<string, float> _values = new Dictionary<string, float>();
         public bool SetFloat(string name, float value) { _values[name] = value; return true; }
         public bool GetFloat(string name, out float value) { return _values.TryGetValue(name, out value); }
-        public bool ClearFloat(string name) { return _values.Remove(name); }
     }
 
     public class AudioMixerGroup : Object

@@ -19,9 +19,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return gameObject.CompareTag(t); }
-        public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
 
         internal void _awakeOnce()
         {
@@ -120,9 +117,9 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { _invokes.Add(new PlayerLoop.Invocation(methodName, Time.time + time, repeatRate)); }
         public void CancelInvoke() { _invokes.Clear(); }
         public void CancelInvoke(string methodName) { _invokes.RemoveAll(i => i.Method == methodName); }
-        public bool IsInvoking(string methodName) { return _invokes.Exists(i => i.Method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
+
     }
 
     public class YieldInstruction { }
@@ -159,7 +156,6 @@ namespace UnityEngine
             if (w is WaitForSeconds s) return Time.time >= s._until;
             if (w is WWW www) return www.isDone;
             if (w is Coroutine c) return c.IsDone;
-            if (w is CustomYieldInstruction y) return !y.keepWaiting;
             return true;
         }
 
@@ -197,13 +193,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { _seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
 
     // Editor attributes: nothing to do outside the Unity editor.
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
@@ -211,11 +200,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
     [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)]
     public class CreateAssetMenuAttribute : Attribute
     {

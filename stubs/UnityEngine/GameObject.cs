@@ -26,7 +26,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) { return tag == t; }
         public bool activeSelf { get { return _activeSelf; } }
         public bool activeInHierarchy
         {
@@ -103,11 +102,6 @@ namespace UnityEngine
             foreach (var c in _components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in _components) if (c.GetType().Name == type) return c;
-            return null;
-        }
         public T[] GetComponents<T>() { return _collect<T>(false, true).ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
@@ -122,15 +116,6 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _collect<T>(true, includeInactive).ToArray(); }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = _transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null && !c.Equals(null)) return c;
-            }
-            return default(T);
-        }
 
         List<T> _collect<T>(bool children, bool includeInactive)
         {
@@ -146,7 +131,6 @@ namespace UnityEngine
             if (children) foreach (var child in _transform._children) child.gameObject._collectInto(list, true, includeInactive, false);
         }
 
-        public void SendMessage(string methodName) { foreach (var c in _components.ToArray()) PlayerLoop.Send(c, methodName); }
 
         public static GameObject Find(string name)
         {

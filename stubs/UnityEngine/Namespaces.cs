@@ -14,8 +14,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static Scene GetActiveScene() { return new Scene { name = "Main", buildIndex = 0 }; }
-        public static void LoadScene(int sceneBuildIndex) { }
-        public static void LoadScene(string sceneName) { }
     }
 }
 

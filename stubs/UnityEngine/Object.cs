@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool _destroyed;
 
         public string name { get; set; }
-        public HideFlags hideFlags { get; set; }
 
         public Object() { name = GetType().Name; }
 
@@ -49,15 +48,6 @@ namespace UnityEngine
 
         internal virtual void _destroyNow() { _destroyed = true; }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (var go in PlayerLoop.Roots())
-            {
-                var c = go.GetComponentInChildren(typeof(T), false) as T;
-                if (c != null) return c;
-            }
-            return null;
-        }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)_clone(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)_clone(original, parent); }
@@ -171,8 +161,6 @@ namespace UnityEngine
         }
     }
 
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
 
     /// <summary>Stand-in: assets made in code or loaded from JSON.</summary>
     public class ScriptableObject : Object

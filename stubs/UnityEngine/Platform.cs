@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static string version { get { return "1.0"; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
@@ -64,15 +62,12 @@ namespace UnityEngine
         public static void LogError(object message) { _write("Error: ", message); }
         public static void LogError(object message, Object context) { _write("Error: ", message); }
         public static void LogException(Exception e) { _write("Exception: ", e); }
-        public static void LogFormat(string format, params object[] args) { _write("", string.Format(format, args)); }
         public static void Break() { }
         public static void DebugBreak() { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
     public enum KeyCode { None = 0, Space = 32, A = 97, L = 108, P = 112, Escape = 27 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
     public struct Touch
     {
@@ -92,18 +87,11 @@ namespace UnityEngine
         public static Touch[] touches { get; private set; } = new Touch[0];
         public static int touchCount { get { return touches.Length; } }
         public static Vector3 acceleration { get; set; }
-        public static Vector3 mousePosition { get; set; }
-        public static bool touchSupported { get { return false; } }
-        public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Portrait; } }
 
         public static Touch GetTouch(int index) { return touches[index]; }
         public static float GetAxis(string axisName) { float v; return _axes.TryGetValue(axisName, out v) ? v : 0f; }
         public static bool GetKey(KeyCode key) { return _keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return _keys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetMouseButton(int button) { return _buttons[button]; }
-        public static bool GetMouseButtonDown(int button) { return _buttons[button]; }
-        public static bool GetMouseButtonUp(int button) { return false; }
 
         public static void SetAxis(string axisName, float value) { _axes[axisName] = value; }
         public static void SetKey(KeyCode key, bool down) { if (down) _keys.Add(key); else _keys.Remove(key); }
@@ -112,7 +100,7 @@ namespace UnityEngine
         public static void Clear()
         {
             _axes.Clear(); _keys.Clear(); Array.Clear(_buttons, 0, 3);
-            touches = new Touch[0]; acceleration = Vector3.zero; mousePosition = Vector3.zero;
+            touches = new Touch[0]; acceleration = Vector3.zero;
         }
     }
 
@@ -122,23 +110,17 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi { get { return 326f; } }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static int sleepTimeout { get; set; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class SystemInfo
     {
         public static string graphicsDeviceVersion { get { return "OpenGL stand-in"; } }
-        public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
-        public static string deviceModel { get { return "Desktop"; } }
     }
 
     public static class Handheld
     {
-        public static void StartActivityIndicator() { }
         public static void StopActivityIndicator() { }
     }
 
@@ -146,7 +128,6 @@ namespace UnityEngine
     {
         public static Color color { get; set; }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
     /// <summary>Reads file:// URLs at once; any other address answers with an error (no network here).</summary>
@@ -191,8 +172,6 @@ namespace UnityEngine
         public string deviceName { get; set; }
         public int requestedFPS { get; set; }
         public bool isPlaying { get; private set; }
-        public int videoRotationAngle { get { return 0; } }
-        public bool videoVerticallyMirrored { get { return false; } }
         public WebCamTexture() : this("", 640, 480, 30) { }
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
         {
@@ -233,8 +212,6 @@ namespace UnityEngine
             AllowTrailingCommas = true,
         };
 
-        public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), _options); }
-        public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, _options); }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {

@@ -149,13 +149,9 @@ namespace UnityEngine
         public const float Step = 1f / 30f;
         public static float time { get; private set; }
         public static float deltaTime { get { return Step * timeScale; } }
-        public static float unscaledDeltaTime { get { return Step; } }
-        public static float fixedDeltaTime { get; set; } = Step;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get; private set; }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
         public static int frameCount { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
 
         internal static void _advance()
         {

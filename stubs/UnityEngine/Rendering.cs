@@ -9,8 +9,6 @@ namespace UnityEngine
         Material[] _materials = new Material[] { };
         bool _instanced;
         public bool enabled { get; set; } = true;
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-        public int sortingOrder { get; set; }
 
         public Material sharedMaterial
         {
@@ -39,8 +37,6 @@ namespace UnityEngine
     {
         readonly Dictionary<int, float> _weights = new Dictionary<int, float>();
         public Mesh sharedMesh { get; set; }
-        public Transform rootBone { get; set; }
-        public Transform[] bones { get; set; } = new Transform[0];
         public float GetBlendShapeWeight(int index) { float w; return _weights.TryGetValue(index, out w) ? w : 0f; }
         public void SetBlendShapeWeight(int index, float value) { _weights[index] = value; }
         public void BakeMesh(Mesh mesh) { if (sharedMesh) mesh.vertices = sharedMesh.vertices; }
@@ -54,7 +50,6 @@ namespace UnityEngine
         public Mesh mesh { get { if (_mesh == null) _mesh = new Mesh(); return _mesh; } set { _mesh = value; } }
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Camera : Behaviour
     {
@@ -64,30 +59,18 @@ namespace UnityEngine
             {
                 foreach (var root in PlayerLoop.Roots())
                     foreach (var cam in root.GetComponentsInChildren<Camera>())
-                        if (cam.enabled && cam.CompareTag("MainCamera")) return cam;
+                        if (cam.enabled && cam.tag == "MainCamera") return cam;
                 return null;
             }
         }
         public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float aspect { get; set; } = 9f / 16f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; }
         public RenderTexture targetTexture { get; set; }
         /// <summary>The viewport rect, in normalised screen coordinates.</summary>
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-        public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
-        public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
         public void Render() { }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToViewportPoint(Vector3 p) { return p; }
-        public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
     }
 
     public static class Graphics
@@ -96,14 +79,11 @@ namespace UnityEngine
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
         public static void Blit(Texture source, Material mat) { }
-        public static void DrawMeshNow(Mesh mesh, Vector3 position, Quaternion rotation) { }
     }
 
     public static class GL
     {
         public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
         public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor, float depth) { }
-        public static void PushMatrix() { }
-        public static void PopMatrix() { }
     }
 }

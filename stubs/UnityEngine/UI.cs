@@ -42,11 +42,7 @@ namespace UnityEngine.EventSystems
     }
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current { get; set; }
@@ -57,28 +53,20 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public float planeDistance { get; set; } = 100f;
-        public int sortingOrder { get; set; }
         public float scaleFactor { get; set; } = 1f;
-        public bool overrideSorting { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
     public class Font : Object { }
 }
 
@@ -103,7 +91,6 @@ namespace UnityEngine.UI
         public void SetAllDirty() { }
         public void SetVerticesDirty() { }
         public void SetMaterialDirty() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
     }
     public abstract class MaskableGraphic : Graphic { public bool maskable { get; set; } = true; }
 
@@ -112,28 +99,17 @@ namespace UnityEngine.UI
         public string text { get; set; } = "";
         public int fontSize { get; set; } = 14;
         public Font font { get; set; }
-        public FontStyle fontStyle { get; set; }
-        public TextAnchor alignment { get; set; }
-        public bool resizeTextForBestFit { get; set; }
         public int resizeTextMaxSize { get; set; } = 40;
         public int resizeTextMinSize { get; set; } = 10;
-        public float lineSpacing { get; set; } = 1f;
-        public bool supportRichText { get; set; } = true;
         /// <summary>No font is measured here: an estimate of the laid-out height, one line per line of text.</summary>
-        public float preferredHeight { get { return (text ?? "").Split('\n').Length * fontSize * lineSpacing; } }
-        public float preferredWidth { get { return (text ?? "").Length * fontSize * 0.5f; } }
+        public float preferredHeight { get { return (text ?? "").Split('\n').Length * fontSize; } }
     }
 
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get; set; }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
-        public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
         public Texture mainTexture { get { return sprite != null ? sprite.texture : null; } }
         public void SetNativeSize() { }
     }
@@ -141,7 +117,6 @@ namespace UnityEngine.UI
     public class RawImage : MaskableGraphic
     {
         public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
         public Texture mainTexture { get { return texture; } }
         public void SetNativeSize() { }
     }
@@ -149,10 +124,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
-        public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
-        public bool IsInteractable() { return interactable && enabled; }
-        public virtual void Select() { }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -184,11 +155,6 @@ namespace UnityEngine.UI
         public float maxValue { get; set; } = 1f;
         public bool wholeNumbers { get; set; }
         public Direction direction { get; set; }
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
         /// <summary>Clamped to the range; listeners hear every change.</summary>
         public float value
         {
@@ -208,10 +174,6 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public ScaleMode uiScaleMode { get; set; }
-        public Vector2 referenceResolution { get; set; } = new Vector2(1080, 1920);
-        public float matchWidthOrHeight { get; set; }
         public float scaleFactor { get; set; } = 1f;
     }
 
@@ -219,15 +181,7 @@ namespace UnityEngine.UI
     {
         public float minWidth { get; set; } = -1;
         public float minHeight { get; set; } = -1;
-        public float preferredWidth { get; set; } = -1;
         public float preferredHeight { get; set; } = -1;
-        public float flexibleWidth { get; set; } = -1;
-        public float flexibleHeight { get; set; } = -1;
-        public bool ignoreLayout { get; set; }
     }
 
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-    }
 }
