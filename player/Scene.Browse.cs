@@ -9,9 +9,7 @@ public static partial class Scene
     {
         // The browse screen's six colour swatches (four eye shadows, blusher, lipstick: MakeupLookColours.GetColours).
         var browse = Get<UIManager>().BrowseLooks;
-        browse.Colours = new Image[6];
-        for (int i = 0; i < browse.Colours.Length; i++)
-            browse.Colours[i] = (Image)Placeholders.Make(typeof(Image), "Colour" + i, browse.gameObject, 0);
+        browse.Colours = _parts<Image>(browse.gameObject, "Colour", 6);
 
         // The purchase panels' templates lie under the purchase screen's content.
         var purchase = Get<UIManager>().StylePurchase;

@@ -16,17 +16,12 @@ public static partial class Scene
         var page = ui.Octer.OcterPageTemplate;
         page.SetActive(false);
         var octerPage = page.AddComponent<OcterPage>();
-        octerPage.ItemList = new System.Collections.Generic.List<OcterItem>();
-        for (int i = 0; i < 8; i++)
+        octerPage.ItemList = new System.Collections.Generic.List<OcterItem>(_parts<OcterItem>(page, "OcterItem", 8));
+        foreach (var item in octerPage.ItemList)
         {
-            var tile = new GameObject("OcterItem" + i);
-            tile.transform.SetParent(page.transform, false);
-            var item = tile.AddComponent<OcterItem>();
             item.Colours = new[] { Color.black, Color.red };
-            Placeholders.Fill(item, tile);
             item.ItemImage.gameObject.AddComponent<RectTransform>();
-            tile.SetActive(false);
-            octerPage.ItemList.Add(item);
+            item.gameObject.SetActive(false);
         }
 
         // The product description panel opens only on request.

@@ -10,8 +10,8 @@ public static partial class Scene
     {
         var ui = Get<UIManager>();
         // The overview's three answer buttons and the required products' two panels.
-        ui.StageOverview.Answers = _tutorialParts<OverviewAnswer>(ui.StageOverview.gameObject, "Answer", 3);
-        ui.RequiredProducts.Handler.Panels = _tutorialParts<RequiredProductPanel>(ui.RequiredProducts.Handler.gameObject, "Panel", 2);
+        ui.StageOverview.Answers = _parts<OverviewAnswer>(ui.StageOverview.gameObject, "Answer", 3);
+        ui.RequiredProducts.Handler.Panels = _parts<RequiredProductPanel>(ui.RequiredProducts.Handler.gameObject, "Panel", 2);
 
         // The tutorial's middle bar is the screen divider, sized on a 1080x1920 canvas; the step text fades in.
         var tutorials = ui.Tutorials;
@@ -31,7 +31,7 @@ public static partial class Scene
 
         // A look book row shows the look's six colours (four eye shadows, blusher, lipstick); its template sits inactive.
         var row = ui.LookBook.Scroller.LookBookPrefab;
-        row.Colours = _tutorialParts<Image>(row.gameObject, "Colour", 6);
+        row.Colours = _parts<Image>(row.gameObject, "Colour", 6);
         row.gameObject.SetActive(false);
 
         // Each stage of the look draws into render textures of its own (named by its slot), shared by the
@@ -81,7 +81,7 @@ public static partial class Scene
             "ID_Consumable_BrowPowder", "ID_Consumable_EyeshadowPalette", "ID_Consumable_FalseLashes", "ID_Consumable_Mascara",
             "ID_Consumable_Blusher", "ID_Consumable_Lipstick" })
         {
-            var render = _tutorialParts<RenderObject>(renders.gameObject, id, 1)[0];
+            var render = _parts<RenderObject>(renders.gameObject, id, 1)[0];
             render.ObjectId = id;
             render.MatsToColour = new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Standard")) };
             render.Object.SetActive(false);
@@ -102,18 +102,5 @@ public static partial class Scene
     {
         stage._BaseRT.name = "RT_Base_" + stage.Index;
         stage._MetRT.name = "RT_Met_" + stage.Index;
-    }
-
-    static T[] _tutorialParts<T>(GameObject owner, string name, int count) where T : Component
-    {
-        var items = new T[count];
-        for (int i = 0; i < count; i++)
-        {
-            var go = new GameObject(name + i);
-            go.transform.SetParent(owner.transform, false);
-            items[i] = go.AddComponent<T>();
-            Placeholders.Fill(items[i], go);
-        }
-        return items;
     }
 }

@@ -42,6 +42,20 @@ public static partial class Scene
         return null;
     }
 
+    /// <summary>Child objects named name0, name1... each holding a filled T: the parts a prefab would hold.</summary>
+    static T[] _parts<T>(GameObject owner, string name, int count) where T : Component
+    {
+        var items = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            var go = new GameObject(name + i);
+            go.transform.SetParent(owner.transform, false);
+            items[i] = go.AddComponent<T>();
+            Placeholders.Fill(items[i], go);
+        }
+        return items;
+    }
+
     /// <summary>What the scene file holds beyond blank references.</summary>
     static void _setUp()
     {
