@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 public static partial class Scene
 {
@@ -20,16 +19,8 @@ public static partial class Scene
             var owner = ((Component)target).gameObject;
             for (int i = 1; i < path.Length; i++)
             {
-                var field = target.GetType().GetField(path[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                var value = field.GetValue(target);
-                if (value == null || value is Object o && !o)
-                {
-                    value = typeof(Object).IsAssignableFrom(field.FieldType)
-                        ? Placeholders.Make(field.FieldType, field.Name, owner, 0)
-                        : Activator.CreateInstance(field.FieldType, true);
-                    field.SetValue(target, value);
-                }
-                target = value;
+                // The placeholders have filled every serialized field on the way already.
+                target = target.GetType().GetField(path[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
                 if (target is Component c) owner = c.gameObject;
             }
             JsonUtility.FromJsonOverwrite(File.ReadAllText(file), target);
