@@ -16,7 +16,7 @@ public static class Placeholders
     /// <summary>The scene's singletons: a field of one of these types gets the singleton, not a second one.</summary>
     public static readonly List<Component> Singletons = new List<Component>();
 
-    public static IEnumerable<FieldInfo> SerializedFields(Type type)
+    static IEnumerable<FieldInfo> _serializedFields(Type type)
     {
         for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
             foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -37,7 +37,7 @@ public static class Placeholders
     {
         if (depth == 0) _filled.Clear();
         if (!_filled.Add(target)) return;
-        foreach (var f in SerializedFields(target.GetType()))
+        foreach (var f in _serializedFields(target.GetType()))
         {
             var value = f.GetValue(target);
             var filled = _fillValue(f.FieldType, value, f.Name, owner, depth);
@@ -49,7 +49,7 @@ public static class Placeholders
     {
         if (typeof(Object).IsAssignableFrom(type))
         {
-            if (!(value is Object o && o)) return Make(type, name, owner, depth);
+            if (!(value is Object o && o)) return _make(type, name, owner, depth);
             if (value is ScriptableObject && depth < MaxDepth) Fill(value, owner, depth + 1);
             return value;
         }
@@ -84,7 +84,7 @@ public static class Placeholders
     }
 
     /// <summary>A blank placeholder of the type: a child object with the component, a blank asset.</summary>
-    public static Object Make(Type type, string name, GameObject owner, int depth)
+    static Object _make(Type type, string name, GameObject owner, int depth)
     {
         if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
         {
