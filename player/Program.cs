@@ -1,5 +1,5 @@
 // The start: does the Unity player's part for the app's scripts (see README). Builds the scene, runs the
-// frame loop and takes typed commands `Type.Method [args]` on standard input, as taps on buttons.
+// frame loop and takes typed commands `Type.Method [args]` (`Type#N.Method [args]`) on standard input, as taps on buttons.
 using System;
 using System.IO;
 using UnityEngine;
@@ -26,8 +26,10 @@ public static class Program
             line = line.Trim();
             if (line.Length == 0) continue;
             if (line == "quit") break;
-            if (line != "wait") try { Commands.Run(line); }
+            string refused = null;
+            if (line != "wait") try { refused = Commands.Run(line); }
             catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).Message); }
+            if (refused != null) { Console.WriteLine("! " + refused); continue; }
             PlayerLoop.Run(SecondsPerCommand);
             printed = _print(printed);
         }
@@ -37,6 +39,7 @@ public static class Program
     {
         for (int i = from; i < Debug.Lines.Count; i++) Console.WriteLine(Debug.Lines[i]);
         Console.WriteLine("[screen: " + UIManager.Instance.GetCurrentUI() + "]");
+        Console.WriteLine("[texts: " + Commands.ScreenTexts() + "]");
         return Debug.Lines.Count;
     }
 }

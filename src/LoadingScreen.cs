@@ -5,11 +5,6 @@ using UnityEngine;
 /// </summary>
 public class LoadingScreen : MonoBehaviour
 {
-    public bool IsShowing
-    {
-        get { return gameObject.activeSelf; }
-    }
-
     public void Show()
     {
         gameObject.SetActive(true);

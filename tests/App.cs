@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
 
 /// <summary>Starts the app as the player does, in a persistent data folder of the test's own.</summary>
 public static class App
@@ -38,4 +41,65 @@ public static class App
     public static void Run(float seconds = 3f) { PlayerLoop.Run(seconds); }
 
     public static string Screen { get { return UIManager.Instance.GetCurrentUI(); } }
+
+    /// <summary>A returning user runs the Natural style's look from Browse Looks, the style bought by the test's own
+    /// receipt (which only Browse Looks reads): the stage overview opens on its first stage.</summary>
+    public static void RunLook()
+    {
+        StartReturningUser();
+        UnityPurchasing.SetReceiptForTest(IAPManager.PurchaseID_NaturalStyle, "test receipt");
+        try
+        {
+            UIManager.Instance.ShowBrowseLooks(false, false, DataManager.Instance.Styles.GetStyle(StringIDs.ID_STYLE_NATURAL));
+            Assert.Null(Commands.Run("UIBrowseLooks.RunLook"));
+        }
+        finally { UnityPurchasing.ClearReceiptsForTest(); }
+        Run(0.5f);
+    }
+
+    /// <summary>A returning user whose Natural look is saved at that stage, with the stages done before it, resumes
+    /// it from the Look Book.</summary>
+    public static void ResumeLook(string stage, params string[] completed)
+    {
+        StartReturningUser(data =>
+        {
+            var style = DataManager.Instance.Styles.GetStyle(StringIDs.ID_STYLE_NATURAL);
+            data.NewLook(style, style.Looks[0]);
+            data.UpdateLookProgress(style.Looks[0].LookID, style.StageFlowData.GetStageByID(stage), completed);
+        });
+        ResumeSavedLook();
+    }
+
+    /// <summary>Main menu, Look Book, the first saved look's row: the stage overview opens where it was left.</summary>
+    public static LookBookElement ResumeSavedLook()
+    {
+        UIManager.Instance.ShowMainMenu(false, false);
+        UIManager.Instance.MainMenu.ShowLookBook();
+        var row = UIManager.Instance.LookBook.Scroller.Content.GetComponentsInChildren<LookBookElement>()[0];
+        row.OnClick();
+        Run(0.5f);
+        Assert.Equal("Makeup Stage Overview", Screen);
+        return row;
+    }
+
+    /// <summary>The stage overview's answers shown.</summary>
+    public static string[] Answers()
+    {
+        return UIManager.Instance.StageOverview.Answers.Where(a => a.gameObject.activeSelf).Select(a => a.AnswerText.text).ToArray();
+    }
+
+    /// <summary>On through the required products to the tutorial.</summary>
+    public static void ToTutorial()
+    {
+        for (int i = 0; i < 3 && Screen == "Required Products"; i++) UIManager.Instance.RequiredProducts.OnNext();
+        Assert.Equal("Makeup Tutorial", Screen);
+    }
+
+    /// <summary>View the overview's stage, then on to its tutorial.</summary>
+    public static void ViewStage()
+    {
+        UIManager.Instance.StageOverview.Answers[0].OnSelect();
+        Run(1.5f);
+        ToTutorial();
+    }
 }

@@ -71,7 +71,7 @@ public class BrowseTests
 
         panel.Buy();
         App.Run();
-        Assert.True(ui.LoadScreen.IsShowing);
+        Assert.True(ui.LoadScreen.gameObject.activeSelf);
         Assert.StartsWith("Purchase Failed : 'PurchasingUnavailable'", ui.QuestionPopup.Question.text);
         ui.QuestionPopup.OnYes();
         App.Run();
@@ -80,7 +80,7 @@ public class BrowseTests
         ui.QuestionPopup.OnNo();
         App.Run();
         Assert.False(ui.StylePurchase.gameObject.activeSelf);
-        Assert.False(ui.LoadScreen.IsShowing);
+        Assert.False(ui.LoadScreen.gameObject.activeSelf);
         Assert.Equal("Browse Looks", App.Screen);
         Assert.False(IAPManager.Instance.HasPurchased(IAPManager.PurchaseID_NaturalStyle));
         Assert.Empty(PlayerLoop.Exceptions);
@@ -151,7 +151,7 @@ public class BrowseTests
         Assert.Equal("Purchase Cancelled", ui.QuestionPopup.Question.text);
         Assert.False(ui.QuestionPopup.NoBtn.gameObject.activeSelf);
         ui.QuestionPopup.OnYes();
-        Assert.False(ui.StylePurchase.gameObject.activeSelf || ui.LoadScreen.IsShowing);
+        Assert.False(ui.StylePurchase.gameObject.activeSelf || ui.LoadScreen.gameObject.activeSelf);
         Assert.Equal("Look Book", App.Screen);
 
         ui.ShowStylePurchase(IAPManager.PurchaseID_BridalStyle, () => unlocked = true);
@@ -187,7 +187,7 @@ public class BrowseTests
             UIManager.Instance.StylePurchase.Content.GetComponentsInChildren<PurchasePanel>().Single().Buy();
             App.Run();
             Assert.Equal("Mannequin Builder", App.Screen);
-            Assert.False(UIManager.Instance.StylePurchase.gameObject.activeSelf || UIManager.Instance.LoadScreen.IsShowing);
+            Assert.False(UIManager.Instance.StylePurchase.gameObject.activeSelf || UIManager.Instance.LoadScreen.gameObject.activeSelf);
             Assert.True(iap.HasPurchased(IAPManager.PurchaseID_EveningStyle));
             Assert.False(iap.EligibleForBundle());
             Assert.Equal(new[] { IAPManager.PurchaseID_NaturalStyle, IAPManager.PurchaseID_BridalStyle, IAPManager.PurchaseID_Contouring }, iap.GetAvalibleProducts());

@@ -7,27 +7,16 @@ using Xunit;
 /// consultation, the look book and the stage overview.</summary>
 public class ContourTests
 {
-    static UIManager _returningUser()
-    {
-        App.StartReturningUser();
-        return UIManager.Instance;
-    }
-
-    static string[] _answers()
-    {
-        return UIManager.Instance.StageOverview.Answers.Where(a => a.gameObject.activeSelf).Select(a => a.AnswerText.text).ToArray();
-    }
-
     static PurchasePanel _purchasePanel()
     {
         Assert.True(UIManager.Instance.StylePurchase.gameObject.activeSelf);
         return Assert.IsType<ContourPurchasePanel>(UIManager.Instance.StylePurchase.Content.GetComponentsInChildren<PurchasePanel>().Single());
     }
 
+    /// <summary>On to the tutorial and through its two steps.</summary>
     static void _throughTheTutorial()
     {
-        for (int i = 0; i < 3 && App.Screen == "Required Products"; i++) UIManager.Instance.RequiredProducts.OnNext();
-        Assert.Equal("Makeup Tutorial", App.Screen);
+        App.ToTutorial();
         App.Run(1f);
         UIManager.Instance.Tutorials.NextStep();
         App.Run(1f);
@@ -37,7 +26,8 @@ public class ContourTests
     [Fact]
     public void ContourAnswerIsBoughtFirstThenRunsTheSessionToTheLookBook()
     {
-        var ui = _returningUser();
+        App.StartReturningUser();
+        var ui = UIManager.Instance;
         var handler = ui.Questions.QHandler;
         ui.StartMenu.StartNewLook();
         App.Run(4f);
@@ -57,7 +47,7 @@ public class ContourTests
             handler.OnButtonClicked(3);
             App.Run(4f);
             Assert.Equal("Contouring", ui.StageOverview.StageText.text);
-            Assert.Equal(new[] { "VIEW STAGE" }, _answers());
+            Assert.Equal(new[] { "VIEW STAGE" }, App.Answers());
             ui.StageOverview.Answers[0].OnSelect();
             App.Run(1.5f);
             // The first contouring since the purchase screen explains itself.
@@ -94,16 +84,12 @@ public class ContourTests
     [Fact]
     public void TheOverviewsContourOptionAndViewAskForThePurchaseFirst()
     {
-        var ui = _returningUser();
+        App.ResumeLook("ID_Stage_Bronzer", "ID_Stage_Foundation");
+        var ui = UIManager.Instance;
         var overview = ui.StageOverview;
-        var style = DataManager.Instance.Styles.GetStyle("ID_Style_Natural");
-        var builder = new LookBuilder(MannequinController.Instance.MakeupEffects, UserData.Current.Data.GetActiveMannequin());
-        builder.BuildLook(style, style.Looks[0]);
-        var tracker = new TutorialTracker(style, style.Looks[0], "ID_Stage_Bronzer", new[] { "ID_Stage_Foundation" }, TutorialTracker.SessionType.Load, builder.Colours);
-        ui.ShowStageOverview(false, false, tracker);
         overview.Answers[1].OnSelect();
         _purchasePanel();
-        Assert.Equal(new[] { "BRONZER", "CONTOUR" }, _answers());
+        Assert.Equal(new[] { "BRONZER", "CONTOUR" }, App.Answers());
         ui.StylePurchase.Back();
 
         try
@@ -111,7 +97,7 @@ public class ContourTests
             UnityPurchasing.SetReceiptForTest(IAPManager.PurchaseID_Contouring, "test receipt");
             overview.Answers[1].OnSelect();
             Assert.Equal("Contouring", overview.StageText.text);
-            Assert.Equal(new[] { "VIEW STAGE", "SKIP TO EYEBROW FILLING" }, _answers());
+            Assert.Equal(new[] { "VIEW STAGE", "SKIP TO EYEBROW FILLING" }, App.Answers());
             // Without the receipt (refunded) viewing asks again.
             UnityPurchasing.SetReceiptForTest(IAPManager.PurchaseID_Contouring, null);
             overview.Answers[0].OnSelect();
@@ -124,7 +110,7 @@ public class ContourTests
             App.Run(1.5f);
             _throughTheTutorial();
             Assert.Equal("Eyebrow Filling", overview.StageText.text);
-            Assert.Equal(new[] { "ID_Stage_Foundation", "ID_Stage_Contouring" }, tracker.GetCompletedStages());
+            Assert.Equal(new[] { "ID_Stage_Foundation", "ID_Stage_Contouring" }, UserData.Current.Data.Looks.Single().CompletedStages);
             Assert.Empty(PlayerLoop.Exceptions);
         }
         finally { UnityPurchasing.ClearReceiptsForTest(); }

@@ -144,11 +144,11 @@ public class MenuTests
         ui.MainMenu.ShowPersonalSettings();
         ui.UserSettings.RestorePurchases();
         App.Run(1f);
-        Assert.True(ui.LoadScreen.IsShowing);
+        Assert.True(ui.LoadScreen.gameObject.activeSelf);
         Assert.StartsWith("RestorePurchases FAIL. Not supported on this platform.", ui.QuestionPopup.Question.text);
         Assert.False(ui.QuestionPopup.NoBtn.gameObject.activeSelf);
         ui.QuestionPopup.OnYes();
-        Assert.False(ui.LoadScreen.IsShowing);
+        Assert.False(ui.LoadScreen.gameObject.activeSelf);
         Assert.False(ui.QuestionPopup.gameObject.activeSelf);
         Assert.Equal("Personal Settings", App.Screen);
     }

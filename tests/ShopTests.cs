@@ -103,9 +103,9 @@ public class ShopTests
         _rows()[0].GetComponent<Button>().OnPointerClick(null);
         UI.OcterCategory.ShowOcterPage();
         Assert.Equal("Shopping", App.Screen);
-        Assert.True(UI.LoadScreen.IsShowing);
+        Assert.True(UI.LoadScreen.gameObject.activeSelf);
         App.Run(0.5f);
-        Assert.False(UI.LoadScreen.IsShowing);
+        Assert.False(UI.LoadScreen.gameObject.activeSelf);
         Assert.Equal("£0 to £10", UI.Octer.PricePoint.text);
         Assert.Equal(new[] { "£4.99", "£6.50", "£7.99", "£8.99", "£9.50" }, _pagePrices());
         Assert.False(UI.Octer.NextPageBtn.gameObject.activeSelf);
@@ -173,9 +173,9 @@ public class ShopTests
         _openWishList(Foundation);
         var range = new OcterPriceRange("0", "10");
         UI.ShowWishListOcter(false, true, new OcterCatagoryDataItem("OCT_None", "CAT_None", "Face", "None", range, range, range, range));
-        Assert.True(UI.LoadScreen.IsShowing);
+        Assert.True(UI.LoadScreen.gameObject.activeSelf);
         App.Run(0.5f);
-        Assert.False(UI.LoadScreen.IsShowing);
+        Assert.False(UI.LoadScreen.gameObject.activeSelf);
         Assert.Equal("Wish List", App.Screen);
         Assert.Single(_rows());
     }
@@ -185,11 +185,11 @@ public class ShopTests
     {
         _openShop(Foundation);
         _tiles()[2].ShowOcterFocus();
-        Assert.True(UI.LoadScreen.IsShowing);
+        Assert.True(UI.LoadScreen.gameObject.activeSelf);
         App.Run(0.5f);
         var focus = UI.OcterFocus;
         Assert.Equal("Shopping Focus", App.Screen);
-        Assert.False(UI.LoadScreen.IsShowing);
+        Assert.False(UI.LoadScreen.gameObject.activeSelf);
         Assert.True(focus.SaleImage.gameObject.activeSelf);
         Assert.Equal("£10.99", focus.SaleText.text);
         Assert.Equal("£7.99", focus.PriceText.text);

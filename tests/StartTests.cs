@@ -13,7 +13,7 @@ public class StartTests
         Assert.Contains(Debug.Lines, l => l.StartsWith("Database Loaded"));
         Assert.Equal(AppState.NewUser, AppController.Instance.State);
         Assert.True(UserData.Current.Data.IsNewUser);
-        Assert.False(UIManager.Instance.LoadScreen.IsShowing);
+        Assert.False(UIManager.Instance.LoadScreen.gameObject.activeSelf);
         Assert.Equal("Intro Screen", App.Screen);
         App.Run(5f);
         Assert.Equal("Questions Screen", App.Screen);

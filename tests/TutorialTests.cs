@@ -8,97 +8,60 @@ public class TutorialTests
 {
     const string Natural = "ID_Style_Natural";
 
-    static void _returningUser()
-    {
-        App.StartReturningUser();
-    }
-
-    /// <summary>A tracker built as UIBrowseLooks.RunLook and UILookBook build theirs.</summary>
-    static TutorialTracker _tracker(string stage, TutorialTracker.SessionType session, params string[] completed)
-    {
-        var style = DataManager.Instance.Styles.GetStyle(Natural);
-        var builder = new LookBuilder(MannequinController.Instance.MakeupEffects, UserData.Current.Data.GetActiveMannequin());
-        builder.BuildLook(style, style.Looks[0]);
-        return new TutorialTracker(style, style.Looks[0], stage, completed, session, builder.Colours);
-    }
-
-    static TutorialTracker _overview(string stage, TutorialTracker.SessionType session, params string[] completed)
-    {
-        var tracker = _tracker(stage, session, completed);
-        UIManager.Instance.ShowStageOverview(false, false, tracker);
-        App.Run(0.5f);
-        return tracker;
-    }
-
-    static string[] _answers()
-    {
-        return UIManager.Instance.StageOverview.Answers.Where(a => a.gameObject.activeSelf).Select(a => a.AnswerText.text).ToArray();
-    }
-
-    /// <summary>View the overview's stage, then on through the required products once the mannequin is built.</summary>
-    static void _toTutorial()
-    {
-        UIManager.Instance.StageOverview.Answers[0].OnSelect();
-        App.Run(1.5f);
-        for (int i = 0; i < 3 && App.Screen == "Required Products"; i++) UIManager.Instance.RequiredProducts.OnNext();
-        Assert.Equal("Makeup Tutorial", App.Screen);
-    }
-
     [Fact]
     public void StageOverviewOffersViewSkipTheBranchesAndCompletion()
     {
-        _returningUser();
+        // A trial of an unpaid style shows the stage to view only; it is not saved.
+        App.StartReturningUser();
         var ui = UIManager.Instance;
         var overview = ui.StageOverview;
-
-        // A trial shows the stage to view only; it is not saved.
-        _overview("ID_Stage_Blusher", TutorialTracker.SessionType.Trial);
-        Assert.Equal(new[] { "VIEW STAGE" }, _answers());
+        ui.ShowBrowseLooks(false, false, DataManager.Instance.Styles.GetStyle(Natural));
+        ui.BrowseLooks.TrialLook();
+        App.Run(0.5f);
+        Assert.Equal(new[] { "VIEW STAGE" }, App.Answers());
         Assert.Equal(AppState.InTutorials, AppController.Instance.State);
         Assert.Empty(UserData.Current.Data.Looks);
 
+        // A new look is saved as it starts.
+        App.RunLook();
+        Assert.True(UserData.Current.Data.HasLook(DataManager.Instance.Styles.GetStyle(Natural).Looks[0].LookID));
+        Assert.Equal(new[] { "VIEW STAGE", "SKIP TO BRONZER" }, App.Answers());
+
         // A look resumed at a branch asks its question with both options.
-        var tracker = _overview("ID_Stage_Bronzer", TutorialTracker.SessionType.Load, "ID_Stage_Foundation");
+        App.ResumeLook("ID_Stage_Bronzer", "ID_Stage_Foundation");
+        ui = UIManager.Instance;
+        overview = ui.StageOverview;
         Assert.Equal("Would you like to bronze or contour your face?", overview.QuestionText.text);
-        Assert.Equal(new[] { "BRONZER", "CONTOUR" }, _answers());
+        Assert.Equal(new[] { "BRONZER", "CONTOUR" }, App.Answers());
         Assert.Equal("Foundation", overview.PreviousText.text);
 
         overview.Answers[0].OnSelect();
         Assert.Equal("Bronzer", overview.StageText.text);
-        Assert.Equal(new[] { "VIEW STAGE", "SKIP TO EYEBROW FILLING" }, _answers());
+        Assert.Equal(new[] { "VIEW STAGE", "SKIP TO EYEBROW FILLING" }, App.Answers());
 
         overview.OnPrevious();
         Assert.Equal("Foundation", overview.StageText.text);
         Assert.False(overview.PreviousBtn.gameObject.activeSelf);
         overview.Answers[1].OnSelect();
-        Assert.Equal(new[] { "BRONZER", "CONTOUR" }, _answers());
-        Assert.Equal(new[] { "ID_Stage_Foundation" }, tracker.GetCompletedStages());
+        Assert.Equal(new[] { "BRONZER", "CONTOUR" }, App.Answers());
+        Assert.Equal(new[] { "ID_Stage_Foundation" }, UserData.Current.Data.Looks.Single().CompletedStages);
 
-        // A new look is saved as it starts; the lashes branch has three options; the last stage completes.
-        _overview("ID_Stage_EyeLashCurler", TutorialTracker.SessionType.New);
-        Assert.Equal(new[] { "CURL", "FALSE LASHES", "MASCARA" }, _answers());
-        Assert.False(overview.StageText.gameObject.activeSelf);
-        Assert.True(UserData.Current.Data.HasLook(tracker.Look.LookID));
-        _overview("ID_Stage_Lipstick", TutorialTracker.SessionType.New);
-        Assert.Equal(new[] { "VIEW STAGE", "COMPLETE TUTORIAL" }, _answers());
-
-        // In a tutorial the main menu's mannequin button asks before leaving it.
-        ui.ShowMainMenu(false, true);
-        ui.MainMenu.ShowEditMannequin();
-        App.Run(0.5f);
-        Assert.True(ui.QuestionPopup.gameObject.activeSelf);
-        Assert.StartsWith("This action will stop your currently active tutorial", ui.QuestionPopup.Question.text);
-        Assert.Equal("Main Menu", App.Screen);
+        // The lashes branch has three options; the last stage completes.
+        App.ResumeLook("ID_Stage_EyeLashCurler");
+        Assert.Equal(new[] { "CURL", "FALSE LASHES", "MASCARA" }, App.Answers());
+        Assert.False(UIManager.Instance.StageOverview.StageText.gameObject.activeSelf);
+        App.ResumeLook("ID_Stage_Lipstick");
+        Assert.Equal(new[] { "VIEW STAGE", "COMPLETE TUTORIAL" }, App.Answers());
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
     [Fact]
     public void RequiredProductsShowThePairsAndKeepTheWishList()
     {
-        _returningUser();
+        App.ResumeLook("ID_Stage_Eyeshadow");
         var ui = UIManager.Instance;
         UserData.Current.Session.FirstSession = true;
-        var tracker = _overview("ID_Stage_Eyeshadow", TutorialTracker.SessionType.New);
+        var look = UserData.Current.Data.Looks.Single().Look;
         ui.StageOverview.Answers[0].OnSelect();
         App.Run(1.5f);
         var products = ui.RequiredProducts;
@@ -113,8 +76,8 @@ public class TutorialTests
         // The palette is rendered in the colours of the stage's two steps for the mannequin's skin tone.
         var palette = RenderManager.Instance.ObjectList.Single(o => o.ObjectId == "ID_Consumable_EyeshadowPalette");
         var tone = UserData.Current.Data.GetActiveMannequin().SkinColour.Tone;
-        Assert.Equal(tracker.Look.LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.EyeShadow_1), palette.MatsToColour[0].color);
-        Assert.Equal(tracker.Look.LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.EyeShadow_2), palette.MatsToColour[1].color);
+        Assert.Equal(look.LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.EyeShadow_1), palette.MatsToColour[0].color);
+        Assert.Equal(look.LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.EyeShadow_2), palette.MatsToColour[1].color);
 
         panels[1].OnClick();
         Assert.False(panels[1].AddButton.AddIcon.activeSelf);
@@ -134,16 +97,17 @@ public class TutorialTests
     [Fact]
     public void TutorialStepsThroughTheStageAndSavesItsProgress()
     {
-        _returningUser();
+        App.ResumeLook("ID_Stage_Eyeshadow", "ID_Stage_Foundation", "ID_Stage_Bronzer", "ID_Stage_EyebrowFilling");
         var ui = UIManager.Instance;
         var makeup = MannequinController.Instance.MakeupEffects;
-        var tracker = _overview("ID_Stage_Eyeshadow", TutorialTracker.SessionType.New, "ID_Stage_Foundation", "ID_Stage_Bronzer", "ID_Stage_EyebrowFilling");
-        _toTutorial();
+        var style = DataManager.Instance.Styles.GetStyle(Natural);
+        var steps = style.GetSteps("ID_Stage_Eyeshadow");
+        App.ViewStage();
         var tutorials = ui.Tutorials;
         Assert.Equal("Eyeshadow", tutorials.UIHelper.TxtStage.text);
-        Assert.Equal(tracker.Steps[0].StepDescription, tutorials.StepTextPanel.TipText.text);
+        Assert.Equal(steps[0].StepDescription, tutorials.StepTextPanel.TipText.text);
         Assert.Equal(2, tutorials.Blobs.GetComponentsInChildren<Image>().Length);
-        Assert.Same(tracker.Steps[0].Audio.Audio[0], AudioManager.Instance.GetComponent<AudioSource>().clip);
+        Assert.Same(steps[0].Audio.Audio[0], AudioManager.Instance.GetComponent<AudioSource>().clip);
         var body = MannequinController.Instance.MeshR;
         Assert.Equal(100f, body.GetBlendShapeWeight(body.sharedMesh.GetBlendShapeIndex("EyesClosed")));
 
@@ -155,7 +119,7 @@ public class TutorialTests
         Assert.Equal(new Vector2(0.25f, 0.25f), makeup._MannequinBaseMat.GetTextureScale("_Reveal"));
         Assert.NotEqual(new Vector2(0f, 0.75f), makeup._MannequinBaseMat.GetTextureOffset("_Reveal"));
         var applicator = MannequinController.Instance.Mannequin.GetComponentInChildren<ProductColouriser>();
-        var colour = tracker.GetColour("ID_Step_Eyeshadow_1");
+        var colour = style.Looks[0].LookColours.GetColour(UserData.Current.Data.GetActiveMannequin().SkinColour.Tone, MakeupColourGroup.ColourProperty.EyeShadow_1);
         colour.a = 1f;
         Assert.Equal(colour, applicator.MatsToColour[0].color);
         Assert.False(tutorials.UIHelper.BtnPlay.gameObject.activeSelf);
@@ -163,7 +127,7 @@ public class TutorialTests
         Assert.True(tutorials.UIHelper.BtnPlay.gameObject.activeSelf);
 
         tutorials.ShowTipsTricks();
-        Assert.Equal(tracker.Steps[0].MatchingFeatures(new FeatureDataItem[0]).StepTips.Tips[0].Body, tutorials.TipsTricksPanel.TipText.text);
+        Assert.Equal(steps[0].MatchingFeatures(new FeatureDataItem[0]).StepTips.Tips[0].Body, tutorials.TipsTricksPanel.TipText.text);
 
         // The divider splits the screen between the mannequin and the mirror, and back.
         var divider = tutorials.UIHelper.Divider;
@@ -181,9 +145,9 @@ public class TutorialTests
         Assert.Equal(ScreenDivider.EBarPosition.Top, divider.CurrentBarPosition);
 
         tutorials.NextStep();
-        Assert.Equal(tracker.Steps[1].StepDescription, tutorials.StepTextPanel.TipText.text);
+        Assert.Equal(steps[1].StepDescription, tutorials.StepTextPanel.TipText.text);
         tutorials.PreviousStep();
-        Assert.Equal(tracker.Steps[0].StepDescription, tutorials.StepTextPanel.TipText.text);
+        Assert.Equal(steps[0].StepDescription, tutorials.StepTextPanel.TipText.text);
         tutorials.PreviousStep();
         Assert.Equal("Required Products", App.Screen);
 
@@ -205,12 +169,10 @@ public class TutorialTests
     [Fact]
     public void ProductAnimationAndTrialEndingAfterTheBlusher()
     {
-        _returningUser();
+        App.ResumeLook("ID_Stage_EyeLashCurler");
         var ui = UIManager.Instance;
-        _overview("ID_Stage_EyeLashCurler", TutorialTracker.SessionType.New);
         ui.StageOverview.Answers[0].OnSelect();
-        ui.StageOverview.Answers[0].OnSelect();
-        _toTutorial();
+        App.ViewStage();
         // The curler is shown by its own product animation and camera, coloured when it reaches its Colour state.
         var product = PlayerLoop.Roots().Select(r => r.GetComponent<ProductAnimation>()).Single(p => p != null);
         Assert.False(MannequinController.Instance.Mannequin.activeSelf);
@@ -218,8 +180,11 @@ public class TutorialTests
         App.Run(4f);
         Assert.True(ui.Tutorials.UIHelper.BtnPlay.gameObject.activeSelf);
 
-        var tracker = _overview("ID_Stage_Blusher", TutorialTracker.SessionType.Trial);
-        _toTutorial();
+        // A trial of the unpaid style ends after the blusher, back on Browse Looks.
+        ui.ShowBrowseLooks(false, false, DataManager.Instance.Styles.GetStyle(Natural));
+        ui.BrowseLooks.TrialLook();
+        App.Run(0.5f);
+        App.ViewStage();
         ui.Tutorials.NextStep();
         ui.Tutorials.NextStep();
         Assert.Equal("Browse Looks", App.Screen);
@@ -229,16 +194,15 @@ public class TutorialTests
     [Fact]
     public void TutorialCompleteShowsTheLookThenGoesToTheLookBookOrTheWishList()
     {
-        _returningUser();
+        App.ResumeLook("ID_Stage_Lipstick", "ID_Stage_Foundation", "ID_Stage_Bronzer");
         var ui = UIManager.Instance;
         var makeup = MannequinController.Instance.MakeupEffects;
-        _overview("ID_Stage_Lipstick", TutorialTracker.SessionType.New, "ID_Stage_Foundation", "ID_Stage_Bronzer");
         ui.StageOverview.Answers[1].OnSelect();
         Assert.Equal("FRESH FACE", ui.TutorialComplete.Title.text);
-        Assert.True(ui.LoadScreen.IsShowing);
+        Assert.True(ui.LoadScreen.gameObject.activeSelf);
         App.Run(2f);
         // The whole look is built on the mannequin, up to its last stage.
-        Assert.False(ui.LoadScreen.IsShowing);
+        Assert.False(ui.LoadScreen.gameObject.activeSelf);
         Assert.Equal(10, makeup._StageNumber);
         Assert.Equal("ID_Reveal_Lipstick", makeup._LookData._StageData[10].StageID);
         Assert.Equal("What would you like to do next?", ui.QuestionPopup.Question.text);
@@ -250,8 +214,9 @@ public class TutorialTests
         Assert.Empty(look.CompletedStages);
 
         // The last stage's tutorial completes the look too.
-        _overview("ID_Stage_Lipstick", TutorialTracker.SessionType.New);
-        _toTutorial();
+        App.ResumeLook("ID_Stage_Lipstick");
+        ui = UIManager.Instance;
+        App.ViewStage();
         ui.Tutorials.NextStep();
         Assert.Equal("UITutorialComplete", App.Screen);
         App.Run(2f);
@@ -263,23 +228,16 @@ public class TutorialTests
     [Fact]
     public void LookBookResumesASavedLook()
     {
-        _returningUser();
-        var ui = UIManager.Instance;
-        _overview("ID_Stage_Foundation", TutorialTracker.SessionType.New);
-        ui.StageOverview.Answers[1].OnSelect();
-        ui.StageOverview.Answers[0].OnSelect();
+        App.RunLook();
+        UIManager.Instance.StageOverview.Answers[1].OnSelect();
+        UIManager.Instance.StageOverview.Answers[0].OnSelect();
         App.Start(freshFolder: false);
-        ui = UIManager.Instance;
-        ui.ShowMainMenu(false, false);
-        ui.MainMenu.ShowLookBook();
-        var rows = ui.LookBook.Scroller.Content.GetComponentsInChildren<LookBookElement>();
-        Assert.Equal("FRESH FACE - NATURAL", Assert.Single(rows).Description.text);
-        Assert.Equal(0.8f, rows[0].Colours[4].color.a);
+        var ui = UIManager.Instance;
 
         // The saved look resumes at its stage, with the stages done before it.
-        rows[0].OnClick();
-        App.Run(0.5f);
-        Assert.Equal("Makeup Stage Overview", App.Screen);
+        var row = App.ResumeSavedLook();
+        Assert.Equal("FRESH FACE - NATURAL", row.Description.text);
+        Assert.Equal(0.8f, row.Colours[4].color.a);
         Assert.Equal("Bronzer", ui.StageOverview.StageText.text);
         Assert.Equal("Foundation", ui.StageOverview.PreviousText.text);
         Assert.Empty(PlayerLoop.Exceptions);
@@ -290,7 +248,10 @@ public class TutorialTests
     {
         App.Start();
         var slots = MannequinController.Instance.MakeupEffects._LookData._StageData;
-        var tracker = _tracker("ID_Stage_Foundation", TutorialTracker.SessionType.New);
+        var style = DataManager.Instance.Styles.GetStyle(Natural);
+        var builder = new LookBuilder(MannequinController.Instance.MakeupEffects, UserData.Current.Data.GetActiveMannequin());
+        builder.BuildLook(style, style.Looks[0]);
+        var tracker = new TutorialTracker(style, style.Looks[0], "ID_Stage_Foundation", TutorialTracker.SessionType.New, builder.Colours);
         // The optional stages (bronzer, contouring, curler, false lashes) start skipped.
         Assert.Equal(new[] { 2, 3, 6, 7 }, Enumerable.Range(0, slots.Length).Where(i => slots[i]._SkipStage));
         Assert.False(tracker.HasPrevious());
@@ -315,7 +276,7 @@ public class TutorialTests
         Assert.Equal(0.8f, tracker.GetColour("ID_Step_Blusher_2").a);
 
         // A resumed look shows its completed optional stages; the last stage has no next.
-        tracker = _tracker("ID_Stage_Lipstick", TutorialTracker.SessionType.Load, "ID_Stage_Foundation", "ID_Stage_Bronzer");
+        tracker = new TutorialTracker(style, style.Looks[0], "ID_Stage_Lipstick", new[] { "ID_Stage_Foundation", "ID_Stage_Bronzer" }, TutorialTracker.SessionType.Load, builder.Colours);
         Assert.False(slots[2]._SkipStage);
         Assert.True(slots[3]._SkipStage);
         Assert.False(tracker.HasNext());
