@@ -308,6 +308,6 @@ public class ARTests
         Assert.Equal(handler._LookData._StageData.Length - 1, reached);
         Assert.Equal(0, handler._StageNumber);
         Assert.Same(arMask._RTex, arMask._BaseMat.GetTexture("_MainTex"));
-        Assert.DoesNotContain(PlayerLoop.Exceptions, e => e.StackTrace.Contains(nameof(MakeupHandler_ArMask)));
+        Assert.Empty(PlayerLoop.Exceptions);
     }
 }
