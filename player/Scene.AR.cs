@@ -1,5 +1,6 @@
 // The player's part of the Unity scene for the AR face try-on: what the scene holds under FaceTracker
 // beyond blank references (the AR look data are in src/Data, FaceTracker.ARMask.*.json).
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scene
@@ -30,5 +31,16 @@ public static partial class Scene
             light._ARAlphaList[i]._ChannelCol3 = light._ARAlphaList[i]._ChannelCol4 = Color.white;
         }
         Get<UIManager>().BrowseLooks._ARAlphaOverride._ARColourInput = new[] { light };
+
+        // The colour assets are shared: each AR stage's json names the stage reveal it shows, whose group's colours
+        // LookBuilder writes; the light mask's four channels are the eye shadow's.
+        var colours = new Dictionary<string, MaterialColorData>();
+        foreach (var field in typeof(TutorialStageReveals).GetFields())
+            if (field.GetValue(Get<DataManager>().Animations.StageReveals) is StageRevealData group)
+                foreach (var reveal in group.StageReveal) colours[reveal.StageID] = group.ColorData;
+        var mask = tracker.ARMask;
+        foreach (var look in new[] { mask._ArLookData, mask._BlusherLookData, mask._ContourLookData, mask._ContourHighLowLookData })
+            foreach (var stage in look._ArStageData) stage._MaterialColorData = colours[stage._MaterialColorData.name];
+        light._MaterialColorData = colours["ID_Reveal_Eyeshadow"];
     }
 }

@@ -182,6 +182,35 @@ public class ARTests
     }
 
     [Fact]
+    public void BrowsingLooksBuildsTheMaskWithEachLooksColours()
+    {
+        Start();
+        var style = DataManager.Instance.Styles.GetStyle(StringIDs.ID_STYLE_BRIDAL);
+        var tone = UserData.Current.Data.GetActiveMannequin().SkinColour.Tone;
+        var mask = FaceTracker.Instance.ARMask;
+        var light = FaceTracker.Instance.Face.GetComponent<Renderer>().material;
+        Action<int> built = i =>
+        {
+            // The make-up stage shows the blusher's two colours (no master alpha for the first); the light
+            // mask the eye shadow's.
+            var colours = style.Looks[i].LookColours;
+            var blusher = colours.GetColour(tone, MakeupColourGroup.ColourProperty.Blusher);
+            var expected = new[] { new Color(blusher.r, blusher.g, blusher.b, 0), colours.GetColour(tone, MakeupColourGroup.ColourProperty.BlusherHighlight), Color.clear, Color.clear };
+            Assert.Equal(expected, new[] { "_ColorR", "_ColorG", "_ColorB", "_ColorA" }.Select(mask._BlitMatColor.GetColor));
+            Assert.Equal(colours.GetColour(tone, MakeupColourGroup.ColourProperty.EyeShadow_1), light.GetColor("_ChannelCol1"));
+        };
+
+        UIManager.Instance.ShowBrowseLooks(false, false, style);
+        App.Run();
+        built(0);
+        UIManager.Instance.BrowseLooks.NextLook();
+        App.Run();
+        built(1);
+        Assert.NotEqual(style.Looks[0].LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.Blusher), style.Looks[1].LookColours.GetColour(tone, MakeupColourGroup.ColourProperty.Blusher));
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
     public void ContourAndBlusherMasksFollowTheFaceAndNoseShapes()
     {
         Start();
