@@ -12,12 +12,9 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        public static bool IsInitialized { get; private set; }
-
-        /// <summary>Completes at once: IsInitialized is true and onInitComplete is called.</summary>
+        /// <summary>Completes at once: onInitComplete is called.</summary>
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
         {
-            IsInitialized = true;
             if (onInitComplete != null) onInitComplete();
         }
 

@@ -32,7 +32,7 @@ public class Octer : MonoBehaviour
         }
     }
 
-    /// <summary>Products of the category priced within [min, max] (and of the given brands, if any), up to
+    /// <summary>Products of the category priced within [min, max], up to
     /// count, in catalogue order. onFail if the catalogue does not hold the category.</summary>
     public void RequestProducts(Action<OcterData> onSuccess, Action onFail, string categoryId, float min, float max, string[] brands, int count)
     {
@@ -44,7 +44,6 @@ public class Octer : MonoBehaviour
         }
         var products = catalogue
             .Where(e => e.Category == categoryId && e.Product.Price >= min && e.Product.Price <= max)
-            .Where(e => brands == null || brands.Contains(e.Product.Brand))
             .Take(Math.Max(count, 0))
             .Select(e => new OcterProduct(e.Product))
             .ToList();

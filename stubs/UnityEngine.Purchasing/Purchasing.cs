@@ -62,10 +62,9 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        internal ProductDefinition(string id, ProductType type) { this.id = id; storeSpecificId = id; this.type = type; }
+        internal ProductDefinition(string id, ProductType type) { this.id = id; storeSpecificId = id; }
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
     }
 
     public class ProductMetadata
@@ -101,11 +100,7 @@ namespace UnityEngine.Purchasing
         public Product WithID(string id) { return Array.Find(_all, p => p.definition.id == id); }
     }
 
-    public class PurchaseEventArgs
-    {
-        internal PurchaseEventArgs(Product purchasedProduct) { this.purchasedProduct = purchasedProduct; }
-        public Product purchasedProduct { get; private set; }
-    }
+    public class PurchaseEventArgs { }
 
     public static class UnityPurchasing
     {

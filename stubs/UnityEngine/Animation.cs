@@ -9,13 +9,8 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string _name;
-        public float length { get; internal set; }
-        public float normalizedTime { get; internal set; }
-        public int shortNameHash { get { return _name == null ? 0 : Animator.StringToHash(_name); } }
         public bool IsName(string name) { return _name != null && _name == name; }
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public abstract class StateMachineBehaviour : ScriptableObject
     {
@@ -36,14 +31,12 @@ namespace UnityEngine
         }
 
         readonly Dictionary<string, State> _states = new Dictionary<string, State>();
-        readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
         string _default;
         State _current;
         float _stateTime;
         string _pending;
 
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         public static int StringToHash(string name) { return name.GetHashCode(); }
 
@@ -56,7 +49,6 @@ namespace UnityEngine
             _states[name] = s;
             if (_default == null) _default = name;
         }
-        public void SetDefaultState(string name) { _default = name; }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
@@ -67,19 +59,11 @@ namespace UnityEngine
         }
         /// <summary>A trigger leads to the state of that name, if the animator has one; else it does nothing.</summary>
         public void SetTrigger(string name) { if (_states.ContainsKey(name)) _pending = name; }
-        public void ResetTrigger(string name) { if (_pending == name) _pending = null; }
-        public void SetFloat(string name, float value) { _floats[name] = value; }
-        public float GetFloat(string name) { float v; return _floats.TryGetValue(name, out v) ? v : 0f; }
-        public T GetBehaviour<T>() where T : StateMachineBehaviour
-        {
-            foreach (var s in _states.Values) foreach (var b in s.Behaviours) if (b is T t) return t;
-            return null;
-        }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             if (_current == null) return new AnimatorStateInfo();
-            return new AnimatorStateInfo { _name = _current.Name, length = _current.Length, normalizedTime = _current.Length > 0f ? _stateTime / _current.Length : 0f };
+            return new AnimatorStateInfo { _name = _current.Name };
         }
 
         void OnEnable() { _current = null; _pending = null; }

@@ -20,12 +20,11 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         Color[] _pixels;
-        public TextureFormat format { get; private set; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            base.width = width; base.height = height; format = textureFormat;
+            base.width = width; base.height = height;
             _pixels = new Color[Math.Max(width * height, 0)];
         }
 
@@ -55,25 +54,16 @@ namespace UnityEngine
         }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public bool Resize(int w, int h)
-        {
-            width = w; height = h; _pixels = new Color[w * h];
-            return true;
-        }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
     }
 
     public class RenderTexture : Texture
     {
         public static RenderTexture active { get; set; }
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
 
         public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
-            base.width = width; base.height = height; this.depth = depth; this.format = format;
+            base.width = width; base.height = height;
         }
         bool _created;
         public bool Create() { _created = true; return true; }
@@ -81,7 +71,6 @@ namespace UnityEngine
         public void Release() { _created = false; }
         public void DiscardContents() { }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
-        public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
     }
 
     public sealed class Shader : Object
@@ -114,8 +103,6 @@ namespace UnityEngine
         public bool HasProperty(string n) { return _props.ContainsKey(n); }
         public void SetFloat(string n, float v) { _props[n] = v; }
         public float GetFloat(string n) { return _get(n, 0f); }
-        public void SetInt(string n, int v) { _props[n] = (float)v; }
-        public int GetInt(string n) { return (int)_get(n, 0f); }
         public void SetColor(string n, Color v) { _props[n] = v; }
         public Color GetColor(string n) { return _get(n, _props.ContainsKey(n) && _props[n] is Vector4 v ? (Color)v : new Color(0, 0, 0, 0)); }
         public void SetVector(string n, Vector4 v) { _props[n] = v; }
@@ -132,13 +119,12 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        sealed class BlendShape { public string Name; public Vector3[] Deltas; }
+        sealed class BlendShape { public string Name; }
         readonly List<BlendShape> _shapes = new List<BlendShape>();
         Vector3[] _vertices = new Vector3[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Vector2[] uv2 { get; set; } = new Vector2[0];
-        public Color[] colors { get; set; } = new Color[0];
         public int[] triangles { get; set; } = new int[0];
         public Bounds bounds { get; set; }
 
@@ -149,10 +135,9 @@ namespace UnityEngine
         public int GetBlendShapeIndex(string blendShapeName) { return _shapes.FindIndex(s => s.Name == blendShapeName); }
         public void AddBlendShapeFrame(string shapeName, float frameWeight, Vector3[] deltaVertices, Vector3[] deltaNormals, Vector3[] deltaTangents)
         {
-            _shapes.Add(new BlendShape { Name = shapeName, Deltas = deltaVertices });
+            _shapes.Add(new BlendShape { Name = shapeName });
         }
-        public void Clear() { _vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-        public void Clear(bool keepVertexLayout) { Clear(); }
+        public void Clear() { _vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; triangles = new int[0]; }
         public void RecalculateNormals()
         {
             var n = new Vector3[_vertices.Length];
@@ -179,30 +164,20 @@ namespace UnityEngine
     {
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents { get { return size / 2f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
     }
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+            return new Sprite();
         }
     }
 
     public sealed class AudioClip : Object
     {
         public float length { get; set; } = 1f;
-        public int samples { get { return (int)(length * frequency); } }
-        public int frequency { get { return 44100; } }
-        public int channels { get { return 1; } }
         public static AudioClip Create(string name, float length) { return new AudioClip { name = name, length = length }; }
     }
 
@@ -211,6 +186,5 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; set; }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text ?? ""); } }
     }
 }

@@ -12,10 +12,7 @@ namespace UnityEngine
 
         public AudioClip clip { get { return _clip; } set { _clip = value; _playing = false; } }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         public bool isPlaying

@@ -13,12 +13,8 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 
         internal void _awakeOnce()
         {
@@ -80,11 +76,6 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return _start(routine, null); }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var routine = (IEnumerator)PlayerLoop.Call(this, methodName);
-            return _start(routine, methodName);
-        }
 
         Coroutine _start(IEnumerator routine, string methodName)
         {
@@ -99,7 +90,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (var co in _coroutines.ToArray()) if (co.Root == routine) co.Stop();
@@ -113,10 +103,7 @@ namespace UnityEngine
             foreach (var co in _coroutines.ToArray()) co.Stop();
         }
 
-        public void Invoke(string methodName, float time) { _invokes.Add(new PlayerLoop.Invocation(methodName, Time.time + time, -1f)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { _invokes.Add(new PlayerLoop.Invocation(methodName, Time.time + time, repeatRate)); }
-        public void CancelInvoke() { _invokes.Clear(); }
-        public void CancelInvoke(string methodName) { _invokes.RemoveAll(i => i.Method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -214,6 +201,5 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 }

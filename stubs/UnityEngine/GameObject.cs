@@ -31,7 +31,6 @@ namespace UnityEngine
         {
             get { return !_destroyed && _activeSelf && (_transform.parent == null || _transform.parent.gameObject.activeInHierarchy); }
         }
-        [Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
         {
@@ -131,27 +130,6 @@ namespace UnityEngine
             if (children) foreach (var child in _transform._children) child.gameObject._collectInto(list, true, includeInactive, false);
         }
 
-
-        public static GameObject Find(string name)
-        {
-            foreach (var root in PlayerLoop.Roots())
-            {
-                var found = root._find(name);
-                if (found != null) return found;
-            }
-            return null;
-        }
-        GameObject _find(string n)
-        {
-            if (!activeInHierarchy) return null;
-            if (name == n) return this;
-            foreach (var child in _transform._children)
-            {
-                var found = child.gameObject._find(n);
-                if (found != null) return found;
-            }
-            return null;
-        }
 
         internal override void _destroyNow()
         {

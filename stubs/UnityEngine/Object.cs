@@ -58,14 +58,6 @@ namespace UnityEngine
             if (t != null) { t.position = position; t.rotation = rotation; }
             return clone;
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var clone = (T)_clone(original, parent);
-            var t = _transformOf(clone);
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return clone;
-        }
-        public static Object Instantiate(Object original) { return _clone(original, null); }
 
         static Transform _transformOf(Object o)
         {

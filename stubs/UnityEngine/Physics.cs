@@ -2,10 +2,7 @@
 // engine here; a test builds the hit it needs.
 namespace UnityEngine
 {
-    public class Collider : Component
-    {
-        public bool enabled { get; set; } = true;
-    }
+    public class Collider : Component { }
 
     public class MeshCollider : Collider
     {
@@ -20,10 +17,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
         public int triangleIndex { get; set; }
         public Collider collider { get; set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 }

@@ -56,12 +56,8 @@ namespace UnityEngine
             if (Echo) Console.WriteLine(line);
         }
         public static void Log(object message) { _write("", message); }
-        public static void Log(object message, Object context) { _write("", message); }
         public static void LogWarning(object message) { _write("Warning: ", message); }
-        public static void LogWarning(object message, Object context) { _write("Warning: ", message); }
         public static void LogError(object message) { _write("Error: ", message); }
-        public static void LogError(object message, Object context) { _write("Error: ", message); }
-        public static void LogException(Exception e) { _write("Exception: ", e); }
         public static void Break() { }
         public static void DebugBreak() { }
     }
@@ -82,35 +78,26 @@ namespace UnityEngine
     public static class Input
     {
         static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
-        static readonly HashSet<KeyCode> _keys = new HashSet<KeyCode>();
-        static readonly bool[] _buttons = new bool[3];
         public static Touch[] touches { get; private set; } = new Touch[0];
         public static int touchCount { get { return touches.Length; } }
         public static Vector3 acceleration { get; set; }
 
         public static Touch GetTouch(int index) { return touches[index]; }
         public static float GetAxis(string axisName) { float v; return _axes.TryGetValue(axisName, out v) ? v : 0f; }
-        public static bool GetKey(KeyCode key) { return _keys.Contains(key); }
-        public static bool GetMouseButton(int button) { return _buttons[button]; }
 
         public static void SetAxis(string axisName, float value) { _axes[axisName] = value; }
-        public static void SetKey(KeyCode key, bool down) { if (down) _keys.Add(key); else _keys.Remove(key); }
-        public static void SetMouseButton(int button, bool down) { _buttons[button] = down; }
         public static void SetTouches(params Touch[] value) { touches = value ?? new Touch[0]; }
         public static void Clear()
         {
-            _axes.Clear(); _keys.Clear(); Array.Clear(_buttons, 0, 3);
+            _axes.Clear();
             touches = new Touch[0]; acceleration = Vector3.zero;
         }
     }
-
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
 
     public static class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
     }
 
 
@@ -133,17 +120,13 @@ namespace UnityEngine
     /// <summary>Reads file:// URLs at once; any other address answers with an error (no network here).</summary>
     public class WWW : IDisposable
     {
-        public string url { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
         public string error { get; private set; }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { return new Texture2D(2, 2); } }
 
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("file://"))
             {
                 var path = Uri.UnescapeDataString(url.Substring("file://".Length));
@@ -159,7 +142,6 @@ namespace UnityEngine
     public struct WebCamDevice
     {
         public string name { get; internal set; }
-        public bool isFrontFacing { get; internal set; }
     }
 
     /// <summary>A device: no camera here. The texture keeps its size and does not play frames.</summary>
@@ -167,19 +149,16 @@ namespace UnityEngine
     {
         public static WebCamDevice[] devices
         {
-            get { return new[] { new WebCamDevice { name = "Back Camera" }, new WebCamDevice { name = "Front Camera", isFrontFacing = true } }; }
+            get { return new[] { new WebCamDevice { name = "Back Camera" }, new WebCamDevice { name = "Front Camera" } }; }
         }
         public string deviceName { get; set; }
-        public int requestedFPS { get; set; }
         public bool isPlaying { get; private set; }
         public WebCamTexture() : this("", 640, 480, 30) { }
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
         {
-            this.deviceName = deviceName; width = requestedWidth; height = requestedHeight; this.requestedFPS = requestedFPS;
+            this.deviceName = deviceName; width = requestedWidth; height = requestedHeight;
         }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 
     /// <summary>The Android bridge: calls do nothing on this platform.</summary>
@@ -187,12 +166,10 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
-        public T Call<T>(string methodName, params object[] args) { return default(T); }
         public T GetStatic<T>(string fieldName)
         {
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T);
         }
-        public T Get<T>(string fieldName) { return default(T); }
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject

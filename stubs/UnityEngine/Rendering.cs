@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         Material[] _materials = new Material[] { };
         bool _instanced;
-        public bool enabled { get; set; } = true;
 
         public Material sharedMaterial
         {
@@ -22,7 +21,6 @@ namespace UnityEngine
             get { _instance(); return sharedMaterial; }
             set { sharedMaterial = value; _instanced = true; }
         }
-        public Material[] materials { get { _instance(); return (Material[])_materials.Clone(); } set { _materials = (Material[])value.Clone(); _instanced = true; } }
         void _instance()
         {
             if (_instanced) return;
@@ -45,7 +43,6 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         Mesh _mesh;
-        public Mesh sharedMesh { get { return _mesh; } set { _mesh = value; } }
         /// <summary>Gives a mesh to edit: one is made when the filter has none.</summary>
         public Mesh mesh { get { if (_mesh == null) _mesh = new Mesh(); return _mesh; } set { _mesh = value; } }
     }
@@ -64,26 +61,19 @@ namespace UnityEngine
             }
         }
         public float fieldOfView { get; set; } = 60f;
-        public float orthographicSize { get; set; } = 5f;
-        public float aspect { get; set; } = 9f / 16f;
-        public float depth { get; set; }
         public RenderTexture targetTexture { get; set; }
         /// <summary>The viewport rect, in normalised screen coordinates.</summary>
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-        public void Render() { }
     }
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
-        public static void Blit(Texture source, Material mat) { }
     }
 
     public static class GL
     {
         public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
-        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor, float depth) { }
     }
 }
