@@ -75,16 +75,14 @@ namespace UnityEngine
             _invokes = new List<PlayerLoop.Invocation>();
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return _start(routine, null); }
-
-        Coroutine _start(IEnumerator routine, string methodName)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + gameObject.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine(this, routine, methodName);
+            var co = new Coroutine(this, routine);
             _coroutines.Add(co);
             co.Resume(false);
             return co;
@@ -94,10 +92,8 @@ namespace UnityEngine
         {
             foreach (var co in _coroutines.ToArray()) if (co.Root == routine) co.Stop();
         }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (var co in _coroutines.ToArray()) if (co.MethodName == methodName) co.Stop();
-        }
+        /// <summary>As in Unity, stops only coroutines started by name: none is.</summary>
+        public void StopCoroutine(string methodName) { }
         public void StopAllCoroutines()
         {
             foreach (var co in _coroutines.ToArray()) co.Stop();
@@ -117,14 +113,12 @@ namespace UnityEngine
         readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         object _waitingFor;
         internal readonly IEnumerator Root;
-        internal readonly string MethodName;
         public bool IsDone { get; private set; }
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             _owner = owner;
             Root = routine;
-            MethodName = methodName;
             _stack.Push(routine);
         }
 
@@ -199,7 +193,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
 }

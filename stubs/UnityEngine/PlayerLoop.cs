@@ -97,7 +97,7 @@ namespace UnityEngine
                 foreach (var inv in b._invokes.ToArray())
                 {
                     if (Time.time < inv.At) continue;
-                    if (inv.Repeat < 0f) b._invokes.Remove(inv); else inv.At += Mathf.Max(inv.Repeat, 0.0001f);
+                    inv.At += Mathf.Max(inv.Repeat, 0.0001f);
                     try { Call(b, inv.Method); } catch (Exception e) { Report(e); }
                 }
             }
