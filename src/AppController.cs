@@ -45,6 +45,9 @@ public class AppController : MonoSingletonPersistent<AppController>
                 case AppState.InTutorials:
                     _setState(new AppStateInTutorials());
                     break;
+                case AppState.MainMenu:
+                    _setState(new AppStateMainMenu());
+                    break;
                 default:
                     _setState(new AppStateBase());
                     break;

@@ -8,5 +8,6 @@ public enum AppState
     Init,
     NewUser,
     ExsistingUser,
-    InTutorials
+    InTutorials,
+    MainMenu
 }

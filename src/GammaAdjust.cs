@@ -33,6 +33,13 @@ public class GammaAdjust : MonoBehaviour
 
     private void OnPostRender()
     {
+        if (_Grab)
+        {
+            _GrabTex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+            _GrabTex.Apply();
+            GrabPixelColors();
+            _Grab = false;
+        }
     }
     
 	private void GrabPixelColors()

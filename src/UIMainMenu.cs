@@ -47,6 +47,7 @@ public class UIMainMenu : UIBase
                 // The stack is cleaned after the creator opens so the stopped tutorial cannot be
                 // reached with Back.
                 UIManager.Instance.CleanStack();
+                AppController.Instance.SetState(AppState.MainMenu);
             };        
 
             QuestionPopupParams q = new QuestionPopupParams("This action will stop your currently active tutorial. Do you wish to continue?", 

@@ -6,8 +6,8 @@ using UnityEngine;
 /// <summary>
 /// Shows one screen at a time. Every Show method takes (queue, pushBack, ...args): queue puts the
 /// screen in line for ShowNext instead of showing it now; pushBack keeps the screen being left,
-/// with its arguments, on the back stack for ShowPrevious. The other arguments go to the screen's
-/// _setData.
+/// with its arguments, on the back stack for ShowPrevious; a screen shown takes its own entry off
+/// the top of the back stack. The other arguments go to the screen's _setData.
 /// </summary>
 public class UIManager : MonoSingletonPersistent<UIManager>
 {
@@ -165,6 +165,7 @@ public class UIManager : MonoSingletonPersistent<UIManager>
 
     private void _enter(ScreenEntry entry, bool fresh)
     {
+        if (_backStack.Count > 0 && _backStack.Peek().Screen == entry.Screen) _backStack.Pop();
         _current = entry;
         if (fresh)
         {

@@ -74,6 +74,7 @@ public class UIOcterFocus : UIBase
         PriceText.text = _item. GetPriceString();
         ProductName.text = string.Empty;
         ProductManufacturer.text = string.Empty;
+        Description.gameObject.SetActive(false);
 
         // Product data is fetched only the first time; after that it is reused.
         if(_item.OcterProductData == null)

@@ -21,7 +21,8 @@ public class UIQuestions : UIBase
     }
 
     /// <summary>
-    /// Backing out past the first question leaves the screen.
+    /// Backing out past the first question leaves the screen when there is one to go back to;
+    /// otherwise the first question stays.
     /// </summary>
     public void Back()
     {
@@ -32,6 +33,7 @@ public class UIQuestions : UIBase
         }
         else
         {
+            _questionIndex = 0;
             UIManager.Instance.ShowPrevious();
         }
     }

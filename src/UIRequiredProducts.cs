@@ -151,9 +151,8 @@ public class UIRequiredProducts : UIBase
     private void _onProductSelected(ProductHandlerData product)
     {
         UserData.Current.Data.UpdateWishList(product.Product, product.IsOnWishlist);
-        // The event name is the opposite of IsOnWishlist, which reads as if the flag already holds
-        // the state from before the toggle.
-        string ev = (!product.IsOnWishlist) ? "Add to Wishist" : "Remove from Wishlist";
+        // IsOnWishlist already holds the state after the toggle.
+        string ev = (!product.IsOnWishlist) ? "Remove from Wishlist" : "Add to Wishist";
         FacebookAnalytics.ButtonClicked(ev, GetScreenName());
     }
 

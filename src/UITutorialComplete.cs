@@ -97,6 +97,7 @@ public partial class UITutorialComplete : UIBase
             // The stack is cleaned after the new screen is shown, so Back cannot return to the
             // completed tutorial.
             MonoSingletonPersistent<UIManager>.Instance.CleanStack();
+            MonoSingletonPersistent<AppController>.Instance.SetState(AppState.MainMenu);
         };
 
         Action productClick = delegate ()
@@ -105,6 +106,7 @@ public partial class UITutorialComplete : UIBase
             UserData.Current.SaveData();
             MonoSingletonPersistent<UIManager>.Instance.ShowWishList(false, false);
             MonoSingletonPersistent<UIManager>.Instance.CleanStack();
+            MonoSingletonPersistent<AppController>.Instance.SetState(AppState.MainMenu);
         };
 
         QuestionPopupParams q = new QuestionPopupParams("What would you like to do next?", new QuestionPopupData("Return to Look Book", lookClick), new QuestionPopupData("Shop for Products", productClick));

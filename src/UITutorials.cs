@@ -206,11 +206,13 @@ public class UITutorials : UIBase
             FacebookAnalytics.TrailEnded("Complete");
             UIManager.Instance.ShowBrowseLooks(false, false, _tracker.Style);
             UIManager.Instance.CleanStack();
+            AppController.Instance.SetState(AppState.MainMenu);
         }
         else if(_tracker.Session == TutorialTracker.SessionType.Contouring)
         {
             UIManager.Instance.ShowLookBook(false, true, UserData.Current.Data.Looks.ToArray());
             UIManager.Instance.CleanStack();
+            AppController.Instance.SetState(AppState.MainMenu);
         }
         else if (_tracker.HasNext())
         {

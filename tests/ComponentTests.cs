@@ -213,8 +213,6 @@ public class ComponentTests
 
         var go = _object("Passes");
         go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Final"));
-        var gamma = go.AddComponent<GammaAdjust>();
-        gamma._OutputMaterials = new[] { materials[0] };
         var baseMet = go.AddComponent<BlitPass_BaseandMet>();
         baseMet.base_aTex = baseMet.met_aTex = texture;
         baseMet.base_rTex = baseMet.met_rTex = renderTexture;
@@ -247,5 +245,19 @@ public class ComponentTests
         Assert.False(select.ON);
         Assert.False(debugBar.activeSelf);
         Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void GammaAdjustTintsItsMaterialsFromTheScreenItsCameraRendered()
+    {
+        App.Start();
+        var material = new Material(Shader.Find("Final"));
+        var go = _object("Camera");
+        go.AddComponent<Camera>();
+        go.AddComponent<GammaAdjust>()._OutputMaterials = new[] { material };
+        go.SetActive(true);
+        App.Run(0.1f);
+        // The blank screen's brightest channel, 0, is clamped up to _ClampMin.
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1f), material.GetColor("_Gamma"));
     }
 }

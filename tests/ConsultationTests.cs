@@ -95,4 +95,17 @@ public class ConsultationTests
         Assert.Equal("Welcome Back", App.Screen);
         Assert.Empty(PlayerLoop.Exceptions);
     }
+
+    [Fact]
+    public void BackOnTheFirstQuestionWithNothingBehindKeepsTheQuestion()
+    {
+        _startReturningUser(false);
+        UIManager.Instance.StartMenu.StartNewLook();
+        App.Run(4f);
+        UIManager.Instance.Questions.Back();
+        Assert.Equal("Questions Screen", App.Screen);
+        Handler.OnButtonClicked(1);
+        App.Run(4f);
+        Assert.Equal("Browse Looks", App.Screen);
+    }
 }

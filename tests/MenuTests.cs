@@ -61,7 +61,27 @@ public class MenuTests
         App.Run(1f);
         ui.QuestionPopup.OnYes();
         Assert.Equal("Mannequin Builder", App.Screen);
+        Assert.Equal(AppState.MainMenu, AppController.Instance.State);
         ui.ShowPrevious();
+        Assert.Equal("Mannequin Builder", App.Screen);
+    }
+
+    [Fact]
+    public void AnEndedTrialLeavesTheTutorialSoTheBuilderOpensAtOnce()
+    {
+        var ui = _openMenu();
+        ui.ShowBrowseLooks(false, false, DataManager.Instance.Styles.GetStyle(StringIDs.ID_STYLE_BRIDAL));
+        App.Run();
+        ui.BrowseLooks.TrialLook();
+        App.Run();
+        ui.StageOverview.Answers[0].OnSelect();
+        App.Run(1.5f);
+        for (int i = 0; i < 3 && App.Screen == "Required Products"; i++) ui.RequiredProducts.OnNext();
+        ui.Tutorials.NextStep();
+        ui.Tutorials.NextStep();
+        Assert.Equal("Browse Looks", App.Screen);
+        ui.MainMenu.ShowMenu();
+        ui.MainMenu.ShowEditMannequin();
         Assert.Equal("Mannequin Builder", App.Screen);
     }
 
@@ -219,8 +239,11 @@ public class MenuTests
         Assert.Same(overview.OcterOverview, overview.DisplayArea.texture);
         overview.NextOverview();
         Assert.Equal("Main Menu", App.Screen);
+        ui.MainMenu.Back();
+        Assert.Equal("Welcome Back", App.Screen);
 
         // Back from the first page leaves the guide.
+        ui.MainMenu.ShowMenu();
         ui.MainMenu.ShowHowtoUse();
         howTo.PreviousImage();
         Assert.Equal("Main Menu", App.Screen);

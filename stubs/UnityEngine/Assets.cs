@@ -53,6 +53,12 @@ namespace UnityEngine
             if (colors.Length != _pixels.Length) throw new ArgumentException("Array size must be at least width*height");
             Array.Copy(colors, _pixels, colors.Length);
         }
+        /// <summary>Reads the screen's rect into the texture at destX, destY: the screen is blank, as nothing is drawn.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.clear);
+        }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }

@@ -82,7 +82,7 @@ namespace UnityEngine
 
         static bool _live(MonoBehaviour b) { return !b._destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
-        /// <summary>Runs one frame: Start, FixedUpdate, Update, Invokes, coroutines, LateUpdate, end of frame.</summary>
+        /// <summary>Runs one frame: Start, FixedUpdate, Update, Invokes, coroutines, LateUpdate, OnPostRender, end of frame.</summary>
         public static void Frame()
         {
             Time._advance();
@@ -106,6 +106,8 @@ namespace UnityEngine
                 foreach (var animator in root.GetComponentsInChildren<Animator>())
                     if (animator.enabled) animator._update(Time.deltaTime);
             foreach (var b in all) if (_live(b) && b._started) Send(b, "LateUpdate");
+            // Each enabled camera renders (nothing is drawn), then its object's components get OnPostRender.
+            foreach (var b in all) if (_live(b) && b._started && b.GetComponent<Camera>() is Camera cam && cam.enabled) Send(b, "OnPostRender");
             _resume(all, true);
             foreach (var pair in _timedDestroy.ToArray())
                 if (Time.time >= pair.Key) { _timedDestroy.Remove(pair); DestroyLater(pair.Value); }
