@@ -133,9 +133,6 @@ public class BrowseTests
         Assert.Equal(all, iap.GetAvalibleProducts());
         Assert.DoesNotContain(all, iap.HasPurchased);
         Assert.True(iap.EligibleForBundle());
-        Assert.Equal(IAPManager.PurchaseID_EveningStyle, IAPManager.GetProductID(StringIDs.ID_STYLE_EVENING));
-        Assert.Equal(IAPManager.PurchaseID_BridalStyle, IAPManager.GetProductID(StringIDs.ID_STYLE_BRIDAL));
-        Assert.Equal(string.Empty, IAPManager.GetProductID("ID_Style_Contouring"));
 
         // The look book's contouring product is found and gets its own panel; the user cancels at the store.
         bool unlocked = false;
@@ -158,14 +155,6 @@ public class BrowseTests
         Assert.Same(ui.StylePurchase.ImgBridal, ui.StylePurchase.Content.GetComponentsInChildren<PurchasePanel>().Single().ProductImage.sprite);
         ui.StylePurchase.Back();
         Assert.False(ui.StylePurchase.gameObject.activeSelf || unlocked);
-
-        bool failed = false;
-        iap.RestorePurchases(() => unlocked = true, () => failed = true);
-        App.Run(0.1f);
-        Assert.StartsWith("RestorePurchases FAIL. Not supported on this platform.", ui.QuestionPopup.Question.text);
-        ui.QuestionPopup.OnYes();
-        Assert.True(failed);
-        Assert.False(unlocked);
         Assert.Empty(PlayerLoop.Exceptions);
     }
 

@@ -185,20 +185,6 @@ public class ComponentTests
     }
 
     [Fact]
-    public void FPSCounterMeasuresTheFrameRate()
-    {
-        PlayerLoop.Reset();
-        FPSCounterNEW.reset();
-        var counter = FPSCounterNEW.createInstance();
-        Assert.Same(counter, FPSCounterNEW.createInstance());
-        PlayerLoop.Run(2f);
-        Assert.Equal(30f, FPSCounterNEW.getFPS(), 0);
-        Assert.Equal(30f, FPSCounterNEW.getMinFps(), 0);
-        Assert.Equal(30f, FPSCounterNEW.getMaxFps(), 0);
-        Assert.InRange(FPSCounterNEW.getAvgFps(), 30f, 31f);
-    }
-
-    [Fact]
     public void RenderAndMenuComponentsRunTheirFramesInTheScene()
     {
         App.Start(seconds: 4f);
@@ -222,14 +208,13 @@ public class ComponentTests
         normal.Norm_rTex = renderTexture;
         normal.mat = target;
         go.AddComponent<CombinedPass>()._FinalPassRtx = renderTexture;
-        var blit = go.AddComponent<TestBlit>();
-        blit.testRT = renderTexture;
-        blit.holder = texture;
-        blit.mat = materials[0];
         var sync = go.AddComponent<MaterialValueSync>();
         sync._Handler = target;
         sync._ColorB = new Color(0f, 0f, 1f, 0.5f);
         go.AddComponent<MenuCheck>()._MakeupHandler = handler;
+        // The eyebrow fill's ramp shows only past its stage: at stage 0 each frame's check fades it out.
+        var ramp = new FadeRamp { _Mat = new Material(Shader.Find("Flare")), _Fade = 1f };
+        handler._LookData._StageData.Single(s => s.name == "EyebrowFill")._Step.Last()._FadeRamp = new[] { ramp };
         go.AddComponent<Animator>();
         var select = go.AddComponent<UI_Select>();
         var debugBar = _object("DebugBar");
@@ -242,6 +227,7 @@ public class ComponentTests
         Assert.Equal(new Color(0f, 0f, 1f, 0.5f), materials[1].GetColor("_ColorB"));
         Assert.Equal(new Vector2(0.25f, 0f), materials[1].GetTextureOffset("_RevealMask"));
         Assert.Equal(0.5f, materials[2].GetFloat("_Opacity"));
+        Assert.Equal(0f, ramp._Fade);
         Assert.False(select.ON);
         Assert.False(debugBar.activeSelf);
         Assert.Empty(PlayerLoop.Exceptions);

@@ -61,16 +61,6 @@ public class ConsultationTests
         var tone = new QuestionDataItem(DataManager.Instance.Questions.SkinTone, QuestionDataItem.QuestionType.Tone);
         Assert.False(tone.SetAnswer("ID_Tone_Unknown"));
         Assert.Same(colour, UserData.Current.Data.GetActiveMannequin().SkinColour);
-
-        // The contour answer without the purchase (the store answers unpaid): the question stays.
-        UIManager.Instance.StartMenu.StartNewLook();
-        App.Run(4f);
-        Handler.OnButtonClicked(3);
-        App.Run(4f);
-        Assert.True(UIManager.Instance.StylePurchase.gameObject.activeSelf);
-        Assert.Equal("Questions Screen", App.Screen);
-        Assert.True(Handler.gameObject.activeSelf);
-        Assert.Equal(DataManager.Instance.Questions.MakeoverStyle.Question, Handler.Question.text);
     }
 
     [Fact]

@@ -101,8 +101,7 @@ public class MannequinTests
         Assert.Equal(new[] { "OVAL", "BLACK", "ARCHED", "BLACK", "ALMOND", "BLUE", "THIN", "FULL", "YOUNG", "SLIM" }, shown);
         Assert.Equal("Continue to Tutorial", UIManager.Instance.QuestionPopup.YesText.text);
 
-        // The overview's own set-up belongs to the tutorials: only that it opens counts here.
-        Record.Exception(() => UIManager.Instance.QuestionPopup.OnYes());
+        UIManager.Instance.QuestionPopup.OnYes();
         Assert.Equal("Makeup Stage Overview", App.Screen);
         App.Start(freshFolder: false);
         Assert.False(UserData.Current.Data.IsNewUser);
