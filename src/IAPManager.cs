@@ -89,7 +89,6 @@ public class IAPManager : IStoreListener
 
         if (_checkForInternet() ==true)
         {
-
             ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
 
             builder.AddProduct(PurchaseID_NaturalStyle, ProductType.NonConsumable);

@@ -57,6 +57,23 @@ public class StartTests
     }
 
     [Fact]
+    public void OfflineStartOffersTryAgainAndLoadsTheStoreOnceOnline()
+    {
+        App.Start(seconds: 0f);
+        var check = Path.Combine(App.Folder, "online");
+        Config.INTERNET_CHECK_URL = new System.Uri(check).AbsoluteUri;
+        App.Run(4f);
+        var ui = UIManager.Instance;
+        Assert.True(ui.LoadScreen.IsShowing);
+        Assert.StartsWith("Could not connect to the Internet", ui.QuestionPopup.Question.text);
+        File.WriteAllText(check, "");
+        ui.QuestionPopup.OnYes();
+        Assert.Contains("OnInitialized: PASS", Debug.Lines);
+        Assert.False(ui.LoadScreen.IsShowing);
+        Assert.Equal("Intro Screen", App.Screen);
+    }
+
+    [Fact]
     public void SaveBinderRefusesAnUnexpectedType()
     {
         var binder = new UserSaveDataBinder();
