@@ -42,11 +42,13 @@ public static class App
 
     public static string Screen { get { return UIManager.Instance.GetCurrentUI(); } }
 
-    /// <summary>A returning user runs the Natural style's look from Browse Looks, the style bought by the test's own
-    /// receipt (which only Browse Looks reads): the stage overview opens on its first stage.</summary>
-    public static void RunLook()
+    /// <summary>A returning user (or a new one past the intro) runs the Natural style's look from Browse Looks, the
+    /// style bought by the test's own receipt (which only Browse Looks reads): the stage overview opens on its first
+    /// stage (a new user's mannequin builder first).</summary>
+    public static void RunLook(bool newUser = false)
     {
-        StartReturningUser();
+        if (newUser) Start(seconds: 9f);
+        else StartReturningUser();
         UnityPurchasing.SetReceiptForTest(IAPManager.PurchaseID_NaturalStyle, "test receipt");
         try
         {

@@ -13,18 +13,12 @@ public class MannequinTests
         return body.GetBlendShapeWeight(body.sharedMesh.GetBlendShapeIndex(morph));
     }
 
-    /// <summary>A new user's first run: the look chosen in browse looks, its tracker handed to the builder.</summary>
+    /// <summary>A new user's first run: the look run from Browse Looks hands its tracker to the builder.</summary>
     static void OpenAsNewUser()
     {
-        App.Start(seconds: 6f);
-        PlayerLoop.Exceptions.Clear();
-        var style = DataManager.Instance.Styles.Styles[1];
-        var mannequin = UserData.Current.Data.GetActiveMannequin();
-        var look = new LookBuilder(MannequinController.Instance.MakeupEffects, mannequin);
-        look.BuildLook(style, style.Looks[0]);
-        var tracker = new TutorialTracker(style, style.Looks[0], style.StageFlowData.GetFirstStage().StageID, TutorialTracker.SessionType.New, look.Colours);
-        UIManager.Instance.ShowMannequinCreator(false, true, mannequin, tracker);
-        App.Run(1f);
+        App.RunLook(newUser: true);
+        Assert.Equal("Mannequin Builder", App.Screen);
+        App.Run(0.5f);
     }
 
     [Fact]

@@ -67,25 +67,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void AnEndedTrialLeavesTheTutorialSoTheBuilderOpensAtOnce()
-    {
-        var ui = _openMenu();
-        ui.ShowBrowseLooks(false, false, DataManager.Instance.Styles.GetStyle(StringIDs.ID_STYLE_BRIDAL));
-        App.Run();
-        ui.BrowseLooks.TrialLook();
-        App.Run();
-        ui.StageOverview.Answers[0].OnSelect();
-        App.Run(1.5f);
-        for (int i = 0; i < 3 && App.Screen == "Required Products"; i++) ui.RequiredProducts.OnNext();
-        ui.Tutorials.NextStep();
-        ui.Tutorials.NextStep();
-        Assert.Equal("Browse Looks", App.Screen);
-        ui.MainMenu.ShowMenu();
-        ui.MainMenu.ShowEditMannequin();
-        Assert.Equal("Mannequin Builder", App.Screen);
-    }
-
-    [Fact]
     public void SettingsApplyHandednessAndVolumesAtOnce()
     {
         var ui = _openMenu();

@@ -64,12 +64,12 @@ public class StartTests
         Config.INTERNET_CHECK_URL = new System.Uri(check).AbsoluteUri;
         App.Run(4f);
         var ui = UIManager.Instance;
-        Assert.True(ui.LoadScreen.IsShowing);
+        Assert.True(ui.LoadScreen.gameObject.activeSelf);
         Assert.StartsWith("Could not connect to the Internet", ui.QuestionPopup.Question.text);
         File.WriteAllText(check, "");
         ui.QuestionPopup.OnYes();
         Assert.Contains("OnInitialized: PASS", Debug.Lines);
-        Assert.False(ui.LoadScreen.IsShowing);
+        Assert.False(ui.LoadScreen.gameObject.activeSelf);
         Assert.Equal("Intro Screen", App.Screen);
     }
 

@@ -188,6 +188,10 @@ public class TutorialTests
         ui.Tutorials.NextStep();
         ui.Tutorials.NextStep();
         Assert.Equal("Browse Looks", App.Screen);
+        // The trial has left the tutorial: the main menu's mannequin builder opens at once.
+        ui.MainMenu.ShowMenu();
+        ui.MainMenu.ShowEditMannequin();
+        Assert.Equal("Mannequin Builder", App.Screen);
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
