@@ -18,7 +18,7 @@ public static class Commands
         if (dot < 0) throw new ArgumentException("Type.Method [args] expected");
         string typeName = parts[0].Substring(0, dot), methodName = parts[0].Substring(dot + 1);
         int hash = typeName.IndexOf('#');
-        var target = hash < 0 ? Find(typeName) : Active(typeName.Substring(0, hash)).ElementAtOrDefault(int.Parse(typeName.Substring(hash + 1)));
+        var target = hash < 0 ? _find(typeName) : _active(typeName.Substring(0, hash)).ElementAtOrDefault(int.Parse(typeName.Substring(hash + 1)));
         if (target == null) throw new ArgumentException("no active " + typeName);
         var args = parts.Skip(1).ToArray();
         var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
@@ -31,19 +31,23 @@ public static class Commands
         return null;
     }
 
-    /// <summary>The active, enabled components of that type name, in scene order.</summary>
-    public static IEnumerable<Component> Active(string typeName)
+    /// <summary>The components of that type name, shown or hidden, in scene order.</summary>
+    static IEnumerable<Component> _all(string typeName)
     {
-        return PlayerLoop.Roots().SelectMany(root => root.GetComponentsInChildren<Component>(true))
-            .Where(c => c.GetType().Name == typeName && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled));
+        return PlayerLoop.Roots().SelectMany(root => root.GetComponentsInChildren<Component>(true)).Where(c => c.GetType().Name == typeName);
+    }
+
+    /// <summary>The active, enabled components of that type name, in scene order.</summary>
+    static IEnumerable<Component> _active(string typeName)
+    {
+        return _all(typeName).Where(c => c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled));
     }
 
     /// <summary>The first active component of that type name; else a hidden one, as a button may be wired to a
     /// screen that is not shown (the menu button to the main menu).</summary>
-    public static Component Find(string typeName)
+    static Component _find(string typeName)
     {
-        return Active(typeName).FirstOrDefault() ?? PlayerLoop.Roots()
-            .SelectMany(root => root.GetComponentsInChildren<Component>(true)).FirstOrDefault(c => c.GetType().Name == typeName);
+        return _active(typeName).FirstOrDefault() ?? _all(typeName).FirstOrDefault();
     }
 
     /// <summary>The name of the target's Button for that method (BtnRunLook for RunLook, YesBtn for OnYes) when

@@ -35,9 +35,8 @@ public static partial class Scene
         // The colour assets are shared: each AR stage's json names the stage reveal it shows, whose group's colours
         // LookBuilder writes; the light mask's four channels are the eye shadow's.
         var colours = new Dictionary<string, MaterialColorData>();
-        foreach (var field in typeof(TutorialStageReveals).GetFields())
-            if (field.GetValue(Get<DataManager>().Animations.StageReveals) is StageRevealData group)
-                foreach (var reveal in group.StageReveal) colours[reveal.StageID] = group.ColorData;
+        foreach (var group in _revealGroups())
+            foreach (var reveal in group.StageReveal) colours[reveal.StageID] = group.ColorData;
         var mask = tracker.ARMask;
         foreach (var look in new[] { mask._ArLookData, mask._BlusherLookData, mask._ContourLookData, mask._ContourHighLowLookData })
             foreach (var stage in look._ArStageData) stage._MaterialColorData = colours[stage._MaterialColorData.name];

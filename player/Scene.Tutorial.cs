@@ -38,10 +38,8 @@ public static partial class Scene
         // stage reveals that take that slot.
         var makeup = Get<MannequinController>().MakeupEffects;
         foreach (var stage in makeup._LookData._StageData) _nameStageTextures(stage);
-        var reveals = Get<DataManager>().Animations.StageReveals;
-        foreach (var field in reveals.GetType().GetFields())
-            if (field.GetValue(reveals) is StageRevealData group)
-                foreach (var stage in group.StageReveal) _nameStageTextures(stage);
+        foreach (var group in _revealGroups())
+            foreach (var stage in group.StageReveal) _nameStageTextures(stage);
 
         // The applicator the mannequin animations move, coloured as the step's product; the product
         // animation (Default, Colour, End) with its own camera for the steps that show the product alone.

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -40,6 +41,13 @@ public static partial class Scene
     {
         foreach (var c in Placeholders.Singletons) if (c is T t) return t;
         return null;
+    }
+
+    /// <summary>The tutorial animations' stage reveal groups (the fields of TutorialStageReveals).</summary>
+    static IEnumerable<StageRevealData> _revealGroups()
+    {
+        var reveals = Get<DataManager>().Animations.StageReveals;
+        return typeof(TutorialStageReveals).GetFields().Select(f => f.GetValue(reveals)).OfType<StageRevealData>();
     }
 
     /// <summary>Child objects named name0, name1... each holding a filled T: the parts a prefab would hold.</summary>

@@ -107,7 +107,7 @@ namespace UnityEngine
                     if (animator.enabled) animator._update(Time.deltaTime);
             foreach (var b in all) if (_live(b) && b._started) Send(b, "LateUpdate");
             // Each enabled camera renders (nothing is drawn), then its object's components get OnPostRender.
-            foreach (var b in all) if (_live(b) && b._started && b.GetComponent<Camera>() is Camera cam && cam.enabled) Send(b, "OnPostRender");
+            foreach (var b in all) if (_live(b) && b._started && _find(b.GetType(), "OnPostRender") != null && b.GetComponent<Camera>() is Camera cam && cam.enabled) Send(b, "OnPostRender");
             _resume(all, true);
             foreach (var pair in _timedDestroy.ToArray())
                 if (Time.time >= pair.Key) { _timedDestroy.Remove(pair); DestroyLater(pair.Value); }
