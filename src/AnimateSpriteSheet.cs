@@ -103,8 +103,8 @@ public class AnimateSpriteSheet : MonoBehaviour
 
 
     /// <summary>
-    /// Same as Init but also starts playback; _RunRamp is only ever set true by the loop, so one
-    /// enabled ramp switches it on.
+    /// Same as Init but also starts playback; _RunRamp is on only while the step has an enabled
+    /// ramp.
     /// </summary>
     public void PlayAnimation(Step step, bool loop = false)
     {
@@ -125,6 +125,7 @@ public class AnimateSpriteSheet : MonoBehaviour
         _RampFade = new float[step._FadeRamp.Length];
         _RampSpeed = new float[step._FadeRamp.Length];
         _RampUseTint = new bool[step._FadeRamp.Length];
+        _RunRamp = false;
         if (step._FadeRamp.Length > 0)
         {
             for (int i = 0; i < _UseRamp.Length; i++)
@@ -165,6 +166,7 @@ public class AnimateSpriteSheet : MonoBehaviour
         _RampFade = new float[step._FadeRamp.Length];
         _RampSpeed = new float[step._FadeRamp.Length];
         _RampUseTint = new bool[step._FadeRamp.Length];
+        _RunRamp = false;
         if (step._FadeRamp.Length > 0)
         {
             for (int i = 0; i < _UseRamp.Length; i++)
@@ -201,7 +203,8 @@ public class AnimateSpriteSheet : MonoBehaviour
         _Mat.SetFloat("_RevealFade", 0f);
         _RunningFade = false;
         _RunningRamp = false;
-        StopCoroutine(FadeIn());
+        // Stops the running fade and ramp coroutines, so a restart never runs two of either.
+        StopAllCoroutines();
         _index = 0;
         _ElapsedTime = 0f;
     }
@@ -335,8 +338,8 @@ public class AnimateSpriteSheet : MonoBehaviour
 
 
     /// <summary>
-    /// Raises each ramp toward its maximum by its own speed, waiting a frame between ramps. It ends
-    /// once the first ramp in the array reaches its max, even if others haven't.
+    /// Raises each enabled ramp toward its maximum by its own speed, waiting a frame between ramps.
+    /// It ends once the first enabled ramp in the array reaches its max, even if others haven't.
     /// </summary>
     public IEnumerator RampFade()
     {
@@ -345,6 +348,7 @@ public class AnimateSpriteSheet : MonoBehaviour
         {
             for (int i = 0; i < _UseRamp.Length; i++)
             {
+                if (!_UseRamp[i]) continue;
                 if (_RampFade[i] < _RampMax[i])
                 {
                     break;
@@ -354,7 +358,7 @@ public class AnimateSpriteSheet : MonoBehaviour
 
             for (int i = 0; i < _UseRamp.Length; i++)
             {
-                if (_RampFade[i] < _RampMax[i])
+                if (_UseRamp[i] && _RampFade[i] < _RampMax[i])
                 {
                     _RampFade[i] += _RampSpeed[i] * Time.deltaTime;
                     _RampMat[i].SetFloat("_RevealRamp", _RampFade[i]);

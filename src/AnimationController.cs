@@ -56,7 +56,9 @@ public class AnimationController : MonoBehaviour
             MonoSingletonPersistent<CameraController>.Instance.InverseCamera(true);
         }
 
-        // The skinned mesh is baked so the path points follow its current pose.
+        // The skinned mesh is baked so the path points follow its current pose; the last
+        // animation's baked mesh is destroyed first.
+        if (_bakedMesh != null) Destroy(_bakedMesh);
         _bakedMesh = new Mesh();
         _skinnedMeshRender.BakeMesh(_bakedMesh);
 
@@ -314,7 +316,10 @@ public class AnimationController : MonoBehaviour
                 // flipped.
                 _buildPoints();
 
-                MonoSingletonPersistent<CameraController>.Instance.InverseCamera(false);
+                if (MonoSingletonPersistent<CameraController>.Instance)
+                {
+                    MonoSingletonPersistent<CameraController>.Instance.InverseCamera(false);
+                }
 
                 _speed = _animation.BaseSpeed;
                 _toAnimate.transform.localPosition = _points[0].Point;

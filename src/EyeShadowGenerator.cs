@@ -81,6 +81,7 @@ public class EyeShadowGenerator
         // The count is in triangles, not indices.
         triangleCount = triangles.Length / 3;
         texCoords = this.texCoords;
+        texCoordsCount = texCoords.Length;
     }
 
 	public void GetMeshFilter(MeshFilter filter)
@@ -93,6 +94,9 @@ public class EyeShadowGenerator
 		Vector2[] texCoords = null;
 		filter.mesh.Clear();
 		GetRawModel(out vertices, out vertexCount, out triangles, out triangleCount, out texCoords, out texCoordCount);
+		filter.mesh.vertices = vertices;
+		filter.mesh.triangles = triangles;
+		filter.mesh.uv = texCoords;
 		filter.mesh.RecalculateNormals();
 		filter.mesh.RecalculateBounds();
 	}

@@ -85,6 +85,7 @@ public class EyelashesGenerator
         triangles = this.triangles;
         triangleCount = triangles.Length / 3;
         texCoords = this.texCoords;
+        texCoordsCount = texCoords.Length;
     }
 
     public void GetMeshFilter(MeshFilter filter)
@@ -97,6 +98,9 @@ public class EyelashesGenerator
         Vector2[] texCoords = null;
         GetRawModel(out vertices, out vertexCount, out triangles, out triangleCount,out texCoords, out texCoordsCount);
 
+        filter.mesh.vertices = vertices;
+        filter.mesh.triangles = triangles;
+        filter.mesh.uv = texCoords;
         filter.mesh.RecalculateNormals();
         filter.mesh.RecalculateBounds();
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -45,10 +46,9 @@ public class EyelinerGenerator
         var tmpCoords = new List<Vector2>();
         for (int i = 0; i < coordinates.Length; i += 2)
         {
-            // Assumes an even number of tokens and invariant-culture decimal points. An odd count
-            // reads past the end, and a comma-decimal culture makes float.Parse fail or misread
-            // the values.
-            tmpCoords.Add(new Vector2(float.Parse(coordinates[i]), float.Parse(coordinates[i + 1])));
+            // Assumes an even number of tokens; an odd count reads past the end. The invariant
+            // culture keeps '.' as the decimal point whatever the device locale is.
+            tmpCoords.Add(new Vector2(float.Parse(coordinates[i], CultureInfo.InvariantCulture), float.Parse(coordinates[i + 1], CultureInfo.InvariantCulture)));
         }
 
         texCoords = tmpCoords.ToArray();
@@ -59,8 +59,7 @@ public class EyelinerGenerator
     public void GetRawModel(out Vector3[] vertices, out int vertexCount, out int[] triangles, out int triangleCount,
         out Vector2[] texCoords, out int texCoordsCount)
     {
-        // The out parameters must be assigned on every path. texCoordsCount stays 0 here, so
-        // callers should use texCoords.Length instead.
+        // The out parameters must be assigned on every path.
         triangleCount = 0;
         texCoordsCount = 0;
 
@@ -70,6 +69,7 @@ public class EyelinerGenerator
         // Each triangle takes three indices, so 312 ints give 104 triangles.
         triangleCount = triangles.Length / 3;
         texCoords = this.texCoords;
+        texCoordsCount = texCoords.Length;
     }
 
     public void GetMeshFilter(MeshFilter filter)
@@ -86,6 +86,9 @@ public class EyelinerGenerator
             out triangles, out triangleCount,
             out texCoords, out texCoordsCount);
 
+        filter.mesh.vertices = vertices;
+        filter.mesh.triangles = triangles;
+        filter.mesh.uv = texCoords;
         filter.mesh.RecalculateNormals();
         filter.mesh.RecalculateBounds();
     }

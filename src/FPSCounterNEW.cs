@@ -29,6 +29,7 @@ public class FPSCounterNEW : MonoBehaviour
     void Start()
     {
         startTime = Time.time;
+        interpTimer = Time.time;
         frameCounter = 0;
         interpFrameCounter = 0;
     }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine.Assertions.Must;
 using System;
 using System.Diagnostics.Contracts;
+using System.Globalization;
 
 /// <summary>
 /// Persistent singleton that drives the native face tracker each frame, feeds its camera image to a
@@ -356,13 +357,12 @@ public class FaceTracker : MonoSingletonPersistent<FaceTracker> {
 
             if (words[0] == "v")
             {
-                // Parsing uses the current culture, so a locale with comma decimals would misread
-                // these values.
-                v.Add(new Vector3((float)double.Parse(words[1]), float.Parse(words[2]), float.Parse(words[3])));
+                // The invariant culture keeps '.' as the decimal point whatever the device locale is.
+                v.Add(new Vector3((float)double.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)));
             }
             else if (words[0] == "vt")
             {
-                vt.Add(new Vector2(float.Parse(words[1]), float.Parse(words[2])));
+                vt.Add(new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)));
             }
             else if (words[0] == "f")
             {

@@ -53,9 +53,9 @@ public class GlossoryToolData
         cmnd.Dispose();
         cmnd = null;
 
-        // Orders entries by Order ascending. The comparer never returns 0, so entries with equal
-        // Order come out in no fixed order.
-        _glossaryList.Sort((x, y) => x.Order >= y.Order ? 1 : -1);
+        // Orders entries by Order ascending. List.Sort is not stable, so entries with equal Order
+        // come out in no fixed order.
+        _glossaryList.Sort((x, y) => x.Order.CompareTo(y.Order));
     }
 
 

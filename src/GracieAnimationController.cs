@@ -54,14 +54,16 @@ public class GracieAnimationController : MonoSingletonPersistent<GracieAnimation
     }
 
     /// <summary>
-    /// Called when the idle state is reached; the callback stays stored and fires again on every
-    /// later idle.
+    /// Called when the idle state is reached; the callback is cleared before it runs, so it fires
+    /// once and may set the next one.
     /// </summary>
     public void OnIdle()
     {
         if(_callback != null)
         {
-            _callback();
+            Action callback = _callback;
+            _callback = null;
+            callback();
         }
     }
 

@@ -55,7 +55,10 @@ public class IAPRelease : IAPManager
             Debug.LogWarning("Purchase Attempted");
         }
         else
+        {
             Debug.Log("BuyProductID: FAIL. Not purchasing product, either is not found or is not available for purchase");
+            onFail();
+        }
 
     }
 

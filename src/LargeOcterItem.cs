@@ -29,5 +29,6 @@ public class LargeOcterItem : MonoBehaviour
         {
             ItemImage.texture = www.texture;
         }
+        www.Dispose();
     }
 }

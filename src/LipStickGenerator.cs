@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -35,7 +36,7 @@ public class LipStickGenerator
         var tmpCoords = new List<Vector2>();
         for (int i = 0; i < coordinates.Length; i += 2)
         {
-            tmpCoords.Add(new Vector2(float.Parse(coordinates[i]), float.Parse(coordinates[i + 1])));
+            tmpCoords.Add(new Vector2(float.Parse(coordinates[i], CultureInfo.InvariantCulture), float.Parse(coordinates[i + 1], CultureInfo.InvariantCulture)));
         }
 
         texCoords = tmpCoords.ToArray();
@@ -58,7 +59,6 @@ public class LipStickGenerator
         triangles = this.triangles;
         triangleCount = triangles.Length / 3;
         texCoords = this.texCoords;
-        // Unlike the eyeliner, this path reports the real UV count.
         texCoordsCount = texCoords.Length;
     }
 
@@ -76,6 +76,9 @@ public class LipStickGenerator
             out triangles, out triangleCount,
             out texCoords, out texCoordsCount);
 
+        filter.mesh.vertices = vertices;
+        filter.mesh.triangles = triangles;
+        filter.mesh.uv = texCoords;
         filter.mesh.RecalculateNormals();
         filter.mesh.RecalculateBounds();
     }

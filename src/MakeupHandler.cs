@@ -258,7 +258,8 @@ public class MakeupHandler : MonoBehaviour {
 
     /// <summary>
     /// On the last stage this does nothing. A skipped stage is passed over by calling this method
-    /// again, so a run of skipped stages is crossed one stage per call.
+    /// again, which builds the stage it reaches, so a run of skipped stages is crossed one stage
+    /// per call and a skipped last stage is never built.
     /// </summary>
     public void NextStage() {
         if (_StageNumber < _LookData._StageData.Length - 1) {
@@ -266,6 +267,7 @@ public class MakeupHandler : MonoBehaviour {
             _StageNumber = _StageNumber + 1;
             if (_LookData._StageData[_StageNumber]._SkipStage) {
                 NextStage();
+                return;
             }
             _RevealHandler.StopAnimation();
             InitiateStage();
@@ -275,13 +277,15 @@ public class MakeupHandler : MonoBehaviour {
     /// <summary>
     /// Going back is blocked when the previous stage is dualPass, because building a dualPass stage
     /// always moves straight on to the stage after it. Skipped stages are passed over by calling
-    /// this method again. _StepNum is reset to 0 by InitiateStage.
+    /// this method again, which builds the stage it reaches; a skipped stage is never built.
     /// </summary>
     public void PrevStage() {
         if (_StageNumber > 0 && _StageNumber > 0 && !_LookData._StageData[_StageNumber - 1].dualPass) {
+            _StepNum = 0;
             _StageNumber = _StageNumber - 1;
             if (_LookData._StageData[_StageNumber]._SkipStage) {
                 PrevStage();
+                return;
             }
             _RevealHandler.StopAnimation();
             InitiateStage();

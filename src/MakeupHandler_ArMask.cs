@@ -104,9 +104,9 @@ public class MakeupHandler_ArMask : MonoBehaviour {
 
             var stage = _MakeupHandler._LookData._StageData[stagenum];
 
-            // Reads the following stage's texture, so stagenum + 1 must exist; stage 23 always
-            // passes this test regardless of the skip flags.
-            if ((stage._SkipStage == false && stage.skipRT == false && stage._BaseRT != _MakeupHandler._LookData._StageData[stagenum + 1]._BaseRT) || stagenum == 23)
+            // A stage passes when its texture differs from the following stage's, and the last stage
+            // has none following; stage 23 always passes this test regardless of the skip flags.
+            if ((stage._SkipStage == false && stage.skipRT == false && (stagenum == stageLength || stage._BaseRT != _MakeupHandler._LookData._StageData[stagenum + 1]._BaseRT)) || stagenum == 23)
             {
                 if (_TargetList.Length != 0)
                 {

@@ -113,7 +113,7 @@ public class MaterialValue
 				// Set up the final rendertexture
 				_SetMask._Diced8._BlitPass.BlitPassRT(_SetMask._Mask,  getRT, blendMat);
 
-				GameObject.Destroy(tempRT);
+				RenderTexture.ReleaseTemporary(tempRT);
 			}
 			else
 			{
@@ -290,7 +290,7 @@ public class MaterialValue
 				// Set up the final rendertexture
 				_GrabStage._MaterialValue._SetMask._Diced8._BlitPass.BlitPassRT(_GrabStage._MaterialValue._SetMask._Mask,  getRT, blendMat);
 
-				GameObject.Destroy(tempRT);
+				RenderTexture.ReleaseTemporary(tempRT);
 			}
 			else
 			{

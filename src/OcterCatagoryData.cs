@@ -4,6 +4,7 @@ using Mono.Data.Sqlite;
 using System.Data;
 using System.Linq;
 using System;
+using System.Globalization;
 
 public class OcterCatagoryData
 {
@@ -87,17 +88,17 @@ public class OcterCatagoryDataItem
 public class OcterPriceRange
 {
     /// <summary>
-    /// Unparsable or empty price text becomes 0 without any error. Parsing follows the current
-    /// culture, so "12.5" may fail on systems that use a comma as the decimal separator.
+    /// Unparsable or empty price text becomes 0 without any error. Parsing uses the invariant
+    /// culture, so "12.5" reads the same whatever the device locale is.
     /// </summary>
     public OcterPriceRange(string min, string max)
     {
         float m = 0.0f;
-        float.TryParse(min, out m);
+        float.TryParse(min, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m);
         Min = m;
 
         float mx = 0.0f;
-        float.TryParse(max, out mx);
+        float.TryParse(max, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out mx);
         Max = mx;
     }
 

@@ -53,6 +53,7 @@ public class OcterItem : MonoBehaviour {
 
 			FitToContainer (ImageRect);
 		}
+		www.Dispose ();
 	}
 
 	public void ShowOcterFocus () {
@@ -78,7 +79,7 @@ public class OcterItem : MonoBehaviour {
 	/// <summary>
 	/// Scales the longer side to match the container's matching side and keeps the aspect ratio.
 	/// For example, a 400x200 image in a 200-wide container gives widthDiff 200 and ratio (2,1), so
-	/// height drops by 100, giving 200x100.
+	/// height drops by 100, giving 200x100; a 100x50 image gives widthDiff -100 and grows to 200x100.
 	/// </summary>
 	public void FitToContainer (RectTransform targetRect) {
 		_containerWidth = (int)ImageContainer.rect.width;
@@ -91,7 +92,7 @@ public class OcterItem : MonoBehaviour {
 
 		// Images whose sides differ by no more than _buffer count as square and keep their size.
 		if (targetWidth > (targetHeight + _buffer)) {
-			float widthDiff = Mathf.Abs ((_containerWidth - targetWidth));
+			float widthDiff = targetWidth - _containerWidth;
 			Vector2 ratio = GetRatio (targetWidth, targetHeight);
 
 			float diffInHeight = widthDiff / ratio.x;
@@ -103,7 +104,7 @@ public class OcterItem : MonoBehaviour {
 
 			newRect = new Vector2 (newWidth, newHeight);
 		} else if (targetHeight > (targetWidth + _buffer)) {
-			float heightDiff = Mathf.Abs(_containerHeight - targetHeight);
+			float heightDiff = targetHeight - _containerHeight;
 			Vector2 ratio = GetRatio (targetWidth, targetHeight);
 
 			float diffInWidth = heightDiff / ratio.y;

@@ -226,7 +226,7 @@ public class ScreenDivider : MonoBehaviour {
         else
         {
             //Snap The Divider Bar Back
-            DividerRect.transform.position = Vector3.zero;
+            DividerRect.anchoredPosition = new Vector2(DividerRect.anchoredPosition.x, _yPos);
         }
     }
 

@@ -403,13 +403,14 @@ public class TutorialLookData
     public List<LookDataItem> GetLooksByStyle( string styleID )
     {
         List<LookDataItem> compatibleLooks = new List<LookDataItem>();
-        // TryGetValue sets the list to null on a miss, replacing the empty list made above, so
-        // callers get null for a style with no looks.
+        // TryGetValue sets the list to null on a miss, so a style with no looks is given an empty
+        // list again.
         _looksInStyle.TryGetValue( styleID, out compatibleLooks );
 
         if( compatibleLooks == null )
         {
             Debug.LogError( "Error :: Cannot find Any Looks for Style : " + styleID );
+            compatibleLooks = new List<LookDataItem>();
         }
 
         return compatibleLooks;
@@ -857,9 +858,9 @@ public class StepFlowNode
 	public StepFlowNode( int order, TutorialStepDataGroup stepGrp, int colourIndex, string colourProperty )
 	{
 		Order = order;
-		Step = stepGrp;
-        // Writes the colour data onto the shared step group rather than the node, so two nodes
-        // holding the same step group end up with whatever colour data was set last.
+		// Each node holds its own copy of the step group, so two flows that share a step keep
+		// their own colour data.
+		Step = stepGrp.Copy();
         Step.SetColourData( colourIndex, colourProperty );
 	}
 }
@@ -1131,6 +1132,14 @@ public class TutorialStepDataGroup
 
     #region Public Methods
     /// <summary>
+    /// A copy sharing this group's steps, tool and consumable, for a flow to set its own colour data on.
+    /// </summary>
+    public TutorialStepDataGroup Copy()
+    {
+        return (TutorialStepDataGroup)MemberwiseClone();
+    }
+
+    /// <summary>
     /// Sets the current Colour Data Ref for updates to Tool Colours
     /// </summary>
     public void SetColourData( int colourIndex, string colourProperty )
@@ -1334,8 +1343,7 @@ public class StyleData
         Styles = new List<StyleDataItem>();
         while( reader.Read() )
         {
-            // A style with no looks gets null from GetLooksByStyle, so ToArray throws here; an
-            // unknown StageFlowID also throws from the dictionary indexer.
+            // An unknown StageFlowID throws from the dictionary indexer.
             StyleDataItem style = new StyleDataItem( reader.GetString( 0 ), reader.GetString( 1 ), 
 				reader.GetString( 2 ), Looks.GetLooksByStyle( reader.GetString( 0 ) ).ToArray(), 
                 _stageData.StageFlow[reader.GetString( 3 )], _linkStepFlow( reader.GetString( 4 ), dbConnection ) );
@@ -1370,9 +1378,7 @@ public class StyleData
 				stageOrder.Add( reader.GetString( 0 ) );
 			}
 
-			// The same step group object is shared by every flow and style that uses this StepID,
-			// so SetColourData on it overwrites the colour index and property set by any earlier
-			// row; the last row read wins for all users of that step.
+			// Each row's node copies the step group, so its colour index and property stay its own.
 			stepFlow[reader.GetString( 0 )].AddStep( _stepData.Steps[reader.GetString( 1 )], reader.GetInt32( 2 ), reader.GetInt32( 3 ), reader.GetString( 4 ) );
 		}
 

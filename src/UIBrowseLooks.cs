@@ -31,8 +31,8 @@ public class UIBrowseLooks : UIBase
     private int _lookIndex;
     private StyleDataItem _style;
     /// <summary>
-    /// True while the makeup mask is on; ToggleMask flips it, so _updateMask sets it false before
-    /// toggling to leave the mask on.
+    /// True while the makeup mask is on; ToggleMask flips it, and _updateMask sets it true while
+    /// the new mask builds hidden.
     /// </summary>
     private bool _makeup = true;
     private LookBuilder _ARBuilder;
@@ -240,8 +240,9 @@ public class UIBrowseLooks : UIBase
             Colours[i].color = lookColours[i];
         }
 
-        _makeup = false;
-        ToggleMask();
+        // The mask stays hidden until _onMaskBuild; the toggle shows it as on.
+        _makeup = true;
+        ARToggle.sprite = SwitchToAR;
     }
 
     private void _onMaskBuild()

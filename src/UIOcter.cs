@@ -59,7 +59,8 @@ public class UIOcter : UIBase
     }
 
     /// <summary>
-    /// The index is clamped to the last page, so pressing on the last page redraws the same page.
+    /// The index is clamped to the last page, so pressing on the last page redraws the same page;
+    /// with no pages it stays on the first.
     /// </summary>
     public void NextPage()
     {
@@ -67,7 +68,7 @@ public class UIOcter : UIBase
 
         if (_currentPageIndex > PageData.Count - 1)
         {
-            _currentPageIndex = PageData.Count -1;
+            _currentPageIndex = Mathf.Max(PageData.Count -1, 0);
         }
 
        _displayProducts();

@@ -104,6 +104,7 @@ public class UITutorials : UIBase
     {
         // Replays the current step with the tracker's colour for it; the play button stays hidden
         // until the animation callback shows it again.
+        _animationComplete = false;
         MannequinController.Instance.RunAnimation(_onAnimationComplete, _tracker.GetColour(_step.StepID));
         UIHelper.BtnPlay.gameObject.SetActive(false);
         FacebookAnalytics.ButtonClicked("Play Makeup Animation", GetScreenName());
@@ -367,6 +368,7 @@ public class UITutorials : UIBase
 
     private void _onInstructionsHide()
     {
+        _animationComplete = false;
         MannequinController.Instance.RunAnimation(_onAnimationComplete, _tracker.GetColour(_step.StepID));
         UIHelper.BtnPlay.gameObject.SetActive(false);
     }

@@ -86,14 +86,16 @@ public class UIUserSettings : UIBase
 	}
 
     /// <summary>
-    /// Only voice, effects and handedness are put back; music volume is not captured in the
-    /// snapshot.
+    /// Only voice, effects and handedness are put back, and the two volumes applied again; music
+    /// volume is not captured in the snapshot.
     /// </summary>
     public void OnBack()
     {
         VoiceVol = (int)_tempData.VoiceVol;
         EffectVol = (int)_tempData.EffectsVol;
         _userData.LeftHanded = _tempData.LeftHanded;
+        SoundEffectFiles.Instance.SetAudioLevel(EffectVol / 100f);
+        AudioManager.Instance.SetAudioLevel(VoiceVol / 100f);
 
         UserData.Current.Data = _userData;
 
@@ -125,7 +127,7 @@ public class UIUserSettings : UIBase
 
         AudioManager.Instance.SetAudioLevel(sender.value / 100);
 
-        FacebookAnalytics.ButtonClicked("Effect Volume Changed", GetScreenName());
+        FacebookAnalytics.ButtonClicked("Voice Volume Changed", GetScreenName());
     }
 
     public void ClearData()

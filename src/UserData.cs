@@ -65,11 +65,12 @@ public class UserData
                 bf.Binder = new UserSaveDataBinder();
 
                 // Read user data  - platform dependent location
-                FileStream file = File.Open(Application.persistentDataPath + SAVE_PATH, FileMode.Open);
-
-                // Deserialise class, cast to save data format and close the file
-                UserSaveData save = bf.Deserialize(file) as UserSaveData;
-                file.Close();
+                UserSaveData save;
+                using (FileStream file = File.Open(Application.persistentDataPath + SAVE_PATH, FileMode.Open))
+                {
+                    // Deserialise class and cast to save data format; the file is closed even when this throws
+                    save = bf.Deserialize(file) as UserSaveData;
+                }
 
 
                 Data = save.ToUserData();

@@ -16,6 +16,9 @@ public class VisageHelper
         }
         float[] pointsOut = new float[num*3];
 
+        // The native call fills pointsOut with num consecutive x,y,z triples.
+        VisageTrackerNative._getFeaturePoints3D(num, pointsX, pointsY, pointsOut);
+
         return _toVector3Array(pointsOut);
     }
 
@@ -48,6 +51,8 @@ public class VisageHelper
             pointsY[i] = points[i*2 + 1];
         }
         float[] pointsOut = new float[num*2];
+        // The native call fills pointsOut with num consecutive x,y pairs.
+        VisageTrackerNative._getFeaturePoints2D(num, pointsX, pointsY, pointsOut);
         return _toVector2Array(pointsOut);
     }
 

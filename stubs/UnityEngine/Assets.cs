@@ -77,6 +77,7 @@ namespace UnityEngine
         public void Release() { _created = false; }
         public void DiscardContents() { }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
+        public static void ReleaseTemporary(RenderTexture temp) { temp.Release(); }
     }
 
     public sealed class Shader : Object

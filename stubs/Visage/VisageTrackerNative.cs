@@ -70,6 +70,27 @@ public static class VisageTrackerNative
         return found;
     }
 
+    /// <summary>The points in the camera's space: no face moves the head from the origin (_get3DData answers
+    /// zeros), so they are the points relative to the face.</summary>
+    public static int _getFeaturePoints3D(int n, int[] groups, int[] indices, float[] positions)
+    {
+        return _getFeaturePoints3DRel(n, groups, indices, positions);
+    }
+
+    /// <summary>The points in the image: each found point's x, y at positions[2i..2i+1], the face seen straight on.</summary>
+    public static int _getFeaturePoints2D(int n, int[] groups, int[] indices, float[] positions)
+    {
+        var xyz = new float[n * 3];
+        int found = _getFeaturePoints3DRel(n, groups, indices, xyz);
+        for (int i = 0; i < n; i++)
+        {
+            if (!_testPoints.ContainsKey(_key(groups[i], indices[i]))) continue;
+            positions[i * 2] = xyz[i * 3];
+            positions[i * 2 + 1] = xyz[i * 3 + 1];
+        }
+        return found;
+    }
+
     /// <summary>Test hook: the feature point group.index is at (x, y, z), relative to the face.</summary>
     public static void SetFeaturePointsForTest(int group, int index, float x, float y, float z)
     {
