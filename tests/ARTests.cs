@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -65,8 +66,19 @@ public class ARTests
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
+    /// <summary>Runs the test's body on a device whose locale writes decimals with a comma.</summary>
+    static void OnCommaLocale(Action body)
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { body(); }
+        finally { CultureInfo.CurrentCulture = culture; }
+    }
+
     [Fact]
-    public void DrawMeshBuildsTheFaceAndMakeupMeshesFromTheTrackersPoints()
+    public void DrawMeshBuildsTheFaceAndMakeupMeshesFromTheTrackersPoints() { OnCommaLocale(_drawMesh); }
+
+    static void _drawMesh()
     {
         Start();
         var tracker = FaceTracker.Instance;
@@ -97,7 +109,9 @@ public class ARTests
     }
 
     [Fact]
-    public void GeneratorsKeepTheirTopologyAndPlaceVerticesFromTheFeaturePoints()
+    public void GeneratorsKeepTheirTopologyAndPlaceVerticesFromTheFeaturePoints() { OnCommaLocale(_generators); }
+
+    static void _generators()
     {
         GivePoints();
         var models = new List<Tuple<string, Vector3[], int[], Vector2[], int>>();
@@ -137,6 +151,18 @@ public class ARTests
             Assert.Equal(expected[m.Item1][1], m.Item5);
             Assert.Equal(m.Item2.Length, m.Item4.Length);
             Assert.All(m.Item3, i => Assert.InRange(i, 0, m.Item2.Length - 1));
+            Assert.All(m.Item4, t => Assert.True(t.x >= 0 && t.x <= 1 && t.y >= 0 && t.y <= 1, m.Item1 + " uv " + t));
+        }
+
+        // A mesh filter is given the same model.
+        var filters = new Dictionary<string, Action<MeshFilter>> { { "liner", liner.GetMeshFilter }, { "shadow", shadow.GetMeshFilter }, { "lashes", lashes.GetMeshFilter }, { "lips", lips.GetMeshFilter } };
+        foreach (var m in models)
+        {
+            var filter = new GameObject(m.Item1).AddComponent<MeshFilter>();
+            filters[m.Item1](filter);
+            Assert.Equal(m.Item2.Length, filter.mesh.vertexCount);
+            Assert.Equal(m.Item3, filter.mesh.triangles);
+            Assert.Equal(m.Item4, filter.mesh.uv);
         }
     }
 
@@ -326,8 +352,6 @@ public class ARTests
         Placeholders.Fill(arMask, go);
         arMask._TargetList = new[] { "Eyeshadow" };
         arMask._LastStage = handler._LookData._StageData.Length - 1;
-        // The alpha pass reads the stage after each one it takes, so the last stage must not render.
-        handler._LookData._StageData[arMask._LastStage].skipRT = true;
         bool done = false;
         int reached = 0;
 
@@ -337,6 +361,30 @@ public class ARTests
         Assert.Equal(handler._LookData._StageData.Length - 1, reached);
         Assert.Equal(0, handler._StageNumber);
         Assert.Same(arMask._RTex, arMask._BaseMat.GetTexture("_MainTex"));
+        Assert.Empty(PlayerLoop.Exceptions);
+    }
+
+    [Fact]
+    public void MannequinStagesGoBackAndOnPastSkippedStagesToTheStageReached()
+    {
+        Start();
+        var handler = MannequinController.Instance.MakeupEffects;
+        var stages = handler._LookData._StageData;
+        // Back from the eye shadow's second step to the brow fill's only step, then past the skipped contouring and bronzer.
+        handler._StageNumber = 5;
+        handler._StepNum = 1;
+        handler.PrevStage();
+        Assert.Equal(4, handler._StageNumber);
+        handler.PrevStage();
+        Assert.Equal(1, handler._StageNumber);
+        Assert.Same(stages[1]._Step[0]._SpriteSheet, handler._MannequinBaseMat.GetTexture("_Reveal"));
+
+        // On to a skipped last stage: it is not built, and the reveal shown stays.
+        stages[10]._SkipStage = true;
+        handler._StageNumber = 9;
+        handler.NextStage();
+        Assert.Same(stages[1]._Step[0]._SpriteSheet, handler._MannequinBaseMat.GetTexture("_Reveal"));
+        App.Run(0.5f);
         Assert.Empty(PlayerLoop.Exceptions);
     }
 }

@@ -21,6 +21,12 @@ public class ConsultationTests
         Assert.Empty(PlayerLoop.Exceptions);
         App.Run(1.5f);
         Assert.Equal("Browse Looks", App.Screen);
+        // Her callback ran at her idle once: idle again after another state, the style is not chosen again.
+        var gracie = GracieAnimationController.Instance;
+        gracie.RunAnimationLoop();
+        gracie.Gracie.GetComponent<Animator>().Play("Consultation_2");
+        App.Run(4f);
+        Assert.Single(Debug.Lines, l => l.StartsWith("FB.LogAppEvent: Style Selected"));
 
         App.Start(freshFolder: false);
         Assert.Equal(SkinTone.Medium, UserData.Current.Data.GetActiveMannequin().SkinColour.Tone);

@@ -109,6 +109,12 @@ public class ShopTests
         Assert.Equal("£0 to £10", UI.Octer.PricePoint.text);
         Assert.Equal(new[] { "£4.99", "£6.50", "£7.99", "£8.99", "£9.50" }, _pagePrices());
         Assert.False(UI.Octer.NextPageBtn.gameObject.activeSelf);
+        // A wide picture smaller than its tile grows to the tile's width.
+        var tile = _tiles()[0];
+        tile.ImageContainer.sizeDelta = new Vector2(200, 200);
+        tile.ImageRect.sizeDelta = new Vector2(100, 50);
+        tile.FitToContainer(tile.ImageRect);
+        Assert.Equal(new Vector2(200, 100), tile.ImageRect.sizeDelta);
         Assert.Empty(PlayerLoop.Exceptions);
     }
 

@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using Mono.Data.Sqlite;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -143,6 +146,9 @@ public class TutorialTests
         Assert.Equal(CameraController.CameraState.MannequinFull, CameraController.Instance.State);
         Assert.False(FaceTracker.Instance.isTracking);
         Assert.Equal(ScreenDivider.EBarPosition.Top, divider.CurrentBarPosition);
+        // A drag within the tolerance snaps the bar back to its stop.
+        divider.Reposition(new Vector2(0, -5));
+        Assert.Equal(divider.BarPositionOffset, divider.DividerRect.anchoredPosition.y);
 
         tutorials.NextStep();
         Assert.Equal(steps[1].StepDescription, tutorials.StepTextPanel.TipText.text);
@@ -304,6 +310,57 @@ public class TutorialTests
         built.AddFlowNode(6, flow.GetStageByID("ID_Stage_Blusher"), "", "Cheeks", "ID_Stage_Lipstick");
         Assert.Equal("ID_Stage_Blusher", built.GetFirstStage().StageID);
         Assert.Null(built.GetStageByID("ID_Stage_Foundation"));
+
+        // Two step flows that share a step keep their own colour data.
+        var step = DataManager.Instance.Styles.GetStyle(Natural).GetSteps("ID_Stage_Blusher")[0];
+        var first = new StepFlow("ID_Stage_Blusher");
+        first.AddStep(step, 1, 1, "Blusher");
+        new StepFlow("ID_Stage_Blusher").AddStep(step, 1, 2, "Lipstick");
+        Assert.Equal(1, first.GetAtStepNumber(1).Step.ColourIndex);
+        Assert.Equal(MakeupColourGroup.ColourProperty.Blusher, first.GetAtStepNumber(1).Step.ColourPropertyID);
+
+        // A style with no looks yet loads with none.
+        var copy = Path.Combine(App.Folder, "Tutorials.db");
+        File.Copy(DataManager.Instance.DatabasePath, copy);
+        using (var connection = new SqliteConnection("URI=file:" + copy))
+        {
+            connection.Open();
+            var insert = connection.CreateCommand();
+            insert.CommandText = "INSERT INTO Styles SELECT @ID, @Name, '', StageFlowID, StepFlowID FROM Styles LIMIT 1";
+            foreach (var value in new[] { new[] { "@ID", "ID_Style_New" }, new[] { "@Name", "New" } })
+            {
+                var parameter = insert.CreateParameter();
+                parameter.ParameterName = value[0];
+                parameter.Value = value[1];
+                insert.Parameters.Add(parameter);
+            }
+            insert.ExecuteNonQuery();
+            var styles = new StyleData();
+            styles.LoadData(connection);
+            Assert.Empty(styles.GetStyle("ID_Style_New").Looks);
+            Assert.Equal(2, styles.GetStyle(Natural).Looks.Length);
+        }
+    }
+
+    [Fact]
+    public void RevealRestartedMidFadeRunsOneFadeAndOneRampAndLeavesAnUnusedRamp()
+    {
+        App.Start();
+        var sheet = MannequinController.Instance.MakeupEffects._RevealHandler._SpriteSheetAnimator;
+        Func<bool, Step> step = use => new Step { _IndexLength = 8, _RowLength = 2, _ColumnLength = 4, _UseFade = true, _IndexDelay = 0.5f,
+            _FadeRamp = new[] { new FadeRamp { _Use = use, _Mat = use ? new Material(Shader.Find("Ramp")) : null, _Max = 10f, _Speed = 1f } } };
+        sheet.PlayAnimation(step(true));
+        App.Run(1f);
+        // Restarted while its first cell fades in: the cell shows for its 1.5 s, and the ramp rises at its own speed.
+        sheet.PlayAnimation(step(true));
+        App.Run(1.3f);
+        Assert.Equal(0, sheet._index);
+        Assert.InRange(sheet._RampFade[0], 1.1f, 1.5f);
+        // The next step's ramp is off: it stays where it starts, though the last step ran one.
+        sheet.PlayAnimation(step(false));
+        App.Run(0.5f);
+        Assert.Equal(0f, sheet._RampFade[0]);
+        Assert.Empty(PlayerLoop.Exceptions);
     }
 
     [Fact]
