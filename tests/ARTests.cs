@@ -131,6 +131,10 @@ public class ARTests
         AssertNear(P(3, 8), v[0]);
         AssertNear(P(3, 12) + new Vector3(-shadow.EdgeWidth, 0, 0), v[9]);
 
+        // The tracker's points as they are, x mirrored: in the camera's space and in the image.
+        Assert.Equal(new Vector3(-P(3, 8).x, P(3, 8).y, P(3, 8).z), VisageHelper.GetFeaturePoints3D(new[] { 3, 8 })[0]);
+        Assert.Equal(new Vector2(-P(3, 8).x, P(3, 8).y), VisageHelper.GetFeaturePoints2D(new[] { 3, 8 })[0]);
+
         var lashes = new EyelashesGenerator();
         lashes.GetRawModel(out v, out vc, out t, out tc, out uv, out uvc);
         models.Add(Tuple.Create("lashes", v, t, uv, tc));

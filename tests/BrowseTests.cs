@@ -155,6 +155,11 @@ public class BrowseTests
         Assert.Same(ui.StylePurchase.ImgBridal, ui.StylePurchase.Content.GetComponentsInChildren<PurchasePanel>().Single().ProductImage.sprite);
         ui.StylePurchase.Back();
         Assert.False(ui.StylePurchase.gameObject.activeSelf || unlocked);
+
+        // A product the store does not hold fails at once.
+        bool failed = false;
+        iap.BuyProductID("unknown", () => unlocked = true, () => failed = true);
+        Assert.True(failed && !unlocked);
         Assert.Empty(PlayerLoop.Exceptions);
     }
 

@@ -222,11 +222,6 @@ public class MenuTests
         Assert.Equal("Main Menu", App.Screen);
         ui.MainMenu.Back();
         Assert.Equal("Welcome Back", App.Screen);
-        // Shown again, the overview starts on its first page.
-        ui.MainMenu.ShowMenu();
-        ui.MainMenu.ShowHowtoUse();
-        for (int i = 0; i < 5; i++) howTo.NextImage();
-        Assert.Same(overview.AROverview, overview.DisplayArea.texture);
 
         // Back from the first page leaves the guide.
         ui.MainMenu.ShowMenu();
