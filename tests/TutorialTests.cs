@@ -55,6 +55,15 @@ public class TutorialTests
         Assert.False(UIManager.Instance.StageOverview.StageText.gameObject.activeSelf);
         App.ResumeLook("ID_Stage_Lipstick");
         Assert.Equal(new[] { "VIEW STAGE", "COMPLETE TUTORIAL" }, App.Answers());
+
+        // After a trial's overview, a look resumed at a branch shows both its options.
+        App.ResumeLook("ID_Stage_Bronzer", "ID_Stage_Foundation");
+        UIManager.Instance.ShowBrowseLooks(false, false, DataManager.Instance.Styles.GetStyle(Natural));
+        UIManager.Instance.BrowseLooks.TrialLook();
+        App.Run(0.5f);
+        Assert.Equal(new[] { "VIEW STAGE" }, App.Answers());
+        App.ResumeSavedLook();
+        Assert.Equal(new[] { "BRONZER", "CONTOUR" }, App.Answers());
         Assert.Empty(PlayerLoop.Exceptions);
     }
 
