@@ -26,9 +26,9 @@ public class CameraController : MonoSingletonPersistent<CameraController>
     private Camera _cam
     {
         // The product camera, while set, takes precedence over the selected mannequin camera.
-        get { return _temp != null ? _temp : _current.Cam; }
+        get { return _productCam != null ? _productCam : _current.Cam; }
     }
-    private Camera _temp;
+    private Camera _productCam;
     private CamData _current;
 
     private IEnumerator _coroutine;
@@ -90,7 +90,7 @@ public class CameraController : MonoSingletonPersistent<CameraController>
                 DisableCamera();
                 // Clears the product camera so that _cam resolves to the mannequin camera chosen
                 // below.
-                _temp = null;
+                _productCam = null;
 
                 _current = MannequinCams[i];
 
@@ -109,10 +109,10 @@ public class CameraController : MonoSingletonPersistent<CameraController>
 
     public void SetProductCamera(Camera cam)
     {
-        // Hides the previous camera before _temp is replaced, while _cam still points at it.
+        // Hides the previous camera before _productCam is replaced, while _cam still points at it.
         DisableCamera();
 
-        _temp = cam;
+        _productCam = cam;
 
         _cam.rect = new Rect(_cam.rect.position, new Vector2(_cam.rect.width, _mannequinCamHeight));
         _enableCavas(true);
@@ -129,11 +129,11 @@ public class CameraController : MonoSingletonPersistent<CameraController>
 
     public void InverseCamera(bool defaultScale = false)
     {
-        Vector3 v = gameObject.transform.localScale;
+        Vector3 scale = gameObject.transform.localScale;
         // With defaultScale the x scale is reset to the handedness value. Otherwise it flips sign,
         // e.g. 1 becomes -1 and back.
-        v.x = defaultScale ? _defaultScale : v.x * -1f;
-        gameObject.transform.localScale = v;
+        scale.x = defaultScale ? _defaultScale : scale.x * -1f;
+        gameObject.transform.localScale = scale;
     }
 
     public void SetHandedness(bool left)
