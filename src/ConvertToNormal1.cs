@@ -15,8 +15,8 @@ public class ConvertToNormal1 : MonoBehaviour {
     public bool         _aChannel = false;
     public bool         _CallFunction = false;
 
-    private int         _SizeX = 256;
-    private int         _SizeY = 256;
+    private int         _pixelX = 256;
+    private int         _pixelY = 256;
     private float       _xLeft;
     private float       _xRight;
     private float       _yUp;
@@ -51,11 +51,11 @@ public class ConvertToNormal1 : MonoBehaviour {
         
         _NormalTex = new Texture2D(bumpsource.width, bumpsource.height, TextureFormat.ARGB32, false);
 
-        _SizeY = 0;
-        while (_SizeY < _NormalTex.height)
+        _pixelY = 0;
+        while (_pixelY < _NormalTex.height)
         {
-            _SizeX = 0;
-            while (_SizeX < _NormalTex.width)
+            _pixelX = 0;
+            while (_pixelX < _NormalTex.width)
             {
                 // bumpSource: The original input bump (height)texture
                 // normalTex: the output normalmap
@@ -64,31 +64,31 @@ public class ConvertToNormal1 : MonoBehaviour {
                 {   //Get neighbouring pixels with respect to colour channel
                     // Samples two pixels away on each side; at the borders, out-of-range
                     // coordinates are resolved by the texture's wrap mode.
-                    _xLeft  = bumpsource.GetPixel(_SizeX - 2, _SizeY).linear.r;
-                    _xRight = bumpsource.GetPixel(_SizeX + 2, _SizeY).linear.r;
-                    _yUp    = bumpsource.GetPixel(_SizeX, _SizeY - 2).linear.r;
-                    _yDown  = bumpsource.GetPixel(_SizeX, _SizeY + 2).linear.r;
+                    _xLeft  = bumpsource.GetPixel(_pixelX - 2, _pixelY).linear.r;
+                    _xRight = bumpsource.GetPixel(_pixelX + 2, _pixelY).linear.r;
+                    _yUp    = bumpsource.GetPixel(_pixelX, _pixelY - 2).linear.r;
+                    _yDown  = bumpsource.GetPixel(_pixelX, _pixelY + 2).linear.r;
                 }
                 else if (gChannel)
                 {
-                    _xLeft  = bumpsource.GetPixel(_SizeX - 2, _SizeY).linear.g;
-                    _xRight = bumpsource.GetPixel(_SizeX + 2, _SizeY).linear.g;
-                    _yUp    = bumpsource.GetPixel(_SizeX, _SizeY - 2).linear.g;
-                    _yDown  = bumpsource.GetPixel(_SizeX, _SizeY + 2).linear.g;
+                    _xLeft  = bumpsource.GetPixel(_pixelX - 2, _pixelY).linear.g;
+                    _xRight = bumpsource.GetPixel(_pixelX + 2, _pixelY).linear.g;
+                    _yUp    = bumpsource.GetPixel(_pixelX, _pixelY - 2).linear.g;
+                    _yDown  = bumpsource.GetPixel(_pixelX, _pixelY + 2).linear.g;
                 }
                 else if (bChannel)
                 {
-                    _xLeft  = bumpsource.GetPixel(_SizeX - 2, _SizeY).linear.b;
-                    _xRight = bumpsource.GetPixel(_SizeX + 2, _SizeY).linear.b;
-                    _yUp    = bumpsource.GetPixel(_SizeX, _SizeY - 2).linear.b;
-                    _yDown  = bumpsource.GetPixel(_SizeX, _SizeY + 2).linear.b;
+                    _xLeft  = bumpsource.GetPixel(_pixelX - 2, _pixelY).linear.b;
+                    _xRight = bumpsource.GetPixel(_pixelX + 2, _pixelY).linear.b;
+                    _yUp    = bumpsource.GetPixel(_pixelX, _pixelY - 2).linear.b;
+                    _yDown  = bumpsource.GetPixel(_pixelX, _pixelY + 2).linear.b;
                 }
                 else if (aChannel)
                 {
-                    _xLeft  = bumpsource.GetPixel(_SizeX - 2, _SizeY).linear.a;
-                    _xRight = bumpsource.GetPixel(_SizeX + 2, _SizeY).linear.a;
-                    _yUp    = bumpsource.GetPixel(_SizeX, _SizeY - 2).linear.a;
-                    _yDown  = bumpsource.GetPixel(_SizeX, _SizeY + 2).linear.a;
+                    _xLeft  = bumpsource.GetPixel(_pixelX - 2, _pixelY).linear.a;
+                    _xRight = bumpsource.GetPixel(_pixelX + 2, _pixelY).linear.a;
+                    _yUp    = bumpsource.GetPixel(_pixelX, _pixelY - 2).linear.a;
+                    _yDown  = bumpsource.GetPixel(_pixelX, _pixelY + 2).linear.a;
                 }
 
                 // Maps the height difference from -1..1 into 0..1. Example: left 0.8, right 0.2
@@ -96,10 +96,10 @@ public class ConvertToNormal1 : MonoBehaviour {
                 _xDelta = ((_xLeft - _xRight) + 1) * 0.5f;
                 _yDelta = ((_yUp - _yDown) + 1) * 0.5f;
                 // The x slope is written to alpha as well as red.
-                _NormalTex.SetPixel(_SizeX, _SizeY, new Color(_xDelta, _yDelta, 1, _xDelta));
-                _SizeX++;
+                _NormalTex.SetPixel(_pixelX, _pixelY, new Color(_xDelta, _yDelta, 1, _xDelta));
+                _pixelX++;
             }
-            _SizeY++;
+            _pixelY++;
         }
 
         // Without Apply, the SetPixel changes never reach the GPU.
