@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class AppStateNewUser : AppStateBase {
 
-    GameObject _obj;
+    GameObject _tickerObject;
 
     protected override void _runState()
     {
@@ -18,14 +18,14 @@ public class AppStateNewUser : AppStateBase {
         MonoSingletonPersistent<UIManager>.Instance.ShowGracie(false, false);
         MonoSingletonPersistent<UIManager>.Instance.ShowQuestions(true, false, _buildQuestions());
         // The ticker object lives only as long as this state and is destroyed in _onStateEnd.
-        _obj = new GameObject();
-        _obj.AddComponent<TutorialTicker>();
+        _tickerObject = new GameObject();
+        _tickerObject.AddComponent<TutorialTicker>();
     }
 
     protected override void _onStateEnd()
     {
         base._onStateEnd();
-        UnityEngine.Object.Destroy(_obj);
+        UnityEngine.Object.Destroy(_tickerObject);
     }
     /// <summary>
     /// Builds the questions.
