@@ -260,9 +260,9 @@ public class EyelinerGenerator
     /// </summary>
     private int[] GetTriangles()
     {
-        // Here ratio means the band count, not the spline ratio. It is 4 when the whole eye is
-        // drawn, so the point vertices start at 4 * 13 * 2 = 104.
-        int ratio = DrawWholeEye ? 2 * 2 : 2;
+        // The band count, not the spline ratio. It is 4 when the whole eye is drawn, so the point
+        // vertices start at 4 * 13 * 2 = 104.
+        int bandCount = DrawWholeEye ? 2 * 2 : 2;
 
         int pointTriangles = DrawWholeEye ? 2 * POINT_VERTICES : POINT_VERTICES;
         // This must equal the spline point count per line that GetVertices produces. Otherwise
@@ -278,7 +278,7 @@ public class EyelinerGenerator
         int indx = 0;
 
         // With the whole eye drawn: 3 * (12 * 2 * 4 + 8) = 312 ints.
-        int[] triangles = new int[3 * ((nPointsLine - 1) * 2 * ratio + pointTriangles)];
+        int[] triangles = new int[3 * ((nPointsLine - 1) * 2 * bandCount + pointTriangles)];
 
         // Each pair of steps adds one quad, two triangles with consistent winding, and then moves
         // both edges inward by one. 12 quads give 24 triangles per band.
@@ -309,13 +309,13 @@ public class EyelinerGenerator
 
         // The caps link band-0 corners 0 and 25 to point vertex 104, and the far corners to 105.
         triangles[3 * indx] = offset;
-        triangles[3 * indx + 1] = ratio * nPointsLine * 2;
+        triangles[3 * indx + 1] = bandCount * nPointsLine * 2;
         triangles[3 * indx + 2] = nPointsLine * 2 - 1;
         indx++;
 
         triangles[3 * indx] = cur;
         triangles[3 * indx + 1] = negCur;
-        triangles[3 * indx + 2] = ratio * nPointsLine * 2 + 1;
+        triangles[3 * indx + 2] = bandCount * nPointsLine * 2 + 1;
         indx++;
 
         usedIndexes.Sort();
@@ -351,12 +351,12 @@ public class EyelinerGenerator
         }
 
         triangles[3 * (indx + n) + 0] = offset;
-        triangles[3 * (indx + n) + 1] = ratio * nPointsLine * 2 + 2;
+        triangles[3 * (indx + n) + 1] = bandCount * nPointsLine * 2 + 2;
         triangles[3 * (indx + n) + 2] = offset + nPointsLine * 2 - 1;
         n++;
         triangles[3 * (indx + n) + 0] = cur;
         triangles[3 * (indx + n) + 1] = negCur;
-        triangles[3 * (indx + n) + 2] = ratio * nPointsLine * 2 + 3;
+        triangles[3 * (indx + n) + 2] = bandCount * nPointsLine * 2 + 3;
         n++;
 
         usedIndexes.Sort();
@@ -394,12 +394,12 @@ public class EyelinerGenerator
 
             triangles[3 * (indx + n + j) + 0] = offset;
             // The third and fourth bands reuse the same four point vertices as the first two.
-            triangles[3 * (indx + n + j) + 1] = ratio * nPointsLine * 2;
+            triangles[3 * (indx + n + j) + 1] = bandCount * nPointsLine * 2;
             triangles[3 * (indx + n + j) + 2] = offset + nPointsLine * 2 - 1;
             j++;
             triangles[3 * (indx + n + j) + 0] = cur;
             triangles[3 * (indx + n + j) + 1] = negCur;
-            triangles[3 * (indx + n + j) + 2] = ratio * nPointsLine * 2 + 1;
+            triangles[3 * (indx + n + j) + 2] = bandCount * nPointsLine * 2 + 1;
             j++;
 
             usedIndexes.Sort();
@@ -434,12 +434,12 @@ public class EyelinerGenerator
             }
 
             triangles[3 * (indx + n + j + x) + 0] = offset;
-            triangles[3 * (indx + n + j + x) + 1] = ratio * nPointsLine * 2 + 2;
+            triangles[3 * (indx + n + j + x) + 1] = bandCount * nPointsLine * 2 + 2;
             triangles[3 * (indx + n + j + x) + 2] = offset + nPointsLine * 2 - 1;
             x++;
             triangles[3 * (indx + n + j + x) + 0] = cur;
             triangles[3 * (indx + n + j + x) + 1] = negCur;
-            triangles[3 * (indx + n + j + x) + 2] = ratio * nPointsLine * 2 + 3;
+            triangles[3 * (indx + n + j + x) + 2] = bandCount * nPointsLine * 2 + 3;
             x++;
 
             usedIndexes.Sort();
