@@ -263,12 +263,12 @@ public class EyeShadowGenerator
 		List<float> cornerRight = vertices3D.Skip(21).Take(3).OfType<float>().ToList();
 		List<float> bottomRight = vertices3D.Skip(81).Take(3).OfType<float>().ToList();
         
-		// Tier spacing scales with the tracked eye-opening height. For example, dxLeft 0.02 and
-		// dxRight 0.03 give dx 0.025, so each tier is 0.00375 higher.
-		float dxLeft = Mathf.Abs(bottomLeft[1] + HeightIncrease - cornerLeft[1]);
-		float dxRight = Mathf.Abs(bottomRight[1] + HeightIncrease - cornerRight[1]);
-        float dx = 0.5f * (dxLeft + dxRight);
-        TierZeroHeight = 0.15f * dx; TierOneHeight = 0.15f * dx; TierTwoHeight = 0.15f * dx;
+		// Tier spacing scales with the tracked eye-opening height. For example, dyLeft 0.02 and
+		// dyRight 0.03 give dy 0.025, so each tier is 0.00375 higher.
+		float dyLeft = Mathf.Abs(bottomLeft[1] + HeightIncrease - cornerLeft[1]);
+		float dyRight = Mathf.Abs(bottomRight[1] + HeightIncrease - cornerRight[1]);
+        float dy = 0.5f * (dyLeft + dyRight);
+        TierZeroHeight = 0.15f * dy; TierOneHeight = 0.15f * dy; TierTwoHeight = 0.15f * dy;
         
         // Each raw tier is five points. Each spline result is stored in its own list, while the
         // *Temp lists are edited first to reshape the ends.
