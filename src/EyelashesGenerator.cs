@@ -317,20 +317,20 @@ public class EyelashesGenerator
     /// </summary>
     private Vector3[] GetVertices()
     {
-        int len = points.Length / 2;
-        int[] arg1 = new int[len];
-        int[] arg2 = new int[len];
-        for (int i = 0; i < len; i++)
+        int pointCount = points.Length / 2;
+        int[] pointGroups = new int[pointCount];
+        int[] pointIndices = new int[pointCount];
+        for (int i = 0; i < pointCount; i++)
         {
-            arg1[i] = points[2 * i];
-            arg2[i] = points[2 * i + 1];
+            pointGroups[i] = points[2 * i];
+            pointIndices[i] = points[2 * i + 1];
         }
 
-        float[] res = new float[len * 3];
+        float[] positions = new float[pointCount * 3];
 
-        // res receives three floats per requested point: 60 floats for 20 points.
-        VisageTrackerNative._getFeaturePoints3DRel(len, arg1, arg2, res);
-        List<float> pointsCenter = res.Take(15).OfType<float>().ToList();
+        // positions receives three floats per requested point: 60 floats for 20 points.
+        VisageTrackerNative._getFeaturePoints3DRel(pointCount, pointGroups, pointIndices, positions);
+        List<float> pointsCenter = positions.Take(15).OfType<float>().ToList();
 
         List<float> controlTier0 = GetTier(pointsCenter, 0, false);
 
@@ -357,12 +357,12 @@ public class EyelashesGenerator
 
         // (Count - 1) / 2 is 7 for 15 floats, which is the y of the middle point. Every y is then
         // set to it, so each tier above the base is flat.
-        float z = controlTier1[(controlTier1.Count - 1) / 2];
+        float middleY = controlTier1[(controlTier1.Count - 1) / 2];
 
         for (int i = 1; i < controlTier1.Count; i += 3)
-            controlTier1[i] = z;
+            controlTier1[i] = middleY;
 
-        controlTier1[(controlTier1.Count - 1) / 2] = z;
+        controlTier1[(controlTier1.Count - 1) / 2] = middleY;
         // Flipped, so index 0 is the fifth contour point's end. It is pushed outward by
         // TierOuterWidth. The last slot, at the first contour point, is pulled in by
         // TierInnerWidth.
@@ -398,10 +398,10 @@ public class EyelashesGenerator
         Spline.CalcSpline(ref controlTier1, ratio, ref curveTier1);
 
         List<float> controlTier2 = GetTier(pointsCenter, 2 * TierHeight, false);
-        z = controlTier2[(controlTier2.Count - 1) / 2];
+        middleY = controlTier2[(controlTier2.Count - 1) / 2];
 
         for (int i = 1; i < controlTier2.Count; i += 3)
-            controlTier2[i] = z;
+            controlTier2[i] = middleY;
 
         // Not flipped, so index 0 lies on the first contour point's side and uses the m2/c2 line,
         // and the last slot uses m1/c1. Flipped tiers swap these.
@@ -421,10 +421,10 @@ public class EyelashesGenerator
 
         List<float> controlTier3 = GetTier(pointsCenter, 3 * TierHeight, true);
 
-        z = controlTier3[(controlTier3.Count - 1) / 2];
+        middleY = controlTier3[(controlTier3.Count - 1) / 2];
 
         for (int i = 1; i < controlTier3.Count; i += 3)
-            controlTier3[i] = z;
+            controlTier3[i] = middleY;
 
         controlTier3[0] = (controlTier3[1] - c1) / m1;
         controlTier3[controlTier3.Count - 3] = (controlTier3[controlTier3.Count - 2] - c2) / m2;
@@ -444,9 +444,9 @@ public class EyelashesGenerator
 
         List<float> controlTier4 = GetTier(pointsCenter, 4 * TierHeight, false);
 
-        z = controlTier4[(controlTier4.Count - 1) / 2];
+        middleY = controlTier4[(controlTier4.Count - 1) / 2];
         for (int i = 1; i < controlTier4.Count; i += 3)
-            controlTier4[i] = z;
+            controlTier4[i] = middleY;
 
         controlTier4[0] = (controlTier4[1] - c2) / m2;
         controlTier4[controlTier4.Count - 3] = (controlTier4[controlTier4.Count - 2] - c1) / m1;
@@ -466,7 +466,7 @@ public class EyelashesGenerator
         //left/////////////////////////////////////
         ///////////////////////////////////////////
 
-        List<float> pointsLeft = res.Skip(30).Take(15).ToList();
+        List<float> pointsLeft = positions.Skip(30).Take(15).ToList();
 
 
 
@@ -489,12 +489,12 @@ public class EyelashesGenerator
         List<float> controlTier1_1 = GetTier(pointsLeft, -TierHeight, true);
 
 
-        z = controlTier1_1[(controlTier1_1.Count - 1) / 2];
+        middleY = controlTier1_1[(controlTier1_1.Count - 1) / 2];
 
         for (int i = 1; i < controlTier1_1.Count; i += 3)
-            controlTier1_1[i] = z;
+            controlTier1_1[i] = middleY;
 
-        controlTier1_1[(controlTier1_1.Count - 1) / 2] = z;
+        controlTier1_1[(controlTier1_1.Count - 1) / 2] = middleY;
         controlTier1_1[0] = pointsLeft[6 * 2] - TierOuterWidth;
         controlTier1_1[controlTier1_1.Count - 3] = pointsLeft[0] + TierInnerWidth;
 
@@ -520,10 +520,10 @@ public class EyelashesGenerator
         Spline.CalcSpline(ref controlTier1_1, ratio, ref curveTier1_1);
 
         List<float> controlTier2_1 = GetTier(pointsLeft, -2 * TierHeight, false);
-        z = controlTier2_1[(controlTier2_1.Count - 1) / 2];
+        middleY = controlTier2_1[(controlTier2_1.Count - 1) / 2];
 
         for (int i = 1; i < controlTier2_1.Count; i += 3)
-            controlTier2_1[i] = z;
+            controlTier2_1[i] = middleY;
 
         controlTier2_1[0] = (controlTier2_1[1] - c2) / m2;
         controlTier2_1[controlTier2_1.Count - 3] = (controlTier2_1[controlTier2_1.Count - 2] - c1) / m1;
@@ -541,10 +541,10 @@ public class EyelashesGenerator
 
         List<float> controlTier3_1 = GetTier(pointsLeft, -3 * TierHeight, true);
 
-        z = controlTier3_1[(controlTier3_1.Count - 1) / 2];
+        middleY = controlTier3_1[(controlTier3_1.Count - 1) / 2];
 
         for (int i = 1; i < controlTier3_1.Count; i += 3)
-            controlTier3_1[i] = z;
+            controlTier3_1[i] = middleY;
 
         controlTier3_1[0] = (controlTier3_1[1] - c1) / m1;
         controlTier3_1[controlTier3_1.Count - 3] = (controlTier3_1[controlTier3_1.Count - 2] - c2) / m2;
@@ -564,9 +564,9 @@ public class EyelashesGenerator
 
         List<float> controlTier4_1 = GetTier(pointsLeft, -4 * TierHeight, false);
 
-        z = controlTier4_1[(controlTier4_1.Count - 1) / 2];
+        middleY = controlTier4_1[(controlTier4_1.Count - 1) / 2];
         for (int i = 1; i < controlTier4_1.Count; i += 3)
-            controlTier4_1[i] = z;
+            controlTier4_1[i] = middleY;
 
         controlTier4_1[0] = (controlTier4_1[1] - c2) / m2;
         controlTier4_1[controlTier4_1.Count - 3] = (controlTier4_1[controlTier4_1.Count - 2] - c1) / m1;
@@ -586,7 +586,7 @@ public class EyelashesGenerator
         //right/////////////////////////////////////
         ///////////////////////////////////////////
 
-        List<float> pointsRight = res.Skip(15).Take(15).ToList();
+        List<float> pointsRight = positions.Skip(15).Take(15).ToList();
 
 
 
@@ -609,10 +609,10 @@ public class EyelashesGenerator
 
 
 
-        z = controlTier1_2[(controlTier1_2.Count - 1) / 2];
+        middleY = controlTier1_2[(controlTier1_2.Count - 1) / 2];
 
         for (int i = 1; i < controlTier1_2.Count; i += 3)
-            controlTier1_2[i] = z;
+            controlTier1_2[i] = middleY;
 
         controlTier1_2[0] = pointsRight[6 * 2] + TierOuterWidth;
         controlTier1_2[controlTier1_2.Count - 3] = pointsRight[0] - TierInnerWidth;
@@ -639,10 +639,10 @@ public class EyelashesGenerator
 
         List<float> controlTier2_2 = GetTier(pointsRight, 2 * TierHeight, false);
 
-        z = controlTier2_2[(controlTier2_2.Count - 1) / 2];
+        middleY = controlTier2_2[(controlTier2_2.Count - 1) / 2];
 
         for (int i = 1; i < controlTier2_2.Count; i += 3)
-            controlTier2_2[i] = z;
+            controlTier2_2[i] = middleY;
 
         controlTier2_2[0] = (controlTier2_2[1] - c2) / m2;
         controlTier2_2[controlTier2_2.Count - 3] = (controlTier2_2[controlTier2_2.Count - 2] - c1) / m1;
@@ -660,10 +660,10 @@ public class EyelashesGenerator
 
         List<float> controlTier3_2 = GetTier(pointsRight, 3 * TierHeight, true);
 
-        z = controlTier3_2[(controlTier3_2.Count - 1) / 2];
+        middleY = controlTier3_2[(controlTier3_2.Count - 1) / 2];
 
         for (int i = 1; i < controlTier3_2.Count; i += 3)
-            controlTier3_2[i] = z;
+            controlTier3_2[i] = middleY;
 
         controlTier3_2[0] = (controlTier3_2[1] - c1) / m1;
         controlTier3_2[controlTier3_2.Count - 3] = (controlTier3_2[controlTier3_2.Count - 2] - c2) / m2;
@@ -683,9 +683,9 @@ public class EyelashesGenerator
 
         List<float> controlTier4_2 = GetTier(pointsRight, 4 * TierHeight, false);
 
-        z = controlTier4_2[(controlTier4_2.Count - 1) / 2];
+        middleY = controlTier4_2[(controlTier4_2.Count - 1) / 2];
         for (int i = 1; i < controlTier4_2.Count; i += 3)
-            controlTier4_2[i] = z;
+            controlTier4_2[i] = middleY;
 
         controlTier4_2[0] = (controlTier4_2[1] - c2) / m2;
         controlTier4_2[controlTier4_2.Count - 3] = (controlTier4_2[controlTier4_2.Count - 2] - c1) / m1;
@@ -703,7 +703,7 @@ public class EyelashesGenerator
 
         // Offset 45 holds the last group. It is mirrored in x like the previous group and stacked
         // downward like the one at offset 30.
-        List<float> pointsRightLower = res.Skip(45).Take(15).ToList();
+        List<float> pointsRightLower = positions.Skip(45).Take(15).ToList();
 
         List<float> controlTier0_3 = GetTier(pointsRightLower, 0, false);
 
@@ -720,10 +720,10 @@ public class EyelashesGenerator
 
         List<float> controlTier1_3 = GetTier(pointsRightLower, -TierHeight, true);
 
-        z = controlTier1_3[(controlTier1_3.Count - 1) / 2];
+        middleY = controlTier1_3[(controlTier1_3.Count - 1) / 2];
 
         for (int i = 1; i < controlTier1_3.Count; i += 3)
-            controlTier1_3[i] = z;
+            controlTier1_3[i] = middleY;
 
         controlTier1_3[0] = pointsRightLower[6 * 2] + TierOuterWidth;
         controlTier1_3[controlTier1_3.Count - 3] = pointsRightLower[0] - TierInnerWidth;
@@ -750,10 +750,10 @@ public class EyelashesGenerator
 
         List<float> controlTier2_3 = GetTier(pointsRightLower, -2 * TierHeight, false);
 
-        z = controlTier2_3[(controlTier2_3.Count - 1) / 2];
+        middleY = controlTier2_3[(controlTier2_3.Count - 1) / 2];
 
         for (int i = 1; i < controlTier2_3.Count; i += 3)
-            controlTier2_3[i] = z;
+            controlTier2_3[i] = middleY;
 
         controlTier2_3[0] = (controlTier2_3[1] - c2) / m2;
         controlTier2_3[controlTier2_3.Count - 3] = (controlTier2_3[controlTier2_3.Count - 2] - c1) / m1;
@@ -771,10 +771,10 @@ public class EyelashesGenerator
 
         List<float> controlTier3_3 = GetTier(pointsRightLower, -3 * TierHeight, true);
 
-        z = controlTier3_3[(controlTier3_3.Count - 1) / 2];
+        middleY = controlTier3_3[(controlTier3_3.Count - 1) / 2];
 
         for (int i = 1; i < controlTier3_3.Count; i += 3)
-            controlTier3_3[i] = z;
+            controlTier3_3[i] = middleY;
 
         controlTier3_3[0] = (controlTier3_3[1] - c1) / m1;
         controlTier3_3[controlTier3_3.Count - 3] = (controlTier3_3[controlTier3_3.Count - 2] - c2) / m2;
@@ -794,9 +794,9 @@ public class EyelashesGenerator
 
         List<float> controlTier4_3 = GetTier(pointsRightLower, -4 * TierHeight, false);
 
-        z = controlTier4_3[(controlTier4_3.Count - 1) / 2];
+        middleY = controlTier4_3[(controlTier4_3.Count - 1) / 2];
         for (int i = 1; i < controlTier4_3.Count; i += 3)
-            controlTier4_3[i] = z;
+            controlTier4_3[i] = middleY;
 
         controlTier4_3[0] = (controlTier4_3[1] - c2) / m2;
         controlTier4_3[controlTier4_3.Count - 3] = (controlTier4_3[controlTier4_3.Count - 2] - c1) / m1;
