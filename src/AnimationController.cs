@@ -391,8 +391,7 @@ class InverseData
     {
         get
         {
-            var eul = _rotationTarget.eulerAngles;
-            return Quaternion.Euler(eul);
+            return Quaternion.Euler(_rotationTarget.eulerAngles);
         }
     }
 
