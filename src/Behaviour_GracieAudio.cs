@@ -10,6 +10,6 @@ public class Behaviour_GracieAudio : StateMachineBehaviour
     /// </summary>
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        MonoSingletonPersistent<AudioManager>.Instance.Play(Clips, "Default", AudioClear.all);
+        MonoSingletonPersistent<AudioManager>.Instance.Play(Clips, AudioManager.LAYER_DEFAULT, AudioClear.all);
     }
 }
