@@ -44,11 +44,10 @@ public class MakeupColour
 
     private Color32 _hexToColour(string hex, string name, string tone)
     {
-        // Expects "#RRGGBB" or "#RRGGBBAA"; character 0 is skipped. The second byte read goes to b
-        // and the third to g, and since Color32 is built as (r,b,g,a) they land in order.
+        // Expects "#RRGGBB" or "#RRGGBBAA"; character 0 is skipped.
         byte r = byte.Parse(hex.Substring(1, 2), NumberStyles.HexNumber);
-        byte b = byte.Parse(hex.Substring(3, 2), NumberStyles.HexNumber);
-        byte g = byte.Parse(hex.Substring(5, 2), NumberStyles.HexNumber);
+        byte g = byte.Parse(hex.Substring(3, 2), NumberStyles.HexNumber);
+        byte b = byte.Parse(hex.Substring(5, 2), NumberStyles.HexNumber);
 
         // Alpha is read only when the text is 9 or more characters long, so "#RRGGBB" gives full
         // opacity (255).
@@ -60,7 +59,7 @@ public class MakeupColour
             Debug.LogWarning("Colour : " + name + " has invalid hex value for tone : " + tone);
         }
 
-        return new Color32(r,b,g,a);
+        return new Color32(r,g,b,a);
     }
 }
 public class MakeupColourData
@@ -140,29 +139,29 @@ public class MakeupColourData
 
         while (rdr.Read())
         {
-            MakeupColourGroup  colour = new MakeupColourGroup(
-                    _tryGetKey(rdr.GetString(1)), // Concealer,
-                    _tryGetKey(rdr.GetString(2)), // Foundation,
-                    _tryGetKey(rdr.GetString(3)), // Bronzer,
-                    _tryGetKey(rdr.GetString(4)), // TLPowder,
-                    _tryGetKey(rdr.GetString(5)), // EyeShadow_1,
-                    _tryGetKey(rdr.GetString(6)), // EyeShadow_2,
-                    _tryGetKey(rdr.GetString(7)), // EyeShadow_3,
-                    _tryGetKey(rdr.GetString(8)), // EyeShadow_4,
-                    _tryGetKey(rdr.GetString(9)), // Eyeliner_1,
-                    _tryGetKey(rdr.GetString(10)), // Eyeliner_2,
-                    _tryGetKey(rdr.GetString(11)), // Mascara,
-                    _tryGetKey(rdr.GetString(12)), // Blusher,
-                    _tryGetKey(rdr.GetString(13)), // BlusherHighlight,
-                    _tryGetKey(rdr.GetString(14)), // Lipstick,
-                    _tryGetKey(rdr.GetString(15)), // LipGloss,
-                    _tryGetKey(rdr.GetString(16)), // Contouring_1,
-                    _tryGetKey(rdr.GetString(17)), // Contouring_2,
-                    _tryGetKey(rdr.GetString(18)) // Contouring_AR_Dark
+            MakeupColourGroup  colourGroup = new MakeupColourGroup(
+                    _tryGetColour(rdr.GetString(1)), // Concealer,
+                    _tryGetColour(rdr.GetString(2)), // Foundation,
+                    _tryGetColour(rdr.GetString(3)), // Bronzer,
+                    _tryGetColour(rdr.GetString(4)), // TLPowder,
+                    _tryGetColour(rdr.GetString(5)), // EyeShadow_1,
+                    _tryGetColour(rdr.GetString(6)), // EyeShadow_2,
+                    _tryGetColour(rdr.GetString(7)), // EyeShadow_3,
+                    _tryGetColour(rdr.GetString(8)), // EyeShadow_4,
+                    _tryGetColour(rdr.GetString(9)), // Eyeliner_1,
+                    _tryGetColour(rdr.GetString(10)), // Eyeliner_2,
+                    _tryGetColour(rdr.GetString(11)), // Mascara,
+                    _tryGetColour(rdr.GetString(12)), // Blusher,
+                    _tryGetColour(rdr.GetString(13)), // BlusherHighlight,
+                    _tryGetColour(rdr.GetString(14)), // Lipstick,
+                    _tryGetColour(rdr.GetString(15)), // LipGloss,
+                    _tryGetColour(rdr.GetString(16)), // Contouring_1,
+                    _tryGetColour(rdr.GetString(17)), // Contouring_2,
+                    _tryGetColour(rdr.GetString(18)) // Contouring_AR_Dark
                 );
 
             // Column 0 is the group key; a duplicate key throws on Add.
-            _colourGroups.Add(rdr.GetString(0), colour);
+            _colourGroups.Add(rdr.GetString(0), colourGroup);
         }
 
         rdr.Close();
@@ -176,7 +175,7 @@ public class MakeupColourData
     /// An empty cell means the slot is unused and gives null quietly; an unknown ID also gives null
     /// but logs an error.
     /// </summary>
-    private MakeupColour _tryGetKey(string id)
+    private MakeupColour _tryGetColour(string id)
     {
         if(string.IsNullOrEmpty(id))
             return null;
