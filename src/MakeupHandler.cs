@@ -240,11 +240,11 @@ public class MakeupHandler : MonoBehaviour {
     /// matches, nothing is set.
     /// </summary>
     public void GrabStage() {
-        string gs = _LookData._StageData[_StageNumber]._MaterialValue._TypeToGrab;
+        string typeToGrab = _LookData._StageData[_StageNumber]._MaterialValue._TypeToGrab;
 
-        if (gs != string.Empty) {
+        if (typeToGrab != string.Empty) {
             foreach (StageData sd in _LookData._StageData) {
-                if (sd.name.ToString().Contains(gs)) {
+                if (sd.name.ToString().Contains(typeToGrab)) {
                     _LookData._StageData[_StageNumber]._MaterialValue._GrabStage = sd;
                     _LookData._StageData[_StageNumber]._MaterialValue.GrabDynamicMask(_LookData._StageData[_StageNumber]._Iridescence);
                     break;
@@ -365,25 +365,25 @@ public class MakeupHandler : MonoBehaviour {
         }
 
         //Eyebrow Fill Check//
-        int _Length = _LookData._StageData[_EbFillIndexTarget]._Step.Length - 1;
-        for (int i = 0; i < _LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp.Length; i++) {
-            Material _FlareMat = _LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp[i]._Mat;
+        int lastStepIndex = _LookData._StageData[_EbFillIndexTarget]._Step.Length - 1;
+        for (int i = 0; i < _LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp.Length; i++) {
+            Material _FlareMat = _LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp[i]._Mat;
             if (!_LookData._StageData[_EbFillIndexTarget]._SkipStage && _StageNumber > _EbFillIndexTarget  && _Display != false) {
-                _FlareMat.SetTexture("_RampTx", _LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp[i]._RampTx);
-                _FlareMat.SetFloat("_RevealRamp", _LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp[i]._Max);
-                _LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp[i]._Fade = _LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp[i]._Max;
+                _FlareMat.SetTexture("_RampTx", _LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp[i]._RampTx);
+                _FlareMat.SetFloat("_RevealRamp", _LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp[i]._Max);
+                _LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp[i]._Fade = _LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp[i]._Max;
 
-                if (_LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp[i]._UseTint) {
+                if (_LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp[i]._UseTint) {
                     _FlareMat.SetColor("_TintColor", _LookData._StageData[_EbFillIndexTarget]._MaterialValue._ColorData.Channel_2);
                 } else {
                     _FlareMat.SetColor("_Color", _LookData._StageData[_EbFillIndexTarget]._MaterialValue._ColorData.Channel_2);
                 }
             } else {
-                _FlareMat.SetTexture("_RampTx", _LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp[i]._RampTx);
+                _FlareMat.SetTexture("_RampTx", _LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp[i]._RampTx);
                 _FlareMat.SetFloat("_RevealRamp", 0f);
-                _LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp[i]._Fade = 0f;
+                _LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp[i]._Fade = 0f;
 
-                if (_LookData._StageData[_EbFillIndexTarget]._Step[_Length]._FadeRamp[i]._UseTint) {
+                if (_LookData._StageData[_EbFillIndexTarget]._Step[lastStepIndex]._FadeRamp[i]._UseTint) {
                     _FlareMat.SetColor("_TintColor", _LookData._StageData[_EbFillIndexTarget]._MaterialValue._ColorData.Channel_2);
                 } else {
                     _FlareMat.SetColor("_Color", _LookData._StageData[_EbFillIndexTarget]._MaterialValue._ColorData.Channel_2);

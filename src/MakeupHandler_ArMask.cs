@@ -63,9 +63,9 @@ public class MakeupHandler_ArMask : MonoBehaviour {
     /// </summary>
     IEnumerator CycleStages()
     {
-        int stageLength = _MakeupHandler._LookData._StageData.Length - 1;
+        int lastStageIndex = _MakeupHandler._LookData._StageData.Length - 1;
 
-        while (_MakeupHandler._StageNumber < stageLength)
+        while (_MakeupHandler._StageNumber < lastStageIndex)
         {
             yield return new WaitForSeconds(0.1f);
             _MakeupHandler.NextStage();
@@ -92,13 +92,13 @@ public class MakeupHandler_ArMask : MonoBehaviour {
     }
 
     /// <summary>
-    /// stageLength is the last valid index, so the loop includes it.
+    /// lastStageIndex is the last valid index, so the loop includes it.
     /// </summary>
-    IEnumerator CreateAlpha(int stageLength)
+    IEnumerator CreateAlpha(int lastStageIndex)
     {
         int stagenum = 0;
 
-        while (stagenum <= stageLength)
+        while (stagenum <= lastStageIndex)
         {
             bool allowAlpha = false;
 
@@ -106,7 +106,7 @@ public class MakeupHandler_ArMask : MonoBehaviour {
 
             // A stage passes when its texture differs from the following stage's, and the last stage
             // has none following; stage 23 always passes this test regardless of the skip flags.
-            if ((stage._SkipStage == false && stage.skipRT == false && (stagenum == stageLength || stage._BaseRT != _MakeupHandler._LookData._StageData[stagenum + 1]._BaseRT)) || stagenum == 23)
+            if ((stage._SkipStage == false && stage.skipRT == false && (stagenum == lastStageIndex || stage._BaseRT != _MakeupHandler._LookData._StageData[stagenum + 1]._BaseRT)) || stagenum == 23)
             {
                 if (_TargetList.Length != 0)
                 {
