@@ -24,7 +24,7 @@ public class FPSCounterNEW : MonoBehaviour
     static int frameCounter;
     static float startTime;
     static FPSCounterNEW instance;
-    static GameObject obj;
+    static GameObject loggerObject;
 
     void Start()
     {
@@ -81,9 +81,9 @@ public class FPSCounterNEW : MonoBehaviour
     {
         if (!instance)
         {
-            obj = new GameObject();
-            obj.name = "Logger";
-            instance = obj.AddComponent(typeof(FPSCounterNEW)) as FPSCounterNEW;
+            loggerObject = new GameObject();
+            loggerObject.name = "Logger";
+            instance = loggerObject.AddComponent(typeof(FPSCounterNEW)) as FPSCounterNEW;
         }
         return instance;
     }

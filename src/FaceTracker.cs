@@ -349,9 +349,9 @@ public class FaceTracker : MonoSingletonPersistent<FaceTracker> {
         string meshData = TexCoordinatesFile.text;
         // Parses OBJ-style lines: v vertices, vt texture coordinates, and f faces of three v/vt
         // index pairs.
-        string[] line = meshData.Split(new string[] { "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+        string[] lines = meshData.Split(new string[] { "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 
-        foreach (string l in line)
+        foreach (string l in lines)
         {
             string[] words = l.Split(' ');
 

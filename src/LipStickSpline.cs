@@ -109,9 +109,9 @@ public class Spline
     public static void CalcSpline(ref List<float> inputPoints, int ratio, ref List<float> outputPoints)
     {
 
-        int cnt = inputPoints.Count / 3 + 2;
-		int cnt1 = inputPoints.Count / 3 + (inputPoints.Count / 3 - 1) * ratio;
-        int cnt2 = cnt - 1 - 2;
+        int paddedPointCount = inputPoints.Count / 3 + 2;
+		int outputPointCount = inputPoints.Count / 3 + (inputPoints.Count / 3 - 1) * ratio;
+        int segmentCount = paddedPointCount - 1 - 2;
         // Pads the front with a reflected phantom point so the first real segment has a p0; each
         // Insert shifts indices, so inserting at index 2 three times builds z, y, x in turn.
         inputPoints.Insert(0, inputPoints[2] + (inputPoints[2] - inputPoints[5]));
@@ -127,17 +127,17 @@ public class Spline
         Vec3D p0 = new Vec3D(0,0,0), p1 = new Vec3D(0, 0, 0), p2 = new Vec3D(0, 0, 0), p3 = new Vec3D(0, 0, 0);
         CubicPoly cx = new CubicPoly(), cy = new CubicPoly(), cz = new CubicPoly();
 
-        outputPoints.Resize(3 * cnt1);
+        outputPoints.Resize(3 * outputPointCount);
 
         // Copies the original points to every (ratio+1)-th output slot; the interpolated points
         // fill the gaps.
-        for (int i = 0; i < cnt - 2; ++i)
+        for (int i = 0; i < paddedPointCount - 2; ++i)
         {
 		    outputPoints[i * 3 * (ratio + 1)] = inputPoints[3 * i + 3];
             outputPoints[i * 3 * (ratio + 1) + 1] = inputPoints[3 * i + 1 + 3];
             outputPoints[i * 3 * (ratio + 1) + 2] = inputPoints[3 * i + 2 + 3];
         }
-        for (int i = 0; i < 3 * (cnt2); i += 3)
+        for (int i = 0; i < 3 * (segmentCount); i += 3)
         {
             p0.x = inputPoints[i];
             p0.y = inputPoints[i + 1];

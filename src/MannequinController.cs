@@ -162,7 +162,7 @@ public class MannequinController : MonoSingletonPersistent<MannequinController>
 
     public string[] GetActiveMorphs()
     {
-        List<string> s = new List<string>();
+        List<string> activeMorphs = new List<string>();
 
         Mesh m = MeshR.sharedMesh;
 
@@ -171,11 +171,11 @@ public class MannequinController : MonoSingletonPersistent<MannequinController>
             // Only weights above zero count as active, so shapes at 0 are left out.
             if (MeshR.GetBlendShapeWeight(i) > 0)
             {
-                s.Add(m.GetBlendShapeName(i));
+                activeMorphs.Add(m.GetBlendShapeName(i));
             }
         }
 
-        return s.ToArray();
+        return activeMorphs.ToArray();
     }
 
     public void RunAnimation(Action callback, Color c)
@@ -192,13 +192,13 @@ public class MannequinController : MonoSingletonPersistent<MannequinController>
             // Returns the product animation to its start state, so the coroutine waits for "End"
             // again.
             anim.Play("Default", 0);
-            ProductAnimation anim2 = _nonMannequinAnimation.GetComponentInChildren<ProductAnimation>();
+            ProductAnimation productAnimation = _nonMannequinAnimation.GetComponentInChildren<ProductAnimation>();
 
-            if (anim2 != null)
+            if (productAnimation != null)
             {
                 // Reset before colourising, so no tint from the previous run remains.
-                anim2.ResetColour();
-                anim2.ColouriseStatic(c);
+                productAnimation.ResetColour();
+                productAnimation.ColouriseStatic(c);
             }
 
             _coroutine = _onAnimation(anim, c, callback);
@@ -276,10 +276,10 @@ public class MannequinController : MonoSingletonPersistent<MannequinController>
         _rotationController.EnableDrag(enabled);
     }
 
-    IEnumerator _onAnimation(Animator a, Color c, Action callback)
+    IEnumerator _onAnimation(Animator animator, Color c, Action callback)
     {
         bool hasColoured = false;
-        AnimatorStateInfo state = a.GetCurrentAnimatorStateInfo(0);
+        AnimatorStateInfo state = animator.GetCurrentAnimatorStateInfo(0);
 
         // Play("Default") takes effect on the next Animator update, so the state can still read
         // "End". The wait keeps the loop from exiting at once.
@@ -290,14 +290,14 @@ public class MannequinController : MonoSingletonPersistent<MannequinController>
 
         // The state is polled once a second, so the callback fires up to a second after "End" is
         // reached.
-        while (!a.GetCurrentAnimatorStateInfo(0).IsName("End"))
+        while (!animator.GetCurrentAnimatorStateInfo(0).IsName("End"))
         {
             #region Colouring
-            AnimatorStateInfo info = a.GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
 
             if (info.IsName("Colour") && !hasColoured)
             {
-                ProductAnimation anim = a.gameObject.GetComponent<ProductAnimation>();
+                ProductAnimation anim = animator.gameObject.GetComponent<ProductAnimation>();
 
                 if (anim != null)
                 {

@@ -115,15 +115,15 @@ public class MaskLayer
             tempMat.SetTextureOffset("_Mask", offset);
             tempMat.SetTextureScale("_Mask", scale);
 
-            RenderTexture rt1 = _SetMask._Diced8._MaskComp;
-            _SetMask._Diced8._BlitPass.BlitPassRT(_SetMask._Mask, rt1, tempMat);
+            RenderTexture maskComp = _SetMask._Diced8._MaskComp;
+            _SetMask._Diced8._BlitPass.BlitPassRT(_SetMask._Mask, maskComp, tempMat);
 
             blitMatColor.SetTextureOffset("_Mask", new Vector2(0, 0));
             blitMatColor.SetTextureScale("_Mask", new Vector2(1, 1));
             blitMatAlpha.SetTextureOffset("_Mask", new Vector2(0, 0));
             blitMatAlpha.SetTextureScale("_Mask", new Vector2(1, 1));
-            blitMatColor.SetTexture("_Mask", rt1);
-            blitMatAlpha.SetTexture("_Mask", rt1);
+            blitMatColor.SetTexture("_Mask", maskComp);
+            blitMatAlpha.SetTexture("_Mask", maskComp);
         }
         else if (_SetMask._SetMaskType == _SetMask._MaskType.Diced8_AR)
         {
