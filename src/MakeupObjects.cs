@@ -59,8 +59,7 @@ public class MakeupConsumableData
     /// </summary>
     public List<ProductDataItem> GetAsProductList()
     {
-        var valueList = Consumables.Values;
-        return valueList.Cast<ProductDataItem>().ToList();
+        return Consumables.Values.Cast<ProductDataItem>().ToList();
     }
 
 }

@@ -58,9 +58,7 @@ public class MakeupToolData
     // Mostly used in shopping list
     public List<ProductDataItem> GetAsProductList()
     {
-        var valueList = Tools.Values;
-
-        return valueList.Cast<ProductDataItem>().ToList();
+        return Tools.Values.Cast<ProductDataItem>().ToList();
     }
 
 

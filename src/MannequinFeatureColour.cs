@@ -81,9 +81,7 @@ public class MannequinFeatureColour : MannequinFeature
     {
         // Skin swatches are tinted white so the swatch image shows its own colours untinted.
         var color       = _colourGrp.GroupTarget == ColourGroup.ColourGroupTarget.Skin ? Color.white : _colourGrp.Colours[Index].Colour;
-        var swatch      = new ColourSwatch(color, _colourGrp.Colours[Index].ColourImage);
-
-        return swatch;
+        return new ColourSwatch(color, _colourGrp.Colours[Index].ColourImage);
     }
 
     public override string GetFeatureName()
