@@ -100,10 +100,10 @@ public class LipStickGenerator
 
         VisageTrackerNative._getFeaturePoints3DRel(g_pointsCount, pointVertexPairsX, pointVertexPairsY, g_pointsBuf);
 
-        var g_points_forLine1 = g_pointsBuf.Take(21).OfType<float>().ToList();
-        var g_points_forLine2 = g_pointsBuf.Skip(21).Take(21).OfType<float>().ToList();
-        var g_points_forLine3 = g_pointsBuf.Skip(42).Take(21).OfType<float>().ToList();
-        var g_points_forLine4 = g_pointsBuf.Skip(63).Take(15).OfType<float>().ToList();
+        var g_points_forLine1 = g_pointsBuf.Take(21).ToList();
+        var g_points_forLine2 = g_pointsBuf.Skip(21).Take(21).ToList();
+        var g_points_forLine3 = g_pointsBuf.Skip(42).Take(21).ToList();
+        var g_points_forLine4 = g_pointsBuf.Skip(63).Take(15).ToList();
 
         var line1 = new List<float>();
         var line2 = new List<float>();

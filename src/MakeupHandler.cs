@@ -244,7 +244,7 @@ public class MakeupHandler : MonoBehaviour {
 
         if (typeToGrab != string.Empty) {
             foreach (StageData sd in _LookData._StageData) {
-                if (sd.name.ToString().Contains(typeToGrab)) {
+                if (sd.name.Contains(typeToGrab)) {
                     _LookData._StageData[_StageNumber]._MaterialValue._GrabStage = sd;
                     _LookData._StageData[_StageNumber]._MaterialValue.GrabDynamicMask(_LookData._StageData[_StageNumber]._Iridescence);
                     break;
