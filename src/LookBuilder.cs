@@ -38,23 +38,23 @@ public class LookBuilder
                 _setupSteps(stages[i].GetOptions()[ii].Stage.StageID, look, steps);
 
                 // Eyebrow fill takes the mannequin's own brow colour instead of the look's colour.
-                if (stages[i].GetOptions()[ii].Stage.StageID == "ID_Stage_EyebrowFilling")
+                if (stages[i].GetOptions()[ii].Stage.StageID == StringIDs.ID_STAGE_EYEBROW_FILLING)
                 {
                     _setBrowFillColours(steps);
                 }
 
-                if (stages[i].GetOptions()[ii].Stage.StageID == "ID_Stage_Lipstick")
+                if (stages[i].GetOptions()[ii].Stage.StageID == StringIDs.ID_STAGE_LIPSTICK)
                 {
                     // The lipstick colour comes from the first lipstick step's property and is
                     // sent to the face tracker in addition to the stage materials. The lipstick
                     // stage must have at least one step.
                     SkinTone tone = UserData.Current.Data.GetActiveMannequin().SkinColour.Tone;
-                    Color colour = look.LookColours.GetColour(tone, style.GetSteps("ID_Stage_Lipstick")[0].ColourPropertyID);
+                    Color colour = look.LookColours.GetColour(tone, style.GetSteps(StringIDs.ID_STAGE_LIPSTICK)[0].ColourPropertyID);
 
                     FaceTracker.Instance.Lipstick.SetColour(colour);
                 }
 
-                if (stages[i].GetOptions()[ii].Stage.StageID == "ID_Stage_Contouring")
+                if (stages[i].GetOptions()[ii].Stage.StageID == StringIDs.ID_STAGE_CONTOURING)
                 {
                     _setContourColours(look, steps);
                 }
