@@ -25,19 +25,19 @@ public class OverviewAnswer : MonoBehaviour
     private int _fontSize(int length)
     {
         // Under 18 characters the size is 48, from 18 to 27 it is 38, and from 28 up it is 34.
-        int s = 34;
+        int size = 34;
         if (length < 18)
         {
-            s = 48;
+            size = 48;
         }
         else if (length >= 18 && length < 28)
         {
-            s = 38;
+            size = 38;
         }
         else
         {
-            s = 34;
+            size = 34;
         }
-        return s;
+        return size;
     }
 }

@@ -37,11 +37,11 @@ public class RevealHandler1 : MonoBehaviour {
 
 
 	/// <summary>
-	/// num must be a valid index into _SpriteSheets.
+	/// index must be a valid index into _SpriteSheets.
 	/// </summary>
-	public void SetSpriteSheet(int num)
+	public void SetSpriteSheet(int index)
 	{
-		_MannikinBaseMat.SetTexture("_Reveal", _SpriteSheets[num]);
+		_MannikinBaseMat.SetTexture("_Reveal", _SpriteSheets[index]);
 	}
 
 

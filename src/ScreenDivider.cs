@@ -186,34 +186,34 @@ public class ScreenDivider : MonoBehaviour {
         // Example: canvas height 1600 and EdgeOffset 100 give an offset of 700; from Middle (0) an
         // upward swipe targets 700 (Top), and from Top another upward swipe targets 1400, which
         // exceeds _yMax and is ignored.
-        float delPos = _yPos + (BarPositionOffset * multiplier);
+        float targetPos = _yPos + (BarPositionOffset * multiplier);
         // Ignoring out-of-range targets is what stops the bar leaving the Top..Bottom range.
-        if (delPos > _yMax || delPos < _yMin) return;
+        if (targetPos > _yMax || targetPos < _yMin) return;
 
         //Check If The Delta Is Higher Than The Tolerance, If So, We Need To Snap
         if (Mathf.Abs(DeltaY) > DeltaTolerance)
         {
             //Checks If Bar Is Going From Middle To Bottom
-            if ((CurrentBarPosition == EBarPosition.Middle) && (GetBarPosition(delPos) == EBarPosition.Bottom))
+            if ((CurrentBarPosition == EBarPosition.Middle) && (GetBarPosition(targetPos) == EBarPosition.Bottom))
             {
                 //Force LIVE To Full
                 MonoSingletonPersistent<CameraController>.Instance.SetState(CameraController.CameraState.VisageFull);
 
                 StartCoroutine(HandleBaseUiAlpha(1f, 0f, SlideTime));
             }
-            else if ((CurrentBarPosition == EBarPosition.Bottom) && (GetBarPosition(delPos) == EBarPosition.Middle))//Checks If Bar Is Going From Bottom To Middle
+            else if ((CurrentBarPosition == EBarPosition.Bottom) && (GetBarPosition(targetPos) == EBarPosition.Middle))//Checks If Bar Is Going From Bottom To Middle
             {
                 //Return To Split From Live Full
                 MonoSingletonPersistent<CameraController>.Instance.SetState(CameraController.CameraState.Split);
 
                 StartCoroutine(HandleBaseUiAlpha(0f, 1f, SlideTime));
             }
-            else if ((CurrentBarPosition == EBarPosition.Middle) && (GetBarPosition(delPos) == EBarPosition.Top))//Checks If Bar Is Going From Middle To Top
+            else if ((CurrentBarPosition == EBarPosition.Middle) && (GetBarPosition(targetPos) == EBarPosition.Top))//Checks If Bar Is Going From Middle To Top
             {
                 //Force Mannequin To Full
                 MonoSingletonPersistent<CameraController>.Instance.SetState(CameraController.CameraState.MannequinFull);
             }
-            else if ((CurrentBarPosition == EBarPosition.Top) && (GetBarPosition(delPos) == EBarPosition.Middle)) //Checks If Bar Is Going From Top To Middle
+            else if ((CurrentBarPosition == EBarPosition.Top) && (GetBarPosition(targetPos) == EBarPosition.Middle)) //Checks If Bar Is Going From Top To Middle
             {
                 //Return To Split From Mannequin Full
                 MonoSingletonPersistent<CameraController>.Instance.SetState(CameraController.CameraState.Split);
@@ -221,7 +221,7 @@ public class ScreenDivider : MonoBehaviour {
 
             // The tween runs even when no camera-state branch matched, such as Bottom to Middle
             // arriving from an unlisted pair; SetBarPosition at the end records the new position.
-            StartCoroutine(_moveDivider(delPos));
+            StartCoroutine(_moveDivider(targetPos));
         }
         else
         {

@@ -50,11 +50,11 @@ public class StyleDataItem
 
         // Step numbers are 1-based. Collection stops at the first number with no step, so a gap in
         // the numbering ends the list early.
-        int count = 1;
+        int stepNumber = 1;
         
         while(true)
         {
-            TutorialStepDataGroup step = GetStep(stageID, count);
+            TutorialStepDataGroup step = GetStep(stageID, stepNumber);
 
             if(step == null)
             {
@@ -63,7 +63,7 @@ public class StyleDataItem
             }
             else
             {
-                count++;
+                stepNumber++;
 
                 steps.Add(step);
             }

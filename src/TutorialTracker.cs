@@ -108,14 +108,14 @@ public class TutorialTracker
     public string[] GetCompletedStages()
     {
         string temp;
-        string[] comp = _completeStages.ToArray();
-        for (int i = 0, j = comp.Length - 1; i < j; i++, j--)
+        string[] completed = _completeStages.ToArray();
+        for (int i = 0, j = completed.Length - 1; i < j; i++, j--)
         {
-            temp = comp[i];
-            comp[i] = comp[j];
-            comp[j] = temp;
+            temp = completed[i];
+            completed[i] = completed[j];
+            completed[j] = temp;
         }
-        return comp;
+        return completed;
     }
 
     public int GetRevealIndex(string stageID)
@@ -123,12 +123,12 @@ public class TutorialTracker
         // Returns int.MaxValue when the stage has no reveals, and otherwise the lowest reveal
         // index.
         int index = int.MaxValue;
-        List<StageData> r = _colours.GetRevealsForStage(stageID);
-        for (int i = 0; i < r.Count; i++)
+        List<StageData> reveals = _colours.GetRevealsForStage(stageID);
+        for (int i = 0; i < reveals.Count; i++)
         {
-            if (r[i].Index < index)
+            if (reveals[i].Index < index)
             {
-                index = r[i].Index;
+                index = reveals[i].Index;
             }
         }
         return index;
@@ -147,10 +147,10 @@ public class TutorialTracker
 
     public void SetSkip(string id, bool skip)
     {
-        List<StageData> s = _colours.GetRevealsForStage(id);
-        for (int i = 0; i < s.Count; i++)
+        List<StageData> reveals = _colours.GetRevealsForStage(id);
+        for (int i = 0; i < reveals.Count; i++)
         {
-            MonoSingletonPersistent<MannequinController>.Instance.MakeupEffects.SetSkip(s[i].StageID, skip);
+            MonoSingletonPersistent<MannequinController>.Instance.MakeupEffects.SetSkip(reveals[i].StageID, skip);
         }
     }
 
@@ -167,14 +167,14 @@ public class TutorialTracker
         // it. The SetSkip calls below do need it.
         _colours = colours;
 
-        TutorialStageDataItem ds;
+        TutorialStageDataItem stage;
         // These optional stages start hidden on the mannequin, and SelectStage or a restored
         // completion unskips them.
         string[] skipped = { "ID_Stage_Bronzer", "ID_Stage_Contouring", "ID_Stage_EyeLashCurler", "ID_Stage_FalseLashes" };
         for (int i = 0; i < skipped.Length; i++)
         {
-            ds = MonoSingletonPersistent<DataManager>.Instance.Styles.GetStage(skipped[i]);
-            SetSkip(ds.StageID, true);
+            stage = MonoSingletonPersistent<DataManager>.Instance.Styles.GetStage(skipped[i]);
+            SetSkip(stage.StageID, true);
         }
     }
 
