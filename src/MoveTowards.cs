@@ -15,12 +15,12 @@ public class MoveTowards : MonoBehaviour
     private void Start()
     {
         // Keeps a single MoveTowards per GameObject so two moves never drive the same transform.
-        MoveTowards[] objs = gameObject.GetComponents<MoveTowards>();
-        for (int i = 0; i < objs.Length; i++)
+        MoveTowards[] movers = gameObject.GetComponents<MoveTowards>();
+        for (int i = 0; i < movers.Length; i++)
         {
-            if (objs[i] != this)
+            if (movers[i] != this)
             {
-                Destroy(objs[i]);
+                Destroy(movers[i]);
             }
         }
     }

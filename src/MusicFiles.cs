@@ -6,7 +6,7 @@ public class MusicFiles : MonoSingletonPersistent<MusicFiles>
     public const string MUSIC_PARAMETER = "MusicVolume";
 
     private AudioSource _source { get { return GetComponent<AudioSource>(); } }
-    private int _multiplier = 4;
+    private int _divisor = 4;
 
 	void Awake() 
     {
@@ -15,7 +15,7 @@ public class MusicFiles : MonoSingletonPersistent<MusicFiles>
 
     public void SetAudioLevel() {
 
-        _source.outputAudioMixerGroup.audioMixer.SetFloat(MUSIC_PARAMETER, (float)(UserData.Current.Data.MusicVolume / _multiplier));
+        _source.outputAudioMixerGroup.audioMixer.SetFloat(MUSIC_PARAMETER, (float)(UserData.Current.Data.MusicVolume / _divisor));
     }
 
 }

@@ -93,13 +93,13 @@ public class OcterPriceRange
     /// </summary>
     public OcterPriceRange(string min, string max)
     {
-        float m = 0.0f;
-        float.TryParse(min, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out m);
-        Min = m;
+        float parsedMin = 0.0f;
+        float.TryParse(min, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parsedMin);
+        Min = parsedMin;
 
-        float mx = 0.0f;
-        float.TryParse(max, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out mx);
-        Max = mx;
+        float parsedMax = 0.0f;
+        float.TryParse(max, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parsedMax);
+        Max = parsedMax;
     }
 
     public float Min { get; private set; }

@@ -85,7 +85,7 @@ public class OcterItem : MonoBehaviour {
 		_containerWidth = (int)ImageContainer.rect.width;
 		_containerHeight = (int)ImageContainer.rect.height;
 
-		Vector2 newRect;
+		Vector2 newSize;
 
 		float targetWidth = targetRect.rect.width;
 		float targetHeight = targetRect.rect.height;
@@ -102,7 +102,7 @@ public class OcterItem : MonoBehaviour {
 			float newWidth = targetWidth - widthDiff;
 			float newHeight = targetHeight - heightToChange;
 
-			newRect = new Vector2 (newWidth, newHeight);
+			newSize = new Vector2 (newWidth, newHeight);
 		} else if (targetHeight > (targetWidth + _buffer)) {
 			float heightDiff = targetHeight - _containerHeight;
 			Vector2 ratio = GetRatio (targetWidth, targetHeight);
@@ -114,13 +114,13 @@ public class OcterItem : MonoBehaviour {
 			float newWidth = targetWidth - widthToChange;
 			float newHeight = targetHeight - heightDiff;
 
-			newRect = new Vector2 (newWidth, newHeight);
+			newSize = new Vector2 (newWidth, newHeight);
 
 		} else {
-			newRect = new Vector2 (targetRect.rect.width, targetRect.rect.height);
+			newSize = new Vector2 (targetRect.rect.width, targetRect.rect.height);
 		}
 
-		targetRect.sizeDelta = newRect;
+		targetRect.sizeDelta = newSize;
 	}
 
 	public Vector2 GetRatio (float width, float height) {

@@ -44,9 +44,9 @@ public class RenderManager : MonoSingletonPersistent<RenderManager>
     /// </summary>
     public Texture2D GetSprite(string objectId)
 	{
-        SpriteObject itemToEnable = SpriteList.FirstOrDefault(item => item.ObjectId == objectId);
+        SpriteObject spriteObject = SpriteList.FirstOrDefault(item => item.ObjectId == objectId);
 
-		return itemToEnable.Sprite;
+		return spriteObject.Sprite;
 	}
 
     public RenderTexture GetObjectRender(string objectId, ERenderSize renderSize)

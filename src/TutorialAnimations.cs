@@ -102,13 +102,13 @@ public class TutorialAnimations : ScriptableObject
             return null;
         }
 
-        TutorialAnimationAsset ret;
-        _animations.TryGetValue(id, out ret);
-        if(ret == null)
+        TutorialAnimationAsset animation;
+        _animations.TryGetValue(id, out animation);
+        if(animation == null)
         {
             Debug.LogError("Error :: Invalid Animation ID : " + id);
         }
-        return ret;
+        return animation;
 	}
 
     private static string CONTOURING_STRING_ID = "ID_Contouring";

@@ -106,12 +106,12 @@ public class TutorialStageReveals : ScriptableObject
             return null;
         }
 
-        StageData ret;
-        _stageReveals.TryGetValue(id, out ret);
-        if(ret == null)
+        StageData reveal;
+        _stageReveals.TryGetValue(id, out reveal);
+        if(reveal == null)
         {
             Debug.LogError("Error :: Invalid Reveal ID : " + id);
         }
-        return ret;
+        return reveal;
     }
 }
