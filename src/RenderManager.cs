@@ -119,9 +119,8 @@ public class RenderManager : MonoSingletonPersistent<RenderManager>
     {
         // Any size other than Size512 gives a 128 by 128 texture; both sizes use a 24-bit depth
         // buffer.
-        RenderTexture renderTex = renderSize != ERenderSize.Size512 ? new RenderTexture(128, 128, 24, RenderTextureFormat.ARGB32) :
-                                                                      new RenderTexture(512, 512, 24, RenderTextureFormat.ARGB32);
-        return renderTex;
+        return renderSize != ERenderSize.Size512 ? new RenderTexture(128, 128, 24, RenderTextureFormat.ARGB32) :
+                                                   new RenderTexture(512, 512, 24, RenderTextureFormat.ARGB32);
     }
 
 }

@@ -490,8 +490,7 @@ public class StageFlow
     {
         // Dictionary value order is not guaranteed to follow the order key, so sort by Order if
         // sequence matters.
-        List<StageFlowNode> flow = Flow.Values.ToList();
-        return flow;
+        return Flow.Values.ToList();
     }
 
     public TutorialStageDataItem GetFirstStage()
@@ -816,8 +815,7 @@ public class StepFlow
 			Debug.LogError( "Matching StepOrder found for step : '" + step.StepID + "' In Tutorials Table" );
 		}
 
-		StepFlowNode n = new StepFlowNode( order, step, colourIndex, colourProperty );
-		_flow.Add( order, n );
+		_flow.Add( order, new StepFlowNode( order, step, colourIndex, colourProperty ) );
 
 		if( order > _lastStep )
 		{
