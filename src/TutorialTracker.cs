@@ -137,7 +137,7 @@ public class TutorialTracker
     public Color GetColour(string stepID)
     {
         Color c = _colours.GetColour(stepID);
-        if (stepID == "ID_Step_Blusher_2")
+        if (stepID == StringIDs.ID_STEP_BLUSHER_2)
         {
             c.a = 0.8f;
         }
@@ -170,7 +170,7 @@ public class TutorialTracker
         TutorialStageDataItem stage;
         // These optional stages start hidden on the mannequin, and SelectStage or a restored
         // completion unskips them.
-        string[] skipped = { "ID_Stage_Bronzer", "ID_Stage_Contouring", "ID_Stage_EyeLashCurler", "ID_Stage_FalseLashes" };
+        string[] skipped = { StringIDs.ID_STAGE_BRONZER, StringIDs.ID_STAGE_CONTOURING, StringIDs.ID_STAGE_EYE_LASH_CURLER, StringIDs.ID_STAGE_FALSE_LASHES };
         for (int i = 0; i < skipped.Length; i++)
         {
             stage = MonoSingletonPersistent<DataManager>.Instance.Styles.GetStage(skipped[i]);
