@@ -44,9 +44,9 @@ public class RenderManager : MonoSingletonPersistent<RenderManager>
     /// </summary>
     public Texture2D GetSprite(string objectId)
 	{
-        SpriteObject itemToEnable = SpriteList.FirstOrDefault(item => item.ObjectId == objectId);
+        SpriteObject spriteObject = SpriteList.FirstOrDefault(item => item.ObjectId == objectId);
 
-		return itemToEnable.Sprite;
+		return spriteObject.Sprite;
 	}
 
     public RenderTexture GetObjectRender(string objectId, ERenderSize renderSize)
@@ -119,9 +119,8 @@ public class RenderManager : MonoSingletonPersistent<RenderManager>
     {
         // Any size other than Size512 gives a 128 by 128 texture; both sizes use a 24-bit depth
         // buffer.
-        RenderTexture renderTex = renderSize != ERenderSize.Size512 ? new RenderTexture(128, 128, 24, RenderTextureFormat.ARGB32) :
-                                                                      new RenderTexture(512, 512, 24, RenderTextureFormat.ARGB32);
-        return renderTex;
+        return renderSize != ERenderSize.Size512 ? new RenderTexture(128, 128, 24, RenderTextureFormat.ARGB32) :
+                                                   new RenderTexture(512, 512, 24, RenderTextureFormat.ARGB32);
     }
 
 }
