@@ -6,53 +6,53 @@ public class VisageHelper
     {
         // Input is interleaved x,y pairs; a trailing odd value is ignored, e.g. 7 ints give 3
         // points.
-        int num = points.Length / 2;
-        var pointsX = new int[num];
-        var pointsY = new int[num];
-        for (var i = 0; i < num; i++)
+        int pointCount = points.Length / 2;
+        var pointsX = new int[pointCount];
+        var pointsY = new int[pointCount];
+        for (var i = 0; i < pointCount; i++)
         {
             pointsX[i] = points[i*2];
             pointsY[i] = points[i*2 + 1];
         }
-        float[] pointsOut = new float[num*3];
+        float[] pointsOut = new float[pointCount*3];
 
-        // The native call fills pointsOut with num consecutive x,y,z triples.
-        VisageTrackerNative._getFeaturePoints3D(num, pointsX, pointsY, pointsOut);
+        // The native call fills pointsOut with pointCount consecutive x,y,z triples.
+        VisageTrackerNative._getFeaturePoints3D(pointCount, pointsX, pointsY, pointsOut);
 
         return _toVector3Array(pointsOut);
     }
 
     public static Vector3[] GetFeaturePoints3DRelative(int[] points)
     {
-        int num = points.Length / 2;
-        var pointsX = new int[num];
-        var pointsY = new int[num];
-        for (var i = 0; i < num; i++)
+        int pointCount = points.Length / 2;
+        var pointsX = new int[pointCount];
+        var pointsY = new int[pointCount];
+        for (var i = 0; i < pointCount; i++)
         {
             pointsX[i] = points[i*2];
             pointsY[i] = points[i*2 + 1];
         }
-        float[] pointsOut = new float[num*3];
+        float[] pointsOut = new float[pointCount*3];
 
-        // The native call fills pointsOut with num consecutive x,y,z triples.
-        VisageTrackerNative._getFeaturePoints3DRel(num, pointsX, pointsY, pointsOut);
+        // The native call fills pointsOut with pointCount consecutive x,y,z triples.
+        VisageTrackerNative._getFeaturePoints3DRel(pointCount, pointsX, pointsY, pointsOut);
 
         return _toVector3Array(pointsOut);
     }
 
     public static Vector2[] GetFeaturePoints2D(int[] points)
     {
-        int num = points.Length / 2;
-        var pointsX = new int[num];
-        var pointsY = new int[num];
-        for (var i = 0; i < num; i++)
+        int pointCount = points.Length / 2;
+        var pointsX = new int[pointCount];
+        var pointsY = new int[pointCount];
+        for (var i = 0; i < pointCount; i++)
         {
             pointsX[i] = points[i*2];
             pointsY[i] = points[i*2 + 1];
         }
-        float[] pointsOut = new float[num*2];
-        // The native call fills pointsOut with num consecutive x,y pairs.
-        VisageTrackerNative._getFeaturePoints2D(num, pointsX, pointsY, pointsOut);
+        float[] pointsOut = new float[pointCount*2];
+        // The native call fills pointsOut with pointCount consecutive x,y pairs.
+        VisageTrackerNative._getFeaturePoints2D(pointCount, pointsX, pointsY, pointsOut);
         return _toVector2Array(pointsOut);
     }
 
