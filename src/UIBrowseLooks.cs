@@ -231,9 +231,9 @@ public class UIBrowseLooks : UIBase
 
         LookName.text = _style.Looks[_lookIndex].LookName.ToUpper();
 
-        SkinTone t = UserData.Current.Data.GetActiveMannequin().SkinColour.Tone;
+        SkinTone tone = UserData.Current.Data.GetActiveMannequin().SkinColour.Tone;
 
-        var lookColours = _style.Looks[_lookIndex].LookColours.GetColours(t);
+        var lookColours = _style.Looks[_lookIndex].LookColours.GetColours(tone);
         // Assumes Colours has at least as many images as the look has colours for this tone.
         for(int i = 0; i < lookColours.Length; ++i)
         {

@@ -24,9 +24,9 @@ public class LookBookElement : MonoBehaviour
 
         Date.text = look.CreationDate.ToShortDateString();
 
-        SkinTone t = UserData.Current.Data.GetActiveMannequin().SkinColour.Tone;
+        SkinTone tone = UserData.Current.Data.GetActiveMannequin().SkinColour.Tone;
 
-        var lookColours = look.Look.LookColours.GetColours(t);
+        var lookColours = look.Look.LookColours.GetColours(tone);
         // Colours must have an image for each colour the look returns for the skin tone.
         for (int i = 0; i < lookColours.Length; ++i)
         {
@@ -71,9 +71,9 @@ public class LookScroller : MonoBehaviour
 
         go.gameObject.SetActive(true);
 
-        LookBookElement creator = go.GetComponent<LookBookElement>();
+        LookBookElement element = go.GetComponent<LookBookElement>();
 
-        creator.SetLook(look, callback);
+        element.SetLook(look, callback);
     }
 
     private void _clean()
@@ -152,11 +152,11 @@ public class UILookBook : UIBase
 
     private void _onLookSelected(UserLookDataItem look)
     {
-        MannequinDataItem clone = UserData.Current.Data.GetActiveMannequin();
+        MannequinDataItem mannequin = UserData.Current.Data.GetActiveMannequin();
 
-        LookBuilder cloneBuilder = new LookBuilder(MannequinController.Instance.MakeupEffects, clone);
+        LookBuilder lookBuilder = new LookBuilder(MannequinController.Instance.MakeupEffects, mannequin);
         // The look is built on the active mannequin so its colours can go into the tracker.
-        cloneBuilder.BuildLook(look.Style, look.Look);
+        lookBuilder.BuildLook(look.Style, look.Look);
 
         // Load session resumes at the saved stage and keeps the completed stages.
         UIManager.Instance.ShowStageOverview(false, true, new TutorialTracker(
@@ -165,7 +165,7 @@ public class UILookBook : UIBase
             look.CurrentStage.StageID, 
             look.CompletedStages, 
             TutorialTracker.SessionType.Load,
-            cloneBuilder.Colours));
+            lookBuilder.Colours));
 
         FacebookAnalytics.LookSelectedEvent(look.Look.LookName);
 

@@ -308,12 +308,12 @@ public class UIMannequinCreation : UIBase
         {
             FacebookAnalytics.TutorialMilestone("Mannequin Created");
 
-            LookBuilder c = new LookBuilder(MannequinController.Instance.MakeupEffects, _target);
-            c.BuildLook(_tracker.Style, _tracker.Look);
+            LookBuilder lookBuilder = new LookBuilder(MannequinController.Instance.MakeupEffects, _target);
+            lookBuilder.BuildLook(_tracker.Style, _tracker.Look);
 
             // A new tracker with colours from this mannequin replaces the one passed in, keeping
             // its stage and session.
-            UIManager.Instance.ShowStageOverview(false, false, new TutorialTracker(_tracker.Style, _tracker.Look, _tracker.CurrentStage.StageID, _tracker.Session, c.Colours));
+            UIManager.Instance.ShowStageOverview(false, false, new TutorialTracker(_tracker.Style, _tracker.Look, _tracker.CurrentStage.StageID, _tracker.Session, lookBuilder.Colours));
         }
         else
         {

@@ -70,8 +70,8 @@ public class UIMannequinCreationHelper : MonoBehaviour
         // White so the texture shows without a tint left from an earlier colour swatch.
         ImgColourSwatch.color = Color.white;
 
-        Rect cararmel = new Rect(128, 128, texture.width - 256, texture.height - 256);
-        Sprite sp = Sprite.Create(texture, cararmel, new Vector2(0.0f, 0.0f), 100);
+        Rect cropRect = new Rect(128, 128, texture.width - 256, texture.height - 256);
+        Sprite sp = Sprite.Create(texture, cropRect, new Vector2(0.0f, 0.0f), 100);
         ImgColourSwatch.sprite = sp;
         ImgColourSwatch.gameObject.SetActive(true);
         ImgMask.enabled = true;
@@ -100,10 +100,10 @@ public class UIMannequinCreationHelper : MonoBehaviour
         // y = 0. For a panel 1920 high this is -960 + 515 = -445.
         vrot.y =(((RectTransform)gameObject.GetComponent<RectTransform>()).rect.height/-2)+ 515;
         ImgRotate.transform.localPosition = vrot;
-        Vector3 grid = BtnSwitch.transform.localPosition;
+        Vector3 switchPos = BtnSwitch.transform.localPosition;
         // Keeps the switch button on the same row as the rotate icon.
-        grid.y = vrot.y;
-        BtnSwitch.transform.localPosition = grid;
+        switchPos.y = vrot.y;
+        BtnSwitch.transform.localPosition = switchPos;
 
        
         

@@ -311,7 +311,7 @@ public class UIOcter : UIBase
 
         for (int i = 0; i < products.Count; i++)
         {
-            var p = products[i];
+            var product = products[i];
 
             // A full page is added only when the next product arrives, so the last partial page is
             // added by the check below.
@@ -321,7 +321,7 @@ public class UIOcter : UIBase
                 sublist = new List<OcterProduct>();
             }
 
-            sublist.Add(p);
+            sublist.Add(product);
             if (i == products.Count - 1)
             {
                 PageData.Add(sublist);

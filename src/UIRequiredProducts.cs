@@ -156,35 +156,35 @@ public class UIRequiredProducts : UIBase
         FacebookAnalytics.ButtonClicked(ev, GetScreenName());
     }
 
-    private void _loadProducts(List<ProductDataItem> p)
+    private void _loadProducts(List<ProductDataItem> products)
     {
-        _products = new ProductHandlerData[p.Count];
+        _products = new ProductHandlerData[products.Count];
         UserDataItem userData = UserData.Current.Data;
 
-        for (int i = 0; i < p.Count; i++)
+        for (int i = 0; i < products.Count; i++)
         {
             // Exact type checks are used, so a subclass of either type matches neither branch and
             // leaves a null slot in _products.
-            if (p[i].GetType() == typeof(MakeupConsumableDataItem))
+            if (products[i].GetType() == typeof(MakeupConsumableDataItem))
             {
-                if (userData.Consumables.Contains(p[i] as MakeupConsumableDataItem))
+                if (userData.Consumables.Contains(products[i] as MakeupConsumableDataItem))
                 {
-                    _products[i] = new ProductHandlerData(p[i], true);
+                    _products[i] = new ProductHandlerData(products[i], true);
                 }
                 else
                 {
-                    _products[i] = new ProductHandlerData(p[i], false);
+                    _products[i] = new ProductHandlerData(products[i], false);
                 }
             }
-            else if (p[i].GetType() == typeof(MakeupToolDataItem))
+            else if (products[i].GetType() == typeof(MakeupToolDataItem))
             {
-                if (userData.Tools.Contains(p[i] as MakeupToolDataItem))
+                if (userData.Tools.Contains(products[i] as MakeupToolDataItem))
                 {
-                    _products[i] = new ProductHandlerData(p[i], true);
+                    _products[i] = new ProductHandlerData(products[i], true);
                 }
                 else
                 {
-                    _products[i] = new ProductHandlerData(p[i], false);
+                    _products[i] = new ProductHandlerData(products[i], false);
                 }
             }
         }
@@ -196,47 +196,47 @@ public class UIRequiredProducts : UIBase
     /// </summary>
     private List<ProductDataItem> _filterProducts()
     {
-        Color c;
-        ProductDataItem[] p = new ProductDataItem[2];
-        MannequinDataItem m = UserData.Current.Data.GetActiveMannequin();
+        Color colour;
+        ProductDataItem[] stepProducts = new ProductDataItem[2];
+        MannequinDataItem mannequin = UserData.Current.Data.GetActiveMannequin();
         Dictionary<string, ProductDataItem> items = new Dictionary<string, ProductDataItem>();
 
         for (int i = 0; i < _tracker.Steps.Count; i++)
         {
             if (_tracker.Steps[i].Tool != null)
             {
-                p[0] = _tracker.Steps[i].Tool;
+                stepProducts[0] = _tracker.Steps[i].Tool;
             }
 
             if (_tracker.Steps[i].Consumable != null)
             {
-                p[1] = _tracker.Steps[i].Consumable;
+                stepProducts[1] = _tracker.Steps[i].Consumable;
             }
 
-            for (int j = 0; j < p.Length; j++)
+            for (int j = 0; j < stepProducts.Length; j++)
             {
-                if (p[j] != null)
+                if (stepProducts[j] != null)
                 {
                     // The colour depends on the active mannequin's skin tone and the step's colour
                     // property.
-                    c = _tracker.Look.LookColours.GetColour(m.SkinColour.Tone, _tracker.Steps[i].ColourPropertyID);
+                    colour = _tracker.Look.LookColours.GetColour(mannequin.SkinColour.Tone, _tracker.Steps[i].ColourPropertyID);
 
-                    if (!items.ContainsKey(p[j].ID))
+                    if (!items.ContainsKey(stepProducts[j].ID))
                     {
-                        items.Add(p[j].ID, p[j]);
+                        items.Add(stepProducts[j].ID, stepProducts[j]);
                         // Colours are cleared on the item's first occurrence, so colours left on
                         // the shared data item from an earlier call are discarded.
-                        items[p[j].ID].Colors.Clear();
+                        items[stepProducts[j].ID].Colors.Clear();
                     }
 
-                    items[p[j].ID].AddColour(c);
+                    items[stepProducts[j].ID].AddColour(colour);
                 }
 
             }
 
             // Reset so that a step without a tool or consumable does not count the previous step's
             // product again.
-            p = new ProductDataItem[2];
+            stepProducts = new ProductDataItem[2];
         }
 
         return items.Values.ToList();

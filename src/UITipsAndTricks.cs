@@ -72,7 +72,7 @@ public class UITipsAndTricks : UIBase
 
         for (int i = 0; i < _tips.Count; i++)
         {
-            TutorialTip t = _tips[i];
+            TutorialTip tip = _tips[i];
             GameObject tipGO = Instantiate(TipTemplate) as GameObject;
             tipGO.SetActive(true);
             tipGO.transform.SetParent(Container);
@@ -80,7 +80,7 @@ public class UITipsAndTricks : UIBase
             _tipObjects.Add(tipGO);
 
             StackItem item = tipGO.GetComponent<StackItem>();
-            item.SetData(t.Title, t.Body);
+            item.SetData(tip.Title, tip.Body);
             item.ToggleCallback = ManageOpenItem;
         }
     }

@@ -19,18 +19,18 @@ public partial class UITutorialComplete : UIBase
 
     public void SwitchCamera()
     {
-        CameraController c = MonoSingletonPersistent<CameraController>.Instance;
-        if (c.State == CameraController.CameraState.MannequinFull)
+        CameraController cam = MonoSingletonPersistent<CameraController>.Instance;
+        if (cam.State == CameraController.CameraState.MannequinFull)
         {
             _enableVisageCam(true);
-            c.SetState(CameraController.CameraState.VisageFull);
+            cam.SetState(CameraController.CameraState.VisageFull);
             ImgSwitchCam.sprite = SwitchToMannequin;
             ImgRotate.gameObject.SetActive(false);
         }
         else
         {
             _enableVisageCam(false);
-            c.SetState(CameraController.CameraState.MannequinFull);
+            cam.SetState(CameraController.CameraState.MannequinFull);
             ImgSwitchCam.sprite = SwitchToCamera;
             ImgRotate.gameObject.SetActive(true);
         }
@@ -46,15 +46,15 @@ public partial class UITutorialComplete : UIBase
         Title.text = _tracker.Look.LookName.ToUpper();
 
         RectTransform rt = gameObject.GetComponent<RectTransform>();
-        Vector3 v = ImgSwitchCam.transform.localPosition;
+        Vector3 switchPos = ImgSwitchCam.transform.localPosition;
         // The button is placed 515 units above the bottom edge of this screen's rect, for any
         // screen height.
-        v.y = (rt.rect.height / -2.0f) + 515.0f;
-        ImgSwitchCam.transform.localPosition = v;
+        switchPos.y = (rt.rect.height / -2.0f) + 515.0f;
+        ImgSwitchCam.transform.localPosition = switchPos;
 
-        Vector3 vimg = ImgRotate.transform.localPosition;
-        vimg.y = v.y;
-        ImgRotate.transform.localPosition = vimg;
+        Vector3 rotatePos = ImgRotate.transform.localPosition;
+        rotatePos.y = switchPos.y;
+        ImgRotate.transform.localPosition = rotatePos;
 
         // The loading screen stays up until _onMannequinBuilt hides it.
         MonoSingletonPersistent<UIManager>.Instance.ToggleLoadingScreen(true);

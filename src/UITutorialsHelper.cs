@@ -65,15 +65,15 @@ public class UITutorialsHelper : MonoBehaviour
     {
         TopBar.gameObject.SetActive(false);
 
-        Vector3 _tips = ImgTips.transform.localPosition;
+        Vector3 tipsPos = ImgTips.transform.localPosition;
         // Split view pins both icons to a fixed y of -110 instead of deriving it from the panel
         // height.
-        _tips.y = -110;
-        ImgTips.transform.localPosition = _tips;
+        tipsPos.y = -110;
+        ImgTips.transform.localPosition = tipsPos;
 
-        Vector3 _play = BtnPlay.transform.localPosition;
-        _play.y = -110;
-        BtnPlay.transform.localPosition = _play;
+        Vector3 playPos = BtnPlay.transform.localPosition;
+        playPos.y = -110;
+        BtnPlay.transform.localPosition = playPos;
 
         _setText(BottomBar, BottomBar.rect.height / 2);
         _setButtons(MiddleBar);
@@ -93,15 +93,15 @@ public class UITutorialsHelper : MonoBehaviour
 
     private void _fullScreen(RectTransform rt)
     {
-        Vector3 _tips = ImgTips.transform.localPosition;
+        Vector3 tipsPos = ImgTips.transform.localPosition;
         // Places both icons 190 units below the top edge of the panel; for a 1920-high panel that
         // is y = 960 - 190 = 770.
-        _tips.y = rt.rect.height / 2 - 190;
-        ImgTips.transform.localPosition = _tips;
+        tipsPos.y = rt.rect.height / 2 - 190;
+        ImgTips.transform.localPosition = tipsPos;
 
-        Vector3 _play = BtnPlay.transform.localPosition;
-        _play.y = rt.rect.height / 2 - 190;
-        BtnPlay.transform.localPosition = _play;
+        Vector3 playPos = BtnPlay.transform.localPosition;
+        playPos.y = rt.rect.height / 2 - 190;
+        BtnPlay.transform.localPosition = playPos;
     }
 
     /// <summary>
@@ -110,10 +110,10 @@ public class UITutorialsHelper : MonoBehaviour
     /// </summary>
     private void _setText(RectTransform parent, float yPos)
     {
-        Vector3 _pos = TxtStage.transform.localPosition;
-        _pos.y = yPos;
+        Vector3 pos = TxtStage.transform.localPosition;
+        pos.y = yPos;
         TxtStage.transform.SetParent(parent.transform);
-        TxtStage.transform.localPosition = _pos;
+        TxtStage.transform.localPosition = pos;
     }
 
     /// <summary>
@@ -122,8 +122,8 @@ public class UITutorialsHelper : MonoBehaviour
     /// </summary>
     private void _setButtons(RectTransform parent)
     {
-        Vector3 _pos = BtnMenu.transform.localPosition;
+        Vector3 pos = BtnMenu.transform.localPosition;
         BtnMenu.transform.SetParent(parent.transform);
-        BtnMenu.transform.localPosition = _pos;
+        BtnMenu.transform.localPosition = pos;
     }
 }
