@@ -225,12 +225,12 @@ public class UserDataItem
     /// <summary>
     /// Looks consist of a combination of a makeup style and a look. This method loads a new stage from this look selection for the tutorial sequence to start.
     /// </summary>
-    public void NewLook(StyleDataItem s, LookDataItem l)
+    public void NewLook(StyleDataItem style, LookDataItem look)
     {
         // Check if has look
         for (int i = 0; i < Looks.Count; i++)
         {
-            if (Looks[i].Style.StyleID == s.StyleID && Looks[i].Look.LookID == l.LookID)
+            if (Looks[i].Style.StyleID == style.StyleID && Looks[i].Look.LookID == look.LookID)
             {
                 // Already has Style and Look so return
                 return;
@@ -239,11 +239,11 @@ public class UserDataItem
 
         // New Look
         UserLookDataItem newLook = new UserLookDataItem();
-        newLook.Style = s;
-        newLook.Look = l;
+        newLook.Style = style;
+        newLook.Look = look;
 
         // Returns First Stage
-        newLook.CurrentStage = s.StageFlowData.GetFirstStage();
+        newLook.CurrentStage = style.StageFlowData.GetFirstStage();
         newLook.CreationDate = System.DateTime.Now;
 
         // Add to looks for the current user

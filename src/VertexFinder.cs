@@ -54,11 +54,11 @@ public class VertexFinder : MonoBehaviour
             if (ab.TutorialAnimation != null && ab.TutorialAnimation.Points.Count > 0)
             {
                 pos[0] = ab.GetLastPoint();
-                GameObject gt = hit.collider.gameObject;
+                GameObject hitObject = hit.collider.gameObject;
                 // _getVertIndex returned 0 or more, so this collider is already known to be a
                 // MeshCollider.
-                Mesh m = (hit.collider as MeshCollider).sharedMesh;
-                pos[1] = gt.transform.TransformPoint(m.vertices[vertIndex]);            
+                Mesh mesh = (hit.collider as MeshCollider).sharedMesh;
+                pos[1] = hitObject.transform.TransformPoint(mesh.vertices[vertIndex]);            
             }
         }
 

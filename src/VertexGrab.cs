@@ -48,15 +48,15 @@ public class VertexGrab : MonoBehaviour {
     {
         _NewVertexOrder.VertexOrder = new int[_MasterVertices.Length];
 
-        for (int Aid = 0 ; Aid < _MasterCount ; Aid++ )
+        for (int masterIndex = 0 ; masterIndex < _MasterCount ; masterIndex++ )
         {
 
-            for (int Bid = 0; Bid < _SlaveCount; Bid++)
+            for (int slaveIndex = 0; slaveIndex < _SlaveCount; slaveIndex++)
             {
 
-                if (_MasterVertices[Aid] == _SlaveVertices[Bid])
+                if (_MasterVertices[masterIndex] == _SlaveVertices[slaveIndex])
                 {
-                    _NewVertexOrder.VertexOrder[Aid] = Bid;
+                    _NewVertexOrder.VertexOrder[masterIndex] = slaveIndex;
                 }
 
             }
