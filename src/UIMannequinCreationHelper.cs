@@ -71,8 +71,7 @@ public class UIMannequinCreationHelper : MonoBehaviour
         ImgColourSwatch.color = Color.white;
 
         Rect cropRect = new Rect(128, 128, texture.width - 256, texture.height - 256);
-        Sprite sp = Sprite.Create(texture, cropRect, new Vector2(0.0f, 0.0f), 100);
-        ImgColourSwatch.sprite = sp;
+        ImgColourSwatch.sprite = Sprite.Create(texture, cropRect, new Vector2(0.0f, 0.0f), 100);
         ImgColourSwatch.gameObject.SetActive(true);
         ImgMask.enabled = true;
         ImgFeatureOverlay.gameObject.SetActive(false);
@@ -98,7 +97,7 @@ public class UIMannequinCreationHelper : MonoBehaviour
         var vrot = ImgRotate.transform.localPosition;
         // Places the rotate icon 515 units above the bottom edge of this panel, whose centre is at
         // y = 0. For a panel 1920 high this is -960 + 515 = -445.
-        vrot.y =(((RectTransform)gameObject.GetComponent<RectTransform>()).rect.height/-2)+ 515;
+        vrot.y =(gameObject.GetComponent<RectTransform>().rect.height/-2)+ 515;
         ImgRotate.transform.localPosition = vrot;
         Vector3 switchPos = BtnSwitch.transform.localPosition;
         // Keeps the switch button on the same row as the rotate icon.
@@ -168,7 +167,7 @@ public class UIMannequinCreationHelper : MonoBehaviour
             premorph.y = rt.rect.height / 4;
             // Only the non-face branch moves the rotate icon (185 above the bottom edge); the face
             // branch hides it.
-            imgrot.y = (((RectTransform)gameObject.GetComponent<RectTransform>()).rect.height / -2) + 185;
+            imgrot.y = (gameObject.GetComponent<RectTransform>().rect.height / -2) + 185;
             MiddleBar.localPosition = Vector3.zero;
             CameraController.Instance.SetState(CameraController.CameraState.Split);
         }

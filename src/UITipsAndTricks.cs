@@ -73,7 +73,7 @@ public class UITipsAndTricks : UIBase
         for (int i = 0; i < _tips.Count; i++)
         {
             TutorialTip tip = _tips[i];
-            GameObject tipGO = Instantiate(TipTemplate) as GameObject;
+            GameObject tipGO = Instantiate(TipTemplate);
             tipGO.SetActive(true);
             tipGO.transform.SetParent(Container);
             tipGO.transform.localScale = Vector3.one;
