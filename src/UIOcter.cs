@@ -169,7 +169,7 @@ public class UIOcter : UIBase
         }
 
         // The fetch is asynchronous; pages are built in _onOcterData.
-        _checkPricePoint(_octer.CatatoryID, min, max);
+        _requestProducts(_octer.CatatoryID, min, max);
         PricePoint.text = "£" +  min.ToString() + " to " + "£" +max.ToString();
     }
 
@@ -280,7 +280,7 @@ public class UIOcter : UIBase
         SetPricePoint(CurrentEPricePoint);
     }
 
-    private void _checkPricePoint(string id, float min, float max)
+    private void _requestProducts(string id, float min, float max)
     {
         UIManager.Instance.LoadScreen.Show();
 
