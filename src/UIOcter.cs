@@ -169,7 +169,7 @@ public class UIOcter : UIBase
         }
 
         // The fetch is asynchronous; pages are built in _onOcterData.
-        _checkPricePoint(_octer.CatatoryID, min, max);
+        _requestProducts(_octer.CatatoryID, min, max);
         PricePoint.text = "£" +  min.ToString() + " to " + "£" +max.ToString();
     }
 
@@ -280,7 +280,7 @@ public class UIOcter : UIBase
         SetPricePoint(CurrentEPricePoint);
     }
 
-    private void _checkPricePoint(string id, float min, float max)
+    private void _requestProducts(string id, float min, float max)
     {
         UIManager.Instance.LoadScreen.Show();
 
@@ -311,7 +311,7 @@ public class UIOcter : UIBase
 
         for (int i = 0; i < products.Count; i++)
         {
-            var p = products[i];
+            var product = products[i];
 
             // A full page is added only when the next product arrives, so the last partial page is
             // added by the check below.
@@ -321,7 +321,7 @@ public class UIOcter : UIBase
                 sublist = new List<OcterProduct>();
             }
 
-            sublist.Add(p);
+            sublist.Add(product);
             if (i == products.Count - 1)
             {
                 PageData.Add(sublist);

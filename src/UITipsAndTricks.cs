@@ -72,15 +72,15 @@ public class UITipsAndTricks : UIBase
 
         for (int i = 0; i < _tips.Count; i++)
         {
-            TutorialTip t = _tips[i];
-            GameObject tipGO = Instantiate(TipTemplate) as GameObject;
+            TutorialTip tip = _tips[i];
+            GameObject tipGO = Instantiate(TipTemplate);
             tipGO.SetActive(true);
             tipGO.transform.SetParent(Container);
             tipGO.transform.localScale = Vector3.one;
             _tipObjects.Add(tipGO);
 
             StackItem item = tipGO.GetComponent<StackItem>();
-            item.SetData(t.Title, t.Body);
+            item.SetData(tip.Title, tip.Body);
             item.ToggleCallback = ManageOpenItem;
         }
     }
