@@ -258,10 +258,10 @@ public class EyeShadowGenerator
         VisageTrackerNative._getFeaturePoints3DRel(numberOfPoints,pointsX,pointsY,vertices3D);
         // Offsets 6, 21, 66 and 81 are the middle (third) point of the first, second, fifth and
         // sixth groups.
-        List<float> cornerLeft = vertices3D.Skip(6).Take(3).OfType<float>().ToList();
-		List<float> bottomLeft = vertices3D.Skip(66).Take(3).OfType<float>().ToList();
-		List<float> cornerRight = vertices3D.Skip(21).Take(3).OfType<float>().ToList();
-		List<float> bottomRight = vertices3D.Skip(81).Take(3).OfType<float>().ToList();
+        List<float> cornerLeft = vertices3D.Skip(6).Take(3).ToList();
+		List<float> bottomLeft = vertices3D.Skip(66).Take(3).ToList();
+		List<float> cornerRight = vertices3D.Skip(21).Take(3).ToList();
+		List<float> bottomRight = vertices3D.Skip(81).Take(3).ToList();
         
 		// Tier spacing scales with the tracked eye-opening height. For example, dyLeft 0.02 and
 		// dyRight 0.03 give dy 0.025, so each tier is 0.00375 higher.
@@ -272,7 +272,7 @@ public class EyeShadowGenerator
         
         // Each raw tier is five points. Each spline result is stored in its own list, while the
         // *Temp lists are edited first to reshape the ends.
-        List<float> Tier0 = vertices3D.Take(N_TIER0 * 3).OfType<float>().ToList();
+        List<float> Tier0 = vertices3D.Take(N_TIER0 * 3).ToList();
         List<float> Tier0temp = GetTier(Tier0, 0, false);
         List<float> Tier0Dot1 = new List<float>();
         Spline.CalcSpline(ref Tier0temp, ratio, ref Tier0Dot1);
@@ -310,7 +310,7 @@ public class EyeShadowGenerator
         List<float> Tier0Dot75 = new List<float>();
         Spline.CalcSpline(ref Tier0Dot75Temp, ratio, ref Tier0Dot75);
         
-        List<float> Tier0Inst = vertices3D.Skip(N_TIER0 * 3 * 4).Take(N_TIER0 * 3).OfType<float>().ToList();
+        List<float> Tier0Inst = vertices3D.Skip(N_TIER0 * 3 * 4).Take(N_TIER0 * 3).ToList();
         List<float> newEyeUp = new List<float>();
         // z always comes from Tier0 and y from the fifth group. The last two points are lifted by
         // HeightIncrease.
@@ -323,7 +323,7 @@ public class EyeShadowGenerator
         List<float> Tier0NewEye = new List<float>();
         Spline.CalcSpline(ref newEyeUp, ratio, ref Tier0NewEye);
 
-        List<float> Tier1 = vertices3D.Skip(N_TIER0 * 3 * 2).Take(N_TIER0*3).OfType<float>().ToList();
+        List<float> Tier1 = vertices3D.Skip(N_TIER0 * 3 * 2).Take(N_TIER0*3).ToList();
         List<float> Tier1temp = GetTier(Tier1, 0, false);
         List<float> Tier1Dot1 = new List<float>();
         Spline.CalcSpline(ref Tier1temp, ratio, ref Tier1Dot1);
@@ -337,7 +337,7 @@ public class EyeShadowGenerator
         Spline.CalcSpline(ref Tier1Dot1Temp, ratio, ref Tier1Dot2);
 
         
-        List<float> Tier2 = vertices3D.Skip(N_TIER0 * 3).Take(N_TIER0 * 3).OfType<float>().ToList();
+        List<float> Tier2 = vertices3D.Skip(N_TIER0 * 3).Take(N_TIER0 * 3).ToList();
         List<float> Tier2temp = GetTier(Tier2, 0, false);
         List<float> Tier2Dot1 = new List<float>();
         Spline.CalcSpline(ref Tier2temp, ratio, ref Tier2Dot1);
@@ -374,7 +374,7 @@ public class EyeShadowGenerator
         Spline.CalcSpline(ref Tier2Dot75Temp, ratio, ref Tier2Dot75);
 
         // Uses the sixth group of points. Tier3 is reassigned to the fourth group further down.
-        List<float> Tier3 = vertices3D.Skip(N_TIER0 * 3 * 5).Take(N_TIER0 * 3).OfType<float>().ToList();
+        List<float> Tier3 = vertices3D.Skip(N_TIER0 * 3 * 5).Take(N_TIER0 * 3).ToList();
         List<float> newEyeBottom = new List<float>();
         newEyeBottom.AddRange(new List<float> { Tier2[0], Tier3[1], Tier2[2] });
         newEyeBottom.AddRange(new List<float> { Tier3[3],Tier3[4], Tier2[5] });
@@ -385,7 +385,7 @@ public class EyeShadowGenerator
         List<float> newEyeBottoms = new List<float>();
         Spline.CalcSpline(ref newEyeBottom, ratio, ref newEyeBottoms);
 
-        Tier3 = vertices3D.Skip(N_TIER0 * 3 * 3).Take(N_TIER0 * 3).OfType<float>().ToList();
+        Tier3 = vertices3D.Skip(N_TIER0 * 3 * 3).Take(N_TIER0 * 3).ToList();
         List<float> Tier3Temp = GetTier(Tier3, 0, false);
         // Pins the first point's x to Tier2's, so this band starts at the same corner x.
         Tier3Temp[0] = Tier2[0];

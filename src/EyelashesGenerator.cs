@@ -330,7 +330,7 @@ public class EyelashesGenerator
 
         // positions receives three floats per requested point: 60 floats for 20 points.
         VisageTrackerNative._getFeaturePoints3DRel(pointCount, pointGroups, pointIndices, positions);
-        List<float> pointsCenter = positions.Take(15).OfType<float>().ToList();
+        List<float> pointsCenter = positions.Take(15).ToList();
 
         List<float> controlTier0 = GetTier(pointsCenter, 0, false);
 

@@ -112,9 +112,8 @@ public class EyelinerGenerator
 
         VisageTrackerNative._getFeaturePoints3DRel(g_pointsCount, pointVertexPairsX, pointVertexPairsY, g_pointsBuf);
 
-        // The first 15 floats are the 5 points of line one. OfType<float> only converts the
-        // sequence for ToList.
-        var g_points_forLine1 = g_pointsBuf.Take(15).OfType<float>().ToList();
+        // The first 15 floats are the 5 points of line one.
+        var g_points_forLine1 = g_pointsBuf.Take(15).ToList();
         var line1 = new List<float>();
         Spline.CalcSpline(ref g_points_forLine1, ratio, ref line1);
 
@@ -143,7 +142,7 @@ public class EyelinerGenerator
 
         // Floats 15 to 29 are line two. Its wing sits on the last point instead of the first, and
         // is pushed in +x.
-        var g_points_forLine2 = g_pointsBuf.Skip(15).Take(15).OfType<float>().ToList();
+        var g_points_forLine2 = g_pointsBuf.Skip(15).Take(15).ToList();
         var line2 = new List<float>();
         Spline.CalcSpline(ref g_points_forLine2, ratio, ref line2);
 
@@ -170,7 +169,7 @@ public class EyelinerGenerator
 
         if (DrawWholeEye)
         {
-            var g_points_forLine3 = g_pointsBuf.Skip(30).Take(15).OfType<float>().ToList();
+            var g_points_forLine3 = g_pointsBuf.Skip(30).Take(15).ToList();
             var line3 = new List<float>();
             Spline.CalcSpline(ref g_points_forLine3, ratio, ref line3);
 
@@ -190,7 +189,7 @@ public class EyelinerGenerator
                     line3[3 * (line3.Count / 3 * 2 - 1 - i) + 2]);
             }
 
-            var g_points_forLine4 = g_pointsBuf.Skip(45).Take(15).OfType<float>().ToList();
+            var g_points_forLine4 = g_pointsBuf.Skip(45).Take(15).ToList();
             var line4 = new List<float>();
             Spline.CalcSpline(ref g_points_forLine4, ratio, ref line4);
 

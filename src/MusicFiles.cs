@@ -15,7 +15,7 @@ public class MusicFiles : MonoSingletonPersistent<MusicFiles>
 
     public void SetAudioLevel() {
 
-        _source.outputAudioMixerGroup.audioMixer.SetFloat(MUSIC_PARAMETER, (float)(UserData.Current.Data.MusicVolume / _divisor));
+        _source.outputAudioMixerGroup.audioMixer.SetFloat(MUSIC_PARAMETER, UserData.Current.Data.MusicVolume / _divisor);
     }
 
 }
