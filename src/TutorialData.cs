@@ -313,7 +313,7 @@ public class MakeupLookColours
         {
             // Index 4 holds the blusher, which is always given an alpha of 0.8; all other entries
             // keep the alpha from the colour data.
-            colourArray[i].a = i == 4 ? 0.8f : colourArray[i].a;
+            colourArray[i].a = i == 4 ? MakeupColour.BLUSHER_POT_ALPHA : colourArray[i].a;
         }
 
         return colourArray;

@@ -139,7 +139,7 @@ public class TutorialTracker
         Color c = _colours.GetColour(stepID);
         if (stepID == StringIDs.ID_STEP_BLUSHER_2)
         {
-            c.a = 0.8f;
+            c.a = MakeupColour.BLUSHER_POT_ALPHA;
         }
 
         return c;
