@@ -11,7 +11,7 @@ public class LipStickGenerator
     /// </summary>
     private const string vt = "0.9827 0.5596 0.9166 0.6342 0.8486 0.6501 0.7838 0.6655 0.7272 0.6798 0.6882 0.6928 0.655 0.7064 0.6242 0.7168 0.5923 0.7204 0.5684 0.7159 0.5447 0.7071 0.5208 0.6983 0.4966 0.6943 0.4711 0.6978 0.445 0.706 0.4193 0.7147 0.3949 0.7195 0.3667 0.7181 0.3422 0.7116 0.3159 0.7021 0.2826 0.692 0.2278 0.6782 0.1629 0.6618 0.094 0.6443 0.0269 0.5684 0.0269 0.5684 0.0467 0.5695 0.066 0.5709 0.0864 0.5719 0.1095 0.5722 0.1598 0.57 0.2188 0.5655 0.2806 0.5599 0.3389 0.5545 0.3816 0.5498 0.4233 0.5445 0.4644 0.54 0.5053 0.5377 0.5434 0.5388 0.5807 0.5419 0.6187 0.5457 0.6586 0.5484 0.7154 0.5495 0.7768 0.5494 0.8362 0.5493 0.8874 0.5506 0.9141 0.5524 0.9377 0.5547 0.9599 0.5572 0.9827 0.5596 0.9824 0.4634 0.9594 0.4612 0.9371 0.4588 0.9135 0.4566 0.887 0.4549 0.8375 0.4538 0.7807 0.454 0.7219 0.4541 0.6666 0.4528 0.6262 0.4494 0.5872 0.4447 0.5486 0.4407 0.5095 0.4395 0.4677 0.4428 0.4259 0.4491 0.3835 0.4563 0.3403 0.4624 0.2814 0.4685 0.2192 0.4741 0.1599 0.4783 0.1093 0.4804 0.0862 0.4802 0.0658 0.4793 0.0464 0.4781 0.0266 0.477 0.0266 0.477 0.0675 0.3814 0.1091 0.3586 0.1507 0.3359 0.1923 0.314 0.2338 0.2938 0.2753 0.2762 0.3119 0.2618 0.3483 0.2479 0.3846 0.2353 0.4211 0.225 0.4578 0.2178 0.4948 0.2149 0.5317 0.2165 0.5688 0.2222 0.6062 0.231 0.6437 0.242 0.6814 0.2545 0.7194 0.2676 0.7625 0.2841 0.8061 0.3034 0.8499 0.3245 0.8939 0.3466 0.9379 0.3686 0.9824 0.4634";
     private const int ratio = 3;
-    private const int ratio2 = 5;
+    private const int ratioLowerLipDown = 5;
     /// <summary>
     /// These constants are shadowed by the locals in GetTriangles. They only document point counts
     /// before the spline.
@@ -130,7 +130,7 @@ public class LipStickGenerator
         Spline.CalcSpline(ref g_points_forLine1, ratio, ref line1);
         Spline.CalcSpline(ref g_points_forLine2, ratio, ref line2);
         Spline.CalcSpline(ref g_points_forLine3, ratio, ref line3);
-        Spline.CalcSpline(ref g_points_forLine4, ratio2, ref line4);
+        Spline.CalcSpline(ref g_points_forLine4, ratioLowerLipDown, ref line4);
 
         // The Upper and Bottom copies are filled but never returned. Only the combined array
         // leaves the method.

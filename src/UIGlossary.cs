@@ -11,7 +11,7 @@ public class UIGlossary : UIBase
     public Transform GlossaryStack;
 
     private List<GlossaryDataItem> _glossaryItems;
-    private List<GameObject> _glossaryStackArray = new List<GameObject>();
+    private List<GameObject> _glossaryStackItems = new List<GameObject>();
     private StackItem _lastOpen;
     private StackItem _currentOpen; 
 
@@ -39,7 +39,7 @@ public class UIGlossary : UIBase
             // SetParent keeps world scale by default, so local scale is set back to one.
             glossaryStackItem.transform.localScale = Vector3.one; 
 
-            _glossaryStackArray.Add(glossaryStackItem);
+            _glossaryStackItems.Add(glossaryStackItem);
 
             StackItem currentItem = glossaryStackItem.GetComponent<StackItem>(); 
 
@@ -71,12 +71,12 @@ public class UIGlossary : UIBase
 
     private void _clean()
     {
-        foreach (GameObject item in _glossaryStackArray)
+        foreach (GameObject item in _glossaryStackItems)
         {
             Destroy(item);
         }
 
-        _glossaryStackArray.Clear();
+        _glossaryStackItems.Clear();
     }
 
    }

@@ -19,18 +19,18 @@ public partial class UITutorialComplete : UIBase
 
     public void SwitchCamera()
     {
-        CameraController cam = MonoSingletonPersistent<CameraController>.Instance;
-        if (cam.State == CameraController.CameraState.MannequinFull)
+        CameraController cameraController = MonoSingletonPersistent<CameraController>.Instance;
+        if (cameraController.State == CameraController.CameraState.MannequinFull)
         {
             _enableVisageCam(true);
-            cam.SetState(CameraController.CameraState.VisageFull);
+            cameraController.SetState(CameraController.CameraState.VisageFull);
             ImgSwitchCam.sprite = SwitchToMannequin;
             ImgRotate.gameObject.SetActive(false);
         }
         else
         {
             _enableVisageCam(false);
-            cam.SetState(CameraController.CameraState.MannequinFull);
+            cameraController.SetState(CameraController.CameraState.MannequinFull);
             ImgSwitchCam.sprite = SwitchToCamera;
             ImgRotate.gameObject.SetActive(true);
         }
@@ -113,7 +113,7 @@ public partial class UITutorialComplete : UIBase
         q.PopupPos = QuestionPopup.PopupPosition.Bottom;
         q.ShowBackground = false;
         q.Alpha = 0.6f;
-        MonoSingletonPersistent<UIManager>.Instance.ShowYesNoQuestionPopup(q, AudioData.Current.GetAudio("ID_Audio_TutorialComplete").Audio, 0.0f);
+        MonoSingletonPersistent<UIManager>.Instance.ShowYesNoQuestionPopup(q, AudioData.Current.GetAudio(StringIDs.ID_AUDIO_LOOK_COMPLETE).Audio, 0.0f);
     }
     #endregion
 }
