@@ -40,7 +40,7 @@ public class ArLookHandler : MonoBehaviour
     }
     public void TestContour()
     {
-        BuildContourMask(null, "ID_Face_Oval", "ID_Nose_Thin");
+        BuildContourMask(null, StringIDs.ID_FACE_OVAL, StringIDs.ID_NOSE_THIN);
     }
 
     public void BuildARMask(Action onComplete)
@@ -201,22 +201,22 @@ public class ArLookHandler : MonoBehaviour
         // needs at least one stage.
         switch (faceID)
         {
-            case "ID_Face_Diamond":
+            case StringIDs.ID_FACE_DIAMOND:
                 _currentLook._ArStageData[0]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.TopLeft;
                 break;
-            case "ID_Face_Heart":
+            case StringIDs.ID_FACE_HEART:
                 _currentLook._ArStageData[0]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.TopMiddleLeft;
                 break;
-            case "ID_Face_Long":
+            case StringIDs.ID_FACE_OBLONG:
                 _currentLook._ArStageData[0]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.TopMiddleRight;
                 break;
-            case "ID_Face_Oval":
+            case StringIDs.ID_FACE_OVAL:
                 _currentLook._ArStageData[0]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.TopRight;
                 break;
-            case "ID_Face_Round":
+            case StringIDs.ID_FACE_ROUND:
                 _currentLook._ArStageData[0]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.BottomLeft;
                 break;
-            case "ID_Face_Square":
+            case StringIDs.ID_FACE_SQUARE:
                 _currentLook._ArStageData[0]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.BottomMiddleLeft;
                 break;
             default:
@@ -230,22 +230,22 @@ public class ArLookHandler : MonoBehaviour
         // leave the target unchanged.
         switch (noseID)
         {
-            case "ID_Nose_Hawk":
+            case StringIDs.ID_NOSE_HAWK:
                 _currentLook._ArStageData[1]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.TopLeft;
                 break;
-            case "ID_Nose_Large":
+            case StringIDs.ID_NOSE_LARGE:
                 _currentLook._ArStageData[1]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.TopMiddleLeft;
                 break;
-            case "ID_Nose_Long":
+            case StringIDs.ID_NOSE_LONG:
                 _currentLook._ArStageData[1]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.TopMiddleRight;
                 break;
-            case "ID_Nose_Snub":
+            case StringIDs.ID_NOSE_SNUB:
                 _currentLook._ArStageData[1]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.TopRight;
                 break;
-            case "ID_Nose_Thin":
+            case StringIDs.ID_NOSE_THIN:
                 _currentLook._ArStageData[1]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.BottomLeft;
                 break;
-            case "ID_Nose_Wide":
+            case StringIDs.ID_NOSE_WIDE:
                 _currentLook._ArStageData[1]._Mask._SetMask._MaskTarget = _SetMask._QuadMask.BottomMiddleLeft;
                 break;
             default:

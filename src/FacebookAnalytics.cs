@@ -31,10 +31,10 @@ public class FacebookAnalytics
     /// </summary>
     public static void TutorialTick(string UIName, int totalTime)
     {
-        const string eventName = "Tutorial Update";
+        const string eventName = AnalyticStringData.EVENT_ID_TUTORIAL_UPDATE;
 
         var parameters = new Dictionary<string, object> {
-            ["UI Name"] = UIName, ["Time Elapsed"] = totalTime
+            [AnalyticStringData.PARAM_UI_NAME] = UIName, [AnalyticStringData.PARAM_TUTORIAL_TIME] = totalTime
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -42,10 +42,10 @@ public class FacebookAnalytics
     
     public static void TutorialMilestone(string state)
     {
-        const string eventName = "Tutorial Milestone";
+        const string eventName = AnalyticStringData.EVENT_ID_TUTORIAL_MILESTONE;
 
         var parameters = new Dictionary<string, object> {
-            ["Tutorial State"] = state
+            [AnalyticStringData.PARAM_TUTORIAL_UPDATE] = state
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -53,10 +53,10 @@ public class FacebookAnalytics
     
     public static void SkinToneSelectedEvent(string skinTone)
     {
-        const string eventName = "Skin Tone Selected";
+        const string eventName = AnalyticStringData.EVENT_ID_SKIN_TONE_SELECTED;
 
         var parameters = new Dictionary<string, object> {
-            ["Skin Tone Name"] = skinTone
+            [AnalyticStringData.PARAM_ID_SKIN_TONE] = skinTone
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -64,10 +64,10 @@ public class FacebookAnalytics
     
     public static void StyleSelectedEvent(string style)
     {
-        const string eventName = "Style Selected";
+        const string eventName = AnalyticStringData.EVENT_ID_STYLE_SELECTED;
 
         var parameters = new Dictionary<string, object> {
-            ["Style Name"] = style
+            [AnalyticStringData.PARAM_ID_STYLE_NAME] = style
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -77,10 +77,10 @@ public class FacebookAnalytics
 
     public static void LookSelectedEvent(string look)
     {
-        const string eventName = "Look Selected";
+        const string eventName = AnalyticStringData.EVENT_ID_LOOK_SELECTED;
 
         var parameters = new Dictionary<string, object> {
-            ["Look Name"] = look
+            [AnalyticStringData.PARAM_ID_LOOK_NAME] = look
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -88,10 +88,10 @@ public class FacebookAnalytics
     
     public static void ARInstructionsConfirmed(string state)
     {
-        const string eventName = "AR Instructions";
+        const string eventName = AnalyticStringData.EVENT_ID_AR_INSTRUCTIONS;
 
         var parameters = new Dictionary<string, object> {
-            ["State"] = state
+            [AnalyticStringData.PARAM_ID_AR_POPUP_STATE] = state
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -102,10 +102,10 @@ public class FacebookAnalytics
     /// </summary>
     public static void ItemPurchasedProgress(PurchaseProgress progress)
     {
-        const string eventName = "Purchase Stage";
+        const string eventName = AnalyticStringData.EVENT_ID_PURCHASE_STAGE;
 
         var parameters = new Dictionary<string, object> {
-            ["Purchase Progress"] = progress.ToString()
+            [AnalyticStringData.PARAM_ID_PURCHASE_PROGRESS] = progress.ToString()
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -113,11 +113,11 @@ public class FacebookAnalytics
     
     public static void PurchaseFailed(string item, string reason)
     {
-        const string eventName = "Purchase Failed";
+        const string eventName = AnalyticStringData.EVENT_ID_PURCHASE_FAILED;
 
         var parameters = new Dictionary<string, object> {
-            ["Purchase Name"] = item,
-            ["Failure Reason"] = reason
+            [AnalyticStringData.PARAM_ID_PURCHASE_NAME] = item,
+            [AnalyticStringData.PARAM_ID_PURCHASE_FAILED] = reason
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -129,11 +129,11 @@ public class FacebookAnalytics
     /// </summary>
     public static void TrialStarted(string lookName)
     {
-        const string eventName = "Trial Progress";
+        const string eventName = AnalyticStringData.EVENT_ID_TRIAL_PROGRESS;
         
         var parameters = new Dictionary<string, object> {
-            ["Trial Stage"] = "Start",
-            ["Trial Information"] = lookName
+            [AnalyticStringData.PARAM_ID_TRIAL_STAGE] = "Start",
+            [AnalyticStringData.PARAM_ID_TRIAL_INFO] = lookName
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -147,11 +147,11 @@ public class FacebookAnalytics
     /// </summary>
     public static void TrialProgress(string stepInfo)
     {
-        const string eventName = "Trial Progress";
+        const string eventName = AnalyticStringData.EVENT_ID_TRIAL_PROGRESS;
         
         var parameters = new Dictionary<string, object> {
-            ["Trial Stage"] = "Next Step",
-            ["Trial Information"] = stepInfo
+            [AnalyticStringData.PARAM_ID_TRIAL_STAGE] = "Next Step",
+            [AnalyticStringData.PARAM_ID_TRIAL_INFO] = stepInfo
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -164,11 +164,11 @@ public class FacebookAnalytics
     {
         if (_trial)
         {
-            const string eventName = "Trial Progress";
+            const string eventName = AnalyticStringData.EVENT_ID_TRIAL_PROGRESS;
             
             var parameters = new Dictionary<string, object> {
-                ["Trial Stage"] = "Ended",
-                ["Trial Information"] = cause
+                [AnalyticStringData.PARAM_ID_TRIAL_STAGE] = "Ended",
+                [AnalyticStringData.PARAM_ID_TRIAL_INFO] = cause
             };
             
             FB.LogAppEvent(eventName, null, parameters);
@@ -180,11 +180,11 @@ public class FacebookAnalytics
     
     public static void ButtonClicked(string buttonID, string UIName)
     {
-        const string eventName = "Button Pressed";
+        const string eventName = AnalyticStringData.EVENT_ID_BUTTON_PRESSED;
 
         var parameters = new Dictionary<string, object> {
-            ["Button ID"] = buttonID,
-            ["UI Name"] = UIName
+            [AnalyticStringData.PARAM_BUTTON_ID] = buttonID,
+            [AnalyticStringData.PARAM_UI_NAME] = UIName
         };
         
         FB.LogAppEvent(eventName, null, parameters);
@@ -192,12 +192,12 @@ public class FacebookAnalytics
     
     public static void MakeupTutorialStepComplete(string style, string stageName, string stepInfo)
     {
-        const string eventName = "Makeup Tutorial Progress";
+        const string eventName = AnalyticStringData.EVENT_ID_MAKEUP_TUTORIAL_UPDATE;
 
         var parameters = new Dictionary<string, object> {
-            ["Style Name"] = style,
-            ["Stage Name"] = stageName,
-            ["Makeup Step"] = stepInfo
+            [AnalyticStringData.PARAM_ID_STYLE_NAME] = style,
+            [AnalyticStringData.PARAM_ID_STAGE_NAME] = stageName,
+            [AnalyticStringData.PARAM_MAKEUP_STEP_INFO] = stepInfo
         };
         
         FB.LogAppEvent(eventName, null, parameters);

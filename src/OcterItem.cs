@@ -58,7 +58,7 @@ public class OcterItem : MonoBehaviour {
 
 	public void ShowOcterFocus () {
 		UIManager.Instance.ShowOcterFocus(false, true, _data);
-		FacebookAnalytics.ButtonClicked ("Octer Product Information", "Shopping");
+		FacebookAnalytics.ButtonClicked (AnalyticStringData.BUTTON_ID_SHOW_OCTER_FOCUS, AnalyticStringData.SCREEN_SHOPPING);
 	}
 
 	public void Clean () {

@@ -97,7 +97,7 @@ public class QuestionDataItem
         }
 
         // The style browser is shown only after the Consultation_6 animation state ends.
-        MonoSingletonPersistent<GracieAnimationController>.Instance.TriggerState("Consultation_6", _showBroseLooks);
+        MonoSingletonPersistent<GracieAnimationController>.Instance.TriggerState(GracieAnimationController.ON_QUESTIONS_COMPLETE, _showBroseLooks);
         MonoSingletonPersistent<GracieAnimationController>.Instance.Cam.GetComponent<Animator>().Play("Start");
 
         return true;

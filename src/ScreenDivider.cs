@@ -240,12 +240,12 @@ public class ScreenDivider : MonoBehaviour {
             // Toggle fakes a swipe of magnitude 100, so it only moves the bar when DeltaTolerance
             // is below 100.
             Reposition(new Vector2(0, -100));
-            FacebookAnalytics.ButtonClicked("Show Mirror", "Makeup Tutorial");
+            FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_SHOW_MIRROR, AnalyticStringData.SCREEN_MAKEUP_TUTORIAL);
         }
         else
         {
             Reposition(new Vector2(0, 100));
-            FacebookAnalytics.ButtonClicked("Hide Mirror", "Makeup Tutorial");
+            FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_HIDE_MIRROR, AnalyticStringData.SCREEN_MAKEUP_TUTORIAL);
         }
     }
 

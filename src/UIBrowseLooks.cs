@@ -41,7 +41,7 @@ public class UIBrowseLooks : UIBase
 
     public override string GetScreenName()
     {
-        return "Browse Looks";
+        return AnalyticStringData.SCREEN_BROWSE_LOOKS;
     }
 
     public void NextLook()
@@ -56,7 +56,7 @@ public class UIBrowseLooks : UIBase
 
         _updateMask();
 
-        FacebookAnalytics.ButtonClicked("Next", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_NEXT, GetScreenName());
     }
 
     public void PreviousLook()
@@ -71,7 +71,7 @@ public class UIBrowseLooks : UIBase
 
         _updateMask();
 
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     public void TrialLook()
@@ -84,14 +84,14 @@ public class UIBrowseLooks : UIBase
         {
             UIManager.Instance.ShowMannequinCreator(false, true, UserData.Current.Data.GetActiveMannequin(), tracker);
 
-            FacebookAnalytics.TutorialMilestone("Look Selected");
+            FacebookAnalytics.TutorialMilestone(AnalyticStringData.TUTORIAL_UPDATE_LOOK_SELECTED);
         }
         else
         {
             UIManager.Instance.ShowStageOverview(false, false, tracker);
         }
 
-        FacebookAnalytics.ButtonClicked("Trail Look", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_TRAIL_LOOK, GetScreenName());
     }
 
     public void BuyLook()
@@ -102,7 +102,7 @@ public class UIBrowseLooks : UIBase
         // away.
         UIManager.Instance.ShowStylePurchase(IAPManager.GetProductID(_style.StyleID), RunLook);
 
-        FacebookAnalytics.ButtonClicked("Buy Look", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_BUY_LOOK, GetScreenName());
     }
 
     public void RunLook()
@@ -118,7 +118,7 @@ public class UIBrowseLooks : UIBase
             {
                 UIManager.Instance.ShowMannequinCreator(false, true, UserData.Current.Data.GetActiveMannequin(), tracker);
 
-                FacebookAnalytics.TutorialMilestone("Look Selected");
+                FacebookAnalytics.TutorialMilestone(AnalyticStringData.TUTORIAL_UPDATE_LOOK_SELECTED);
             }
             else
             {
@@ -190,7 +190,7 @@ public class UIBrowseLooks : UIBase
 
             UIManager.Instance.ShowInstructionsPopup(
                 "AR INSTRUCTIONS",
-                AudioData.Current.GetAudio("ID_Audio_HowToUse_AR").Audio,
+                AudioData.Current.GetAudio(StringIDs.ID_AUDIO_HOW_TO_USE_AR).Audio,
                 InstructionsPopup.InstructionType.ARLooks,
                 delegate () { FacebookAnalytics.ARInstructionsConfirmed("Confirm AR Instructions"); });
         }

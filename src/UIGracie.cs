@@ -10,7 +10,7 @@ public class UIGracie : UIBase
 
     public override string GetScreenName()
     {
-        return "Intro Screen";
+        return AnalyticStringData.SCREEN_NAME_INTODUCTION;
     }
 
     protected override void _onShow()
@@ -21,7 +21,7 @@ public class UIGracie : UIBase
 
         _animations = new string[]
         {
-            "Intro_Gracie",
+            GracieAnimationController.INTRO_1,
         };
 
         _runAnimation();

@@ -28,7 +28,7 @@ public class UIHowtoUse : UIBase
     public void NextImage()
     {
         // Stops the previous page's audio so two narrations never overlap.
-        AudioManager.Instance.Clear("Default", AudioClear.all);
+        AudioManager.Instance.Clear(AudioManager.LAYER_DEFAULT, AudioClear.all);
 
         _index++;
 
@@ -40,13 +40,13 @@ public class UIHowtoUse : UIBase
         {
             HowToUseImage.sprite = Screens[_index].Screen;
 
-            AudioManager.Instance.Play(Screens[_index].Audio, "Default", AudioClear.all);
+            AudioManager.Instance.Play(Screens[_index].Audio, AudioManager.LAYER_DEFAULT, AudioClear.all);
         }
     }
 
     public void PreviousImage()
     {
-        AudioManager.Instance.Clear("Default", AudioClear.all);
+        AudioManager.Instance.Clear(AudioManager.LAYER_DEFAULT, AudioClear.all);
 
         _index--;
 
@@ -59,7 +59,7 @@ public class UIHowtoUse : UIBase
         {
             HowToUseImage.sprite = Screens[_index].Screen;
 
-            AudioManager.Instance.Play(Screens[_index].Audio, "Default", AudioClear.all);
+            AudioManager.Instance.Play(Screens[_index].Audio, AudioManager.LAYER_DEFAULT, AudioClear.all);
         }
     }
 
@@ -92,6 +92,6 @@ public class UIHowtoUse : UIBase
         base._onHide();
 
         // Cuts any narration still playing when the guide closes.
-        AudioManager.Instance.Clear("Default", AudioClear.all);
+        AudioManager.Instance.Clear(AudioManager.LAYER_DEFAULT, AudioClear.all);
     }
 }

@@ -103,7 +103,7 @@ public class UILookBook : UIBase
 
     public override string GetScreenName()
     {
-        return "Look Book";
+        return AnalyticStringData.SCREEN_LOOK_BOOK;
     }
 
     public void OnBack()
@@ -115,7 +115,7 @@ public class UILookBook : UIBase
     {
         UIManager.Instance.ShowQuestions(false, false, new QuestionDataItem[] { new QuestionDataItem(DataManager.Instance.Questions.MakeoverStyle, QuestionDataItem.QuestionType.Look) });
 
-        FacebookAnalytics.ButtonClicked("New Look", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_NEW_LOOK, GetScreenName());
     }
 
     public void OnContourMe()
@@ -131,7 +131,7 @@ public class UILookBook : UIBase
             UIManager.Instance.ShowStylePurchase(IAPManager.PurchaseID_Contouring, _onContourPurchase);
         }
 
-        FacebookAnalytics.ButtonClicked("Contour Me", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_CONTOUR_ME, GetScreenName());
     }
 
     protected override void _onShow()
@@ -169,7 +169,7 @@ public class UILookBook : UIBase
 
         FacebookAnalytics.LookSelectedEvent(look.Look.LookName);
 
-        FacebookAnalytics.ButtonClicked("Continue Look", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_CONTINUE_LOOk, GetScreenName());
     }
 
     private void _onContourPurchase()
@@ -187,7 +187,7 @@ public class UILookBook : UIBase
             new TutorialTracker(
             contourStyle, 
             contourStyle.Looks[0], 
-            "ID_Stage_Contouring",
+            StringIDs.ID_STAGE_CONTOURING,
             TutorialTracker.SessionType.Contouring,
             contourBuilder.Colours));
     }

@@ -4,7 +4,7 @@ public class UIMainMenu : UIBase
 {
     public override string GetScreenName()
     {
-        return "Main Menu";
+        return AnalyticStringData.SCREEN_MAIN_MENU;
     }
 
     public void ShowMenu()
@@ -16,7 +16,7 @@ public class UIMainMenu : UIBase
     {
         UIManager.Instance.ShowPrevious();
 
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     public void ShowHowtoUse()
@@ -26,14 +26,14 @@ public class UIMainMenu : UIBase
         // calls here.
         UIManager.Instance.ShowMainMenu(true, false);
 
-        FacebookAnalytics.ButtonClicked("How to Use", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SCREEN_HOW_TO_USE, GetScreenName());
     }
 
     public void ShowLookBook()
     {
         UIManager.Instance.ShowLookBook(false, true, UserData.Current.Data.Looks.ToArray());
 
-        FacebookAnalytics.ButtonClicked("Look Book", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SCREEN_LOOK_BOOK, GetScreenName());
     }
 
     public void ShowEditMannequin()
@@ -63,7 +63,7 @@ public class UIMainMenu : UIBase
             UIManager.Instance.ShowMannequinCreator(false, false, UserData.Current.Data.GetActiveMannequin());            
         }
 
-        FacebookAnalytics.ButtonClicked("Mannequin Builder", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SCREEN_MANNEQUIN, GetScreenName());
 
     }
 
@@ -71,35 +71,35 @@ public class UIMainMenu : UIBase
     {
         UIManager.Instance.ShowUserSettings(false, true);
 
-        FacebookAnalytics.ButtonClicked("Personal Settings", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SCRREN_PERSONAL_SETTINGS, GetScreenName());
     }
 
     public void ShowWishlist()
     {
         UIManager.Instance.ShowWishList(false, true);
 
-        FacebookAnalytics.ButtonClicked("Wishlist", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SCREEN_WISHLIST, GetScreenName());
     }
 
     public void ShowTipsAndTricks()
     {
         UIManager.Instance.ShowTipsAndTricks(false, true);
 
-        FacebookAnalytics.ButtonClicked("Tips & Ticks", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SCREEN_TIPS_AND_TRICKS, GetScreenName());
     }
 
     public void ShowGlossary()
     {
         UIManager.Instance.ShowGlossary(false,true); 
 
-        FacebookAnalytics.ButtonClicked("Glossary", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SCREEN_GLOSSARY, GetScreenName());
     }
 
     public void ShowAbout()
     {
         UIManager.Instance.ShowAbout(false, false);
 
-        FacebookAnalytics.ButtonClicked("About", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SCREEN_ABOUT, GetScreenName());
     }
 
     protected override void _onShow()

@@ -20,7 +20,7 @@ public class UIMannequinCreation : UIBase
 
     public override string GetScreenName()
     {
-        return "Mannequin Builder";
+        return AnalyticStringData.SCREEN_MANNEQUIN;
     }
 
     public void OnNextFeature()
@@ -32,7 +32,7 @@ public class UIMannequinCreation : UIBase
 
         _updateFeautureDisplay();
 
-        FacebookAnalytics.ButtonClicked("Next Feature", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_NEXT_FEATURE, GetScreenName());
     }
 
     public void OnPreviousFeature()
@@ -44,7 +44,7 @@ public class UIMannequinCreation : UIBase
 
         _updateFeautureDisplay();
 
-        FacebookAnalytics.ButtonClicked("Previous Feature", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS_FEATURE, GetScreenName());
     }
 
     public void OnNextFeatureGroup()
@@ -64,7 +64,7 @@ public class UIMannequinCreation : UIBase
             _initFeature();
         }
 
-        FacebookAnalytics.ButtonClicked("Next", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_NEXT, GetScreenName());
     }
 
     public void OnPreviousFeatureGroup()
@@ -76,7 +76,7 @@ public class UIMannequinCreation : UIBase
         _groupIndex--;      
         _initFeature();
 
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     public void SwitchCamera()
@@ -123,7 +123,7 @@ public class UIMannequinCreation : UIBase
         {
             UIManager.Instance.ShowInstructionsPopup(
                 "Mannequin Instructions",
-                AudioData.Current.GetAudio("ID_Audio_HowToUse_Mannequin").Audio,
+                AudioData.Current.GetAudio(StringIDs.ID_AUDIO_HOW_TO_USE_MANNEQUIN).Audio,
                 InstructionsPopup.InstructionType.MannequinCreation,
                 null);
         }
@@ -211,7 +211,7 @@ public class UIMannequinCreation : UIBase
             Helper.ImgFeatureOverlay.gameObject.SetActive(false);
         }
 
-        AudioManager.Instance.Play(_features[_groupIndex].GetCurrentFeatureAudio(), "MannequinFeature", AudioClear.layer);
+        AudioManager.Instance.Play(_features[_groupIndex].GetCurrentFeatureAudio(), AudioManager.LAYER_MANNEQUIN_FEATURE, AudioClear.layer);
     }
 
     private void _onMannequinComplete()
@@ -226,7 +226,7 @@ public class UIMannequinCreation : UIBase
 
         MannequinController.Instance.EnableDrag(true);
 
-        AudioManager.Instance.Clear("Default", AudioClear.all); 
+        AudioManager.Instance.Clear(AudioManager.LAYER_DEFAULT, AudioClear.all); 
 
         // The first session sends the user on to the tutorial, so the button says so.
         string okeyText = !UserData.Current.Session.FirstSession ? "Yes" : "Continue to Tutorial";       
@@ -241,7 +241,7 @@ public class UIMannequinCreation : UIBase
 
         if (UserData.Current.Session.FirstSession)
         {
-            AudioManager.Instance.Play(AudioData.Current.GetAudio("ID_Audio_PresentMannequin").Audio, "Default", AudioClear.none);
+            AudioManager.Instance.Play(AudioData.Current.GetAudio(StringIDs.ID_AUDIO_PRESENT_MANNEQUIN).Audio, AudioManager.LAYER_DEFAULT, AudioClear.none);
         }
 
         UIManager.Instance.ShowYesNoQuestionPopup(q);
@@ -269,7 +269,7 @@ public class UIMannequinCreation : UIBase
             Helper.MannequinSlider.onValueChanged.RemoveAllListeners();
 
             // The Age slider runs to 70; every other slider runs to 100.
-            Helper.MannequinSlider.maxValue = _features[_groupIndex].GetGroupName() == "Age" ? 70 : 100;
+            Helper.MannequinSlider.maxValue = _features[_groupIndex].GetGroupName() == StringIDs.ID_FEATURE_AGE ? 70 : 100;
 
             Helper.MannequinSlider.value = (_features[_groupIndex] as MannequinFeatureSlider).CurrentValue;
 
@@ -279,9 +279,9 @@ public class UIMannequinCreation : UIBase
         _updateFeautureDisplay();
 
         // Play audio for current category
-        AudioManager.Instance.Play(_features[_groupIndex].GetCategoryAudio(), "MannequinGroup", AudioClear.layer);
+        AudioManager.Instance.Play(_features[_groupIndex].GetCategoryAudio(), AudioManager.LAYER_MANNEQUIN_GROUP, AudioClear.layer);
 
-        AudioManager.Instance.Play(_features[_groupIndex].GetCurrentFeatureAudio(), "MannequinFeature", AudioClear.layer);
+        AudioManager.Instance.Play(_features[_groupIndex].GetCurrentFeatureAudio(), AudioManager.LAYER_MANNEQUIN_FEATURE, AudioClear.layer);
 
         Helper.UpdatePositions(gameObject.GetComponent<RectTransform>(), _features[_groupIndex].GetGroupName()); 
     }
@@ -293,7 +293,7 @@ public class UIMannequinCreation : UIBase
 
     private void _onYes()
     {
-        AudioManager.Instance.Clear("Default", AudioClear.all);
+        AudioManager.Instance.Clear(AudioManager.LAYER_DEFAULT, AudioClear.all);
 
         CameraController.Instance.SetState(CameraController.CameraState.Split);
 
@@ -306,7 +306,7 @@ public class UIMannequinCreation : UIBase
 
         if(_tracker != null)
         {
-            FacebookAnalytics.TutorialMilestone("Mannequin Created");
+            FacebookAnalytics.TutorialMilestone(AnalyticStringData.TUTORIAL_UPDATE_MANNEQUIN_COMPLETE);
 
             LookBuilder lookBuilder = new LookBuilder(MannequinController.Instance.MakeupEffects, _target);
             lookBuilder.BuildLook(_tracker.Style, _tracker.Look);
@@ -320,12 +320,12 @@ public class UIMannequinCreation : UIBase
             UIManager.Instance.ShowMainMenu(false, false);
         }
 
-        FacebookAnalytics.ButtonClicked("Happy with Mannequin", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_HAPPY_WITH_MANNEQUIN, GetScreenName());
     }
 
     private void _onNo()
     {
-        AudioManager.Instance.Clear("Default", AudioClear.all);
+        AudioManager.Instance.Clear(AudioManager.LAYER_DEFAULT, AudioClear.all);
 
         // Refining starts again from the first feature group.
         _groupIndex = 0;
@@ -336,6 +336,6 @@ public class UIMannequinCreation : UIBase
 
         CameraController.Instance.SetMannequinCamera(AnimationCamera.Default);
 
-        FacebookAnalytics.ButtonClicked("Refine Mannequin", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_REFINE_MANNEQUIN, GetScreenName());
     }
 }

@@ -147,7 +147,7 @@ public class UIMannequinCreationHelper : MonoBehaviour
 
         // Default blob height for non-face groups; the "Faces" branch overrides it.
         blobpos.y = 86;
-        if (grpName == "Faces")
+        if (grpName == StringIDs.ID_FEATURE_FACE)
         {
             Vector3 middle = MiddleBar.localPosition;
             // Puts the middle bar 88 units below the top edge of this panel.

@@ -55,7 +55,7 @@ public class UIOcter : UIBase
 
     public override string GetScreenName()
     {
-        return "Shopping";
+        return AnalyticStringData.SCREEN_SHOPPING;
     }
 
     /// <summary>
@@ -73,7 +73,7 @@ public class UIOcter : UIBase
 
        _displayProducts();
 
-        FacebookAnalytics.ButtonClicked("Next", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_NEXT, GetScreenName());
 
     }
 
@@ -88,7 +88,7 @@ public class UIOcter : UIBase
 
         _displayProducts();
 
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     public void HandleButtons()
@@ -115,7 +115,7 @@ public class UIOcter : UIBase
         _currentPageIndex = 0;
         SetPricePoint((EPricePoint)_priceIndex);
 
-        FacebookAnalytics.ButtonClicked("Price Point", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PRICE_POINT, GetScreenName());
     }
 
     public void PreviousPrice()
@@ -132,7 +132,7 @@ public class UIOcter : UIBase
         _currentPageIndex = 0;
         SetPricePoint((EPricePoint)_priceIndex);
 
-        FacebookAnalytics.ButtonClicked("Price Point", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PRICE_POINT, GetScreenName());
     }
 
     /// <summary>

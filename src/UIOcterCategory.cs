@@ -15,7 +15,7 @@ public class UIOcterCategory : UIBase
 
     public override string GetScreenName()
     {
-        return "Product Info";
+        return AnalyticStringData.SCREEN_PRODUCT_INFO;
     }
     /// <summary>
     /// Opens the shopping screen with this wishlist item's product feed data.
@@ -24,13 +24,13 @@ public class UIOcterCategory : UIBase
     {
         UIManager.Instance.ShowWishListOcter(false, true, _item.DataItem.OcterData);
 
-        FacebookAnalytics.ButtonClicked("Shop for Products", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_OCTER, GetScreenName());
     }
 
     public void OnBack()
     {
         UIManager.Instance.ShowPrevious();  
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     /// <summary>
@@ -68,7 +68,7 @@ public class UIOcterCategory : UIBase
         AddButton.Init(InWishlist);
         UserData.Current.Data.UpdateWishList(_dataItem, InWishlist);
         UserData.Current.SaveData();
-        var act = (!InWishlist) ? "Remove from Wishlist" : "Add to Wishist";
+        var act = (!InWishlist) ? AnalyticStringData.BUTTON_ID_REMOVE_FROM_WISHLIST : AnalyticStringData.BUTTON_ID_ADD_TO_WISHLIST;
         FacebookAnalytics.ButtonClicked(act, GetScreenName());
     }
 }

@@ -28,20 +28,20 @@ public class UIOcterFocus : UIBase
 
     public override string GetScreenName()
     {
-        return "Shopping Focus";
+        return AnalyticStringData.SCREEN_SHOPPING_FOCUS;
     }
 
     public void PurchaseItem()
     {
         Application.OpenURL(_item.BuyUrl );
 
-        FacebookAnalytics.ButtonClicked("Purchase Product", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PURCHASE_PRODUCT, GetScreenName());
     }
 
     public void OnBack()
     {
         UIManager.Instance.ShowPrevious();
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ public class UIOcterFocus : UIBase
         else
         {
             Description.Show(_item.OcterProductData.ProductDesc, OnDescription);
-            FacebookAnalytics.ButtonClicked("Show Product Description", GetScreenName());
+            FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_SHOW_SHOPPING_DESC, GetScreenName());
         }
     }
 

@@ -17,7 +17,7 @@ public class UIQuestions : UIBase
 
     public override string GetScreenName()
     {
-        return "Questions Screen";
+        return AnalyticStringData.SCREEN_NAME_QUESTIONS;
     }
 
     /// <summary>

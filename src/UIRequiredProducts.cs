@@ -25,7 +25,7 @@ public class UIRequiredProducts : UIBase
 
     public override string GetScreenName()
     {
-        return "Required Products";
+        return AnalyticStringData.SCREEN_REQUIRED_PRODUCTS;
     }
 
     public void OnNext()
@@ -47,7 +47,7 @@ public class UIRequiredProducts : UIBase
         {
             _displayProducts();
         }
-        FacebookAnalytics.ButtonClicked("Next", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_NEXT, GetScreenName());
     }
 
     public void OnPrevious()
@@ -66,13 +66,13 @@ public class UIRequiredProducts : UIBase
         {
             _displayProducts();
         }
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     public void OnMenu()
     {
         MonoSingletonPersistent<UIManager>.Instance.ShowMainMenu(false, true);
-        FacebookAnalytics.ButtonClicked("Menu", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_MAIN_MENU, GetScreenName());
     }
 
     #region UIBase Methods
@@ -97,12 +97,12 @@ public class UIRequiredProducts : UIBase
         if (UserData.Current.Session.FirstSession && UserData.Current.Session.IsFirstRequiredProducts)
         {
             MonoSingletonPersistent<UIManager>.Instance.ShowInstructionsPopup("Got / Get Intructions",
-                AudioData.Current.GetAudio("ID_Audio_HowToUse_RequiredItems").Audio,
+                AudioData.Current.GetAudio(StringIDs.ID_AUDIO_HOW_TO_USE_REQUIRED_ITEMS).Audio,
                 InstructionsPopup.InstructionType.WishList, null);
         }
-        else if (_tracker.CurrentStage.StageID == "ID_Stage_Contouring" && UserData.Current.Session.IsFirstContour)
+        else if (_tracker.CurrentStage.StageID == StringIDs.ID_STAGE_CONTOURING && UserData.Current.Session.IsFirstContour)
         {
-            MonoSingletonPersistent<UIManager>.Instance.ShowInstructionsPopup("Contouring Intructions", AudioData.Current.GetAudio("ID_Audio_HowToUse_Contouring").Audio, InstructionsPopup.InstructionType.Contour, null);
+            MonoSingletonPersistent<UIManager>.Instance.ShowInstructionsPopup("Contouring Intructions", AudioData.Current.GetAudio(StringIDs.ID_AUDIO_HOW_TO_USE_CONTOURING).Audio, InstructionsPopup.InstructionType.Contour, null);
             UserData.Current.Session.IsFirstContour = false;
         }
     }
@@ -152,7 +152,7 @@ public class UIRequiredProducts : UIBase
     {
         UserData.Current.Data.UpdateWishList(product.Product, product.IsOnWishlist);
         // IsOnWishlist already holds the state after the toggle.
-        string ev = (!product.IsOnWishlist) ? "Remove from Wishlist" : "Add to Wishist";
+        string ev = (!product.IsOnWishlist) ? AnalyticStringData.BUTTON_ID_REMOVE_FROM_WISHLIST : AnalyticStringData.BUTTON_ID_ADD_TO_WISHLIST;
         FacebookAnalytics.ButtonClicked(ev, GetScreenName());
     }
 

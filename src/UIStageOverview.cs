@@ -20,14 +20,14 @@ public class UIStageOverview : UIBase
 
     public override string GetScreenName()
     {
-        return "Makeup Stage Overview";
+        return AnalyticStringData.SCREEN_STAGE_OVERVIEW;
     }
 
     public void OnPrevious()
     {
         _tracker.BackStage();
         MonoSingletonPersistent<UIManager>.Instance.ShowStageOverview(false, false, _tracker);
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     #region UIBase Methods
@@ -59,7 +59,7 @@ public class UIStageOverview : UIBase
         {
             _displayStandard();
         }
-        else if (_tracker.StageNode.HasOptions && _tracker.CurrentStage.StageID != "ID_Stage_EyebrowFilling" && _tracker.ShowOverview == false)
+        else if (_tracker.StageNode.HasOptions && _tracker.CurrentStage.StageID != StringIDs.ID_STAGE_EYEBROW_FILLING && _tracker.ShowOverview == false)
         {
             if (_tracker.StageNode.GetOptions().Count == 2)
             {
@@ -125,7 +125,7 @@ public class UIStageOverview : UIBase
 
             Answers[2].gameObject.SetActive(false);
         }
-        MonoSingletonPersistent<AudioManager>.Instance.Play(_tracker.CurrentStage.StageAudio.Audio, "TutorialStage", AudioClear.layer, 0.0f);
+        MonoSingletonPersistent<AudioManager>.Instance.Play(_tracker.CurrentStage.StageAudio.Audio, AudioManager.LAYER_TUTORIAL_STAGE, AudioClear.layer, 0.0f);
         // Cleared so the next visit to a node with options asks the question again.
         _tracker.ShowOverview = false;
     }
@@ -175,7 +175,7 @@ public class UIStageOverview : UIBase
             MonoSingletonPersistent<UIManager>.Instance.ShowRequiredProducts(false, false, _tracker);
         }
 
-        FacebookAnalytics.ButtonClicked("Show Stage", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_SHOW_STAGE, GetScreenName());
     }
 
     private void _showStageAudio(string id)
@@ -199,7 +199,7 @@ public class UIStageOverview : UIBase
         _tracker.CompleteStage(false);
         _tracker.SelectStage(id);
         MonoSingletonPersistent<UIManager>.Instance.ShowStageOverview(false, false, _tracker);
-        FacebookAnalytics.ButtonClicked("Skip Stage", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_SKIP_STAGE, GetScreenName());
     }
 
     private void _onContourPurchase()

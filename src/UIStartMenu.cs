@@ -10,19 +10,19 @@ public class UIStartMenu : UIBase
 
     public override string GetScreenName()
     {
-        return "Welcome Back";
+        return AnalyticStringData.SCREEN_WELCOME_BACK;
     }
 
     public void StartNewLook()
     {
         MonoSingletonPersistent<UIManager>.Instance.ShowQuestions(false, false, new QuestionDataItem[] { new QuestionDataItem(MonoSingletonPersistent<DataManager>.Instance.Questions.MakeoverStyle, QuestionDataItem.QuestionType.Look) });
-        FacebookAnalytics.ButtonClicked("New Look", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_NEW_LOOK, GetScreenName());
     }
 
     public void ContinueLook()
     {
         MonoSingletonPersistent<UIManager>.Instance.ShowLookBook(false, true, UserData.Current.Data.Looks.ToArray());
-        FacebookAnalytics.ButtonClicked("Continue Look", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_CONTINUE_LOOk, GetScreenName());
     }
 
     #region UIBase Methods
@@ -38,7 +38,7 @@ public class UIStartMenu : UIBase
         {
             ContinueBtn.interactable = false;
         }
-        MonoSingletonPersistent<GracieAnimationController>.Instance.TriggerState("Intro_WelcomeBack", null);
+        MonoSingletonPersistent<GracieAnimationController>.Instance.TriggerState(GracieAnimationController.WELCOME_BACK, null);
     }
 
     protected override void _onHide()

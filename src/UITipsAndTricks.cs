@@ -18,13 +18,13 @@ public class UITipsAndTricks : UIBase
 
     public override string GetScreenName()
     {
-        return "Tips & Ticks";
+        return AnalyticStringData.SCREEN_TIPS_AND_TRICKS;
     }
 
     public void OnBack()
     {
         MonoSingletonPersistent<UIManager>.Instance.ShowPrevious();
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     #region UIBase Methods
@@ -101,7 +101,7 @@ public class UITipsAndTricks : UIBase
         }
         else
         {
-            FacebookAnalytics.ButtonClicked("View Tip", GetScreenName());
+            FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_TOGGLE_TIP, GetScreenName());
         }
         _currentOpen = item;
     }

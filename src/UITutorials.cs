@@ -33,7 +33,7 @@ public class UITutorials : UIBase
 
     public override string GetScreenName()
     {
-        return "Makeup Tutorial";
+        return AnalyticStringData.SCREEN_MAKEUP_TUTORIAL;
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public class UITutorials : UIBase
             MannequinController.Instance.NextStep();
         }
 
-        FacebookAnalytics.ButtonClicked("Next", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_NEXT, GetScreenName());
     }
 
     /// <summary>
@@ -91,13 +91,13 @@ public class UITutorials : UIBase
             MannequinController.Instance.PrevStep();
         }
 
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     public void ShowTipsTricks()
     {
         TipsTricksPanel.SetTips(_step.StepTips.Tips);
-        FacebookAnalytics.ButtonClicked("Tips & Tricks", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_TIPS_AND_TRICKS, GetScreenName());
     }
 
     public void Play()
@@ -107,7 +107,7 @@ public class UITutorials : UIBase
         _animationComplete = false;
         MannequinController.Instance.RunAnimation(_onAnimationComplete, _tracker.GetColour(_step.StepID));
         UIHelper.BtnPlay.gameObject.SetActive(false);
-        FacebookAnalytics.ButtonClicked("Play Makeup Animation", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PLAY_MAKEUP_ANIMATION, GetScreenName());
     }
 
     /// <summary>
@@ -148,7 +148,7 @@ public class UITutorials : UIBase
             _tracker.Session != TutorialTracker.SessionType.Contouring)
         {
             UIManager.Instance.ShowInstructionsPopup("Tutorial Intructions",
-                                         AudioData.Current.GetAudio("ID_Audio_HowToUse_Tutorials").Audio,
+                                         AudioData.Current.GetAudio(StringIDs.ID_AUDIO_HOW_TO_USE_TUTORIALS).Audio,
                                          InstructionsPopup.InstructionType.Tutorial,
                                          _onInstructionsHide);
         }
@@ -230,7 +230,7 @@ public class UITutorials : UIBase
     {
         // Contouring has no required-products screen, so backing out of it returns to the stage
         // overview.
-        if(_tracker.CurrentStage.StageID == "ID_Stage_Contouring")
+        if(_tracker.CurrentStage.StageID == StringIDs.ID_STAGE_CONTOURING)
         {
             UIManager.Instance.ShowStageOverview(false, false, _tracker);
         }
@@ -269,11 +269,11 @@ public class UITutorials : UIBase
 
         if (_tracker.Steps[_stepIndex].Audio != null)
         {
-            AudioManager.Instance.Play(_tracker.Steps[_stepIndex].Audio.Audio, "TutorialStage", AudioClear.layer, 0.5f);
+            AudioManager.Instance.Play(_tracker.Steps[_stepIndex].Audio.Audio, AudioManager.LAYER_TUTORIAL_STAGE, AudioClear.layer, 0.5f);
         }
         else
         {
-            AudioManager.Instance.Clear("TutorialStage", AudioClear.layer);
+            AudioManager.Instance.Clear(AudioManager.LAYER_TUTORIAL_STAGE, AudioClear.layer);
         }
 
         if (_step.StepTips != null)
@@ -281,7 +281,7 @@ public class UITutorials : UIBase
             SoundEffectFiles.Instance.PlayClip(SoundEffectFiles.EAudioFile.TipNotification);
             if (UserData.Current.Session.IsFirstTip)
             {
-                AudioManager.Instance.Play(AudioData.Current.GetAudio("ID_Audio_TutorialTips").Audio, "Default", AudioClear.none, 0.5f);
+                AudioManager.Instance.Play(AudioData.Current.GetAudio(StringIDs.ID_AUDIO_TIP_ICON_INFO).Audio, AudioManager.LAYER_DEFAULT, AudioClear.none, 0.5f);
             }
             Observer.OnTipShow();
         }
@@ -296,19 +296,19 @@ public class UITutorials : UIBase
 
             FaceTracker.Instance.DrawMesh(false);
             MiddleBar.gameObject.SetActive(true);
-            if (_tracker.CurrentStage.StageID == "ID_Stage_Contouring")
+            if (_tracker.CurrentStage.StageID == StringIDs.ID_STAGE_CONTOURING)
             {
                 CameraController.Instance.SetState(CameraController.CameraState.MannequinFull);
             }
         }
-        else if(_tracker.CurrentStage.StageID == "ID_Stage_Contouring")
+        else if(_tracker.CurrentStage.StageID == StringIDs.ID_STAGE_CONTOURING)
         {
             CameraController.Instance.SetState(CameraController.CameraState.VisageFull);
             MiddleBar.gameObject.SetActive(false);
             UIHelper.TopBar.gameObject.SetActive(true);
             UIHelper.FaceDots.SetActive(true);
 
-            if (_tracker.Steps[_stepIndex].StepID == "ID_Step_Contouring_1")
+            if (_tracker.Steps[_stepIndex].StepID == StringIDs.ID_STEP_CONTOURING_1)
             {
                 FaceTracker.Instance.ARMask.BuildContourMask(_onMaskBuilt, _mannequin.FaceShape.FeatureID, _mannequin.NoseShape.FeatureID);
             }
@@ -323,7 +323,7 @@ public class UITutorials : UIBase
             _makeup = false;
             ToggleAR();
         }
-        else if (_tracker.CurrentStage.StageID == "ID_Stage_Blusher")
+        else if (_tracker.CurrentStage.StageID == StringIDs.ID_STAGE_BUSHER)
         {
             FaceTracker.Instance.ARMask.BuildBlusherMask(_onMaskBuilt, _mannequin.FaceShape);
 

@@ -29,7 +29,7 @@ public class UIUserSettings : UIBase
 
     public override string GetScreenName()
     {
-        return "Personal Settings";
+        return AnalyticStringData.SCRREN_PERSONAL_SETTINGS;
     }
 
     #region Properties
@@ -100,7 +100,7 @@ public class UIUserSettings : UIBase
         UserData.Current.Data = _userData;
 
         UIManager.Instance.ShowPrevious();
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     public void SetMusicVol(Slider sender)
@@ -118,7 +118,7 @@ public class UIUserSettings : UIBase
         EffectVol = (int)sender.value;
         SoundEffectFiles.Instance.SetAudioLevel(sender.value / 100);
 
-        FacebookAnalytics.ButtonClicked("Effect Volume Changed", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SLIDER_EFFECT_VOLUME, GetScreenName());
     }
 
     public void SetVoiceVol(Slider sender)
@@ -127,7 +127,7 @@ public class UIUserSettings : UIBase
 
         AudioManager.Instance.SetAudioLevel(sender.value / 100);
 
-        FacebookAnalytics.ButtonClicked("Voice Volume Changed", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.SLIDER_VOICE_VOLUME, GetScreenName());
     }
 
     public void ClearData()
@@ -145,7 +145,7 @@ public class UIUserSettings : UIBase
         _params.PopupPos = QuestionPopup.PopupPosition.Mid;
         UIManager.Instance.ShowYesNoQuestionPopup(_params);
 
-        FacebookAnalytics.ButtonClicked("Clear User Data", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_CLEAR_DATA, GetScreenName());
     }
 
     public void RestorePurchases()
@@ -155,7 +155,7 @@ public class UIUserSettings : UIBase
         UIManager.Instance.ToggleLoadingScreen(true);
         IAPManager.Instance.RestorePurchases(_onRestore, _onRestoreFail);
 
-        FacebookAnalytics.ButtonClicked("Restore Purchases", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_RESTORE_PURCHASES, GetScreenName());
     }
 
     protected override void _onShow()

@@ -29,7 +29,7 @@ public class UIWishList : UIBase
     public void OnBack()
     {
         UIManager.Instance.ShowPrevious();
-        FacebookAnalytics.ButtonClicked("Previous", GetScreenName());
+        FacebookAnalytics.ButtonClicked(AnalyticStringData.BUTTON_ID_PREVIOUS, GetScreenName());
     }
 
     protected override void _onShow()
